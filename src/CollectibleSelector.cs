@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class CollectibleSelector : BlockElement
+{
+	public List<GameObject> collectibles;
+
+	public GameObject effect;
+	
+	private bool fisrtEnable = true;
+
+	void OnEnable()
+	{
+		// The first enable happens on the prefab before a world selection exists, so it is
+		// skipped.
+		if ( fisrtEnable )
+		{
+			fisrtEnable = false;
+			return;
+		}
+		
+		int num = GameManager.CollectiblesManager.CurrentCollectible;
+		// An out-of-range number is only logged. The indexing below still throws.
+		if (num < 0 || num >= collectibles.Count)
+		{
+			Debug.LogError("Invalid collectible number: " + num);
+		}
+		
+		enabled = true;
+		collectibles[num].SetActiveRecursively(true);
+		effect.SetActiveRecursively(true);
+		collectibles[num].GetComponent<CollectibleComponent>().parent = this;
+		GameManager.CollectiblesManager.CollectibleCreated();
+	}
+
+	public void DisableElement()
+	{
+		Parent.DisableElement(Index);
+	}
+}

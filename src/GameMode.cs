@@ -1,0 +1,8 @@
+/// <summary>
+/// Implicit values, Normal 0 and Tutorial 1; reordering changes any stored number.
+/// </summary>
+public enum GameMode
+{
+    Normal,
+    Tutorial
+}
