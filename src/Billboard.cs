@@ -8,7 +8,7 @@ public class Billboard : MonoBehaviour
     void OnEnable()
     {
         // Outside high-resolution mode the whole object is turned off along with this component.
-        if(TexturesManager.currentMode != ScreenMode.highResolution)
+        if(TexturesManager.currentMode != TexturesManager.QualityMode.High)
         {
             gameObject.SetActiveRecursively(false);
             this.enabled = false;

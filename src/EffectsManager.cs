@@ -45,9 +45,9 @@ public class EffectsManager : MonoBehaviour {
         player = GameManager.Player;
 
         GameCycle.OnMenuCalled += OnMenuCalled;
-        // OnGameInit is only subscribed when the texture mode is World at Awake, so the starting
+        // OnGameInit is only subscribed when the quality mode is High at Awake, so the starting
         // forest effect depends on that mode at that moment.
-        if (TexturesManager.currentMode == TexturesManager.TextureMode.World) {
+        if (TexturesManager.currentMode == TexturesManager.QualityMode.High) {
             GameCycle.OnGameInit += OnGameInit;
         }
 
@@ -95,7 +95,7 @@ public class EffectsManager : MonoBehaviour {
         mainCamera.cullingMask = 0 | 1 << LayerMask.NameToLayer("TransparentFX");
         changeWorldPlane.SetActiveRecursively(true);
         shadow.SetActiveRecursively(false);
-        if (TexturesManager.currentMode == TexturesManager.TextureMode.World) {
+        if (TexturesManager.currentMode == TexturesManager.QualityMode.High) {
             startEffect(_world);
         }
     }

@@ -18,7 +18,7 @@ public class GroundSelector : MonoBehaviour
 		}
 		
 		// In high mode the meshes are combined. Otherwise the decorative props are removed.
-		if (TexturesManager.currentMode == TexturesManager.TextureMode.HIGH)
+		if (TexturesManager.currentMode == TexturesManager.QualityMode.High)
 		{
 			GetComponent<CombineChildren>().CombineMesh();
 		}

@@ -174,7 +174,7 @@ public class UIResultScreen : UIScreen
 		base.Open ();		
 		collectible.HideIcons();	
 		backPressed = false;
-		if(Profile.SelectedPlayer == Player.CharacterType.PataPoint)
+		if(Profile.SelectedPlayer == PlayerSelection.Player.Maya)
 		{
 			willyBackground.active = false;	
 		}
