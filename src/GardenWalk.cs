@@ -26,6 +26,7 @@ public class GardenWalk : Mission
     #region Private
     private void OnDistanceUpdated(int distance)
     {
+        val = distance;
         if (distance >= goal)
             OnCompleted();
     }
@@ -44,9 +45,6 @@ public class GardenWalk : Mission
         descriptionReplaces.Add("#value", goal.ToString());
     }
 
-    /// <summary>
-    /// val is never assigned here, so the counter always shows 0.
-    /// </summary>
     protected override string GetMissionCounter()
     {
         return base.GetMissionCounter() + val.ToString() + " / " + goal.ToString();

@@ -1,0 +1,640 @@
+// Game scene, part 2: the UI root, UI camera, UIGameManager and the main-flow screens and popups (built in code).
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class GameUI
+{
+	static float ScreenW;
+	static float ScreenH;
+
+	static readonly string[] StoryInitKeys = { "storyInit1", "storyInit2", "storyInit3" };
+	static readonly string[] StoryEndKeys = { "storyEnd1", "storyEnd2" };
+
+	static GameObject root;
+	static GameObject managerObject;
+	static UIGameManager manager;
+	static int collectibleCount;
+	static List<string> missionIcons;
+
+	public static void Build()
+	{
+		ScreenW = Screen.width;
+		ScreenH = Screen.height;
+		CollectiblesManager collectibles = Find<CollectiblesManager>();
+		collectibleCount = collectibles != null && collectibles.distances != null ? collectibles.distances.Count : 0;
+		missionIcons = new List<string>();
+		foreach (Mission m in FindAll<Mission>())
+		{
+			if (!string.IsNullOrEmpty(m.icon) && !missionIcons.Contains(m.icon))
+			{
+				missionIcons.Add(m.icon);
+			}
+		}
+
+		// Far from the world, so rays from the UI camera meet only UI colliders.
+		root = new GameObject("UIRoot");
+		root.transform.position = new Vector3(10000f, 10000f, 0f);
+		managerObject = root;
+		manager = root.AddComponent<UIGameManager>();
+
+		GameObject camObject = SceneKit.Obj("UICamera", root, new Vector3(0f, 0f, -100f));
+		Camera cam = camObject.AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = ScreenH / 2f;
+		UICamera uiCamera = camObject.AddComponent<UICamera>();
+		GameManager gameManager = Find<GameManager>();
+		if (gameManager != null)
+		{
+			gameManager.guiCamera = uiCamera;
+		}
+
+		manager.uiGameTouchMode = BuildTouchMode(cam);
+		foreach (FlyMovement fly in FindAll<FlyMovement>())
+		{
+			fly.uiGameTouchMode = manager.uiGameTouchMode;
+		}
+
+		ParentalPopup parental = BuildParentalPopup();
+		manager.uiMenu = BuildMenu(parental);
+		manager.uiPause = BuildPause();
+		manager.uiHelp = BuildHelp();
+		manager.uiMission = BuildMissions();
+		manager.uiEquip = BuildEquip();
+		manager.uiHud = BuildHud();
+		manager.uiResult = BuildResult(parental);
+		manager.uiStoryInit = BuildStory("StoryInitScreen", StoryInitKeys);
+		manager.uiStoryEnd = BuildStory("StoryEndScreen", StoryEndKeys);
+		manager.uiControlModePopUp = BuildControlModePopup();
+		BuildMessagePopup();
+		if (collectibles != null && (collectibles.menuCollectibles == null || collectibles.menuCollectibles.Count == 0))
+		{
+			collectibles.menuCollectibles = BuildMenuCollectibles();
+		}
+
+		GameUIStore.Build(root, manager.uiMenu.gameObject);
+		manager.uiStore = GameUIStore.StoreScreen;
+		manager.uiZoom = GameUIStore.ZoomScreen;
+		SetLayer(root.transform);
+		SetLayer(manager.uiMission.missionAnimation.missionPrefab.transform);
+	}
+
+	static void SetLayer(Transform t)
+	{
+		t.gameObject.layer = GameWorld.UILayer;
+		foreach (Transform child in t)
+		{
+			SetLayer(child);
+		}
+	}
+
+	class ParentalPopup
+	{
+		public TweenScale tween;
+		public UIFilledSprite bar;
+		public UILocalize label;
+	}
+
+	#region Screens
+
+	static UIGameTouchMode BuildTouchMode(Camera cam)
+	{
+		// In front of every other UI collider, so the camera's ray meets it first.
+		GameObject go = SceneKit.Obj("TouchArea", root, new Vector3(0f, 0f, -50f));
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(ScreenW, ScreenH, 1f);
+		box.enabled = false;
+		UIGameTouchMode touch = go.AddComponent<UIGameTouchMode>();
+		touch.m_uiCamera = cam;
+		return touch;
+	}
+
+	// One hold-to-confirm popup shared by the menu and the results; the finish callback goes to UIGameManager.
+	static ParentalPopup BuildParentalPopup()
+	{
+		GameObject go = SceneKit.Obj("ParentalPopup", root, new Vector3(0f, 0f, -10f));
+		ParentalPopup p = new ParentalPopup();
+		p.tween = go.AddComponent<TweenScale>();
+		p.tween.from = new Vector3(0.1f, 0.1f, 1f);
+		p.tween.to = Vector3.one;
+		p.tween.duration = 0.2f;
+		p.tween.eventReceiver = managerObject;
+		p.tween.callWhenFinished = "FinishTweenParetalPopUp";
+		p.tween.enabled = false;
+		go.transform.localScale = p.tween.from;
+		UILabel label = Label("ParentalText", go, "parentalPopupDescBlocked", 0f, 40f);
+		p.label = label.GetComponent<UILocalize>();
+		p.bar = Sprite<UIFilledSprite>("ParentalWaitBar", go, "waitBar", 0f, -40f);
+		p.bar.fillAmount = 0f;
+		go.SetActive(false);
+		return p;
+	}
+
+	static UIMainMenuScreen BuildMenu(ParentalPopup parental)
+	{
+		GameObject go = SceneKit.Obj("MenuScreen", root);
+		UIMainMenuScreen menu = go.AddComponent<UIMainMenuScreen>();
+		menu.linkURL = "https://example.com/parents";
+		menu.mayaAnim = GameWorld.MenuBee;
+		menu.willyAnim = GameWorld.MenuWilly;
+		menu.bee = menu.mayaAnim;
+
+		BuildLogo(go);
+		Button("PlayButton", go, go, "Play", "menuPlay", 0f, -150f);
+		Button("MissionsButton", go, go, "Missions", "menuMissions", -250f, -300f);
+		Button("StoreButton", go, go, "Store", "menuStore", 250f, -300f);
+		menu.zoomButton = Button("ZoomButton", go, go, "ZoomCollectibles", "menuCollectibles", 400f, -150f);
+		menu.storyEndButton = Button("StoryEndButton", go, managerObject, "ShowStoryEnd", "menuStoryEnd", -400f, -150f);
+		Button("BeeButton", go, go, "BeeMenuClicked", "menuBee", 0f, 50f);
+
+		GameObject tab = SceneKit.Obj("OptionsTab", go, new Vector3(-600f, 250f, 0f));
+		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
+		Label("OptionsTabLabel", tab, "menuOptions", 0f, 0f);
+		menu.optionsTab = OptionsTab(tab, new Vector3(-600f, 250f, 0f), new Vector3(-380f, 250f, 0f));
+		menu.fxButton = Toggle("SoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 120f);
+		menu.musicButton = Toggle("MusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, 40f);
+		GameObject control = Button("ControlModeButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -40f);
+		menu.accelerometerButton = Sprite<UISprite>("TiltIcon", control, "controlTilt", -60f, 0f);
+		menu.touchButton = Sprite<UISprite>("TouchIcon", control, "controlTouch", 60f, 0f);
+		menu.playerButton = Toggle("PlayerButton", tab, go, "TogglePlayer", "optionPlayer", "optionPlayer", 100f, -120f);
+		menu.easyModeButton = Toggle("EasyModeButton", tab, go, "ToggleEasyMode", "optionEasyOn", "optionEasyOff", 100f, -200f);
+		menu.parentalLinkButton = HoldButton("LinkButton", tab, "menuLink", 100f, -280f);
+		menu.moreGamesButton = HoldButton("MoreGamesButton", tab, "menuMoreGames", 100f, -360f);
+
+		menu.parentControlPopup = parental.tween;
+		menu.waitTimeSlider = parental.bar;
+		menu.parentControlLabel = parental.label;
+		return menu;
+	}
+
+	static void BuildLogo(GameObject parent)
+	{
+		GameObject go = SceneKit.Obj("MenuLogo", parent, new Vector3(0f, 300f, 0f));
+		UILogoSelector selector = go.AddComponent<UILogoSelector>();
+		selector.logos = new List<UIMenuLogo>();
+		GameObject logo = SceneKit.Obj("LogoEnglish", go);
+		logo.AddComponent<UIMenuLogo>().logoLanguage = SystemLanguage.English;
+		Label("LogoTitle", logo, "gameTitle", 0f, 0f);
+		selector.logos.Add(logo.GetComponent<UIMenuLogo>());
+	}
+
+	static UIPauseScreen BuildPause()
+	{
+		GameObject go = SceneKit.Obj("PauseScreen", root);
+		UIPauseScreen pause = go.AddComponent<UIPauseScreen>();
+		pause.gameTouchMode = manager.uiGameTouchMode;
+		Label("PauseTitle", go, "pauseTitle", 0f, 250f);
+		Button("ResumeButton", go, go, "Resume", "pauseResume", 0f, 100f);
+		Button("PauseRestartButton", go, go, "Restart", "pauseRestart", 0f, 0f);
+		Button("PauseMissionsButton", go, go, "Missions", "pauseMissions", 0f, -100f);
+		Button("QuitButton", go, go, "QuitGame", "pauseQuit", 0f, -200f);
+
+		GameObject tab = SceneKit.Obj("PauseOptionsTab", go, new Vector3(-600f, 250f, 0f));
+		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
+		Label("PauseOptionsTabLabel", tab, "menuOptions", 0f, 0f);
+		pause.optionsTab = OptionsTab(tab, new Vector3(-600f, 250f, 0f), new Vector3(-380f, 250f, 0f));
+		pause.fxButton = Toggle("PauseSoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 120f);
+		pause.musicButton = Toggle("PauseMusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, 40f);
+		GameObject control = Button("PauseControlButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -40f);
+		pause.accelerometerButton = Sprite<UISprite>("PauseTiltIcon", control, "controlTilt", -60f, 0f);
+		pause.touchButton = Sprite<UISprite>("PauseTouchIcon", control, "controlTouch", 60f, 0f);
+		return pause;
+	}
+
+	static UIHelpScreen BuildHelp()
+	{
+		GameObject go = SceneKit.Obj("HelpScreen", root);
+		UIHelpScreen help = go.AddComponent<UIHelpScreen>();
+		Label("HelpTitle", go, "helpTitle", 0f, 250f);
+		Label("HelpText", go, "helpText", 0f, 50f);
+		Button("HelpCloseButton", go, go, "Close", "helpClose", 0f, -250f);
+		return help;
+	}
+
+	static UIMissionScreen BuildMissions()
+	{
+		GameObject go = SceneKit.Obj("MissionsScreen", root);
+		UIMissionScreen screen = go.AddComponent<UIMissionScreen>();
+		screen.background = SceneKit.Obj("MissionsBackground", go, new Vector3(0f, 0f, 10f));
+		Sprite<UISprite>("MissionsBackgroundSprite", screen.background, "missionsBackground", 0f, 0f);
+		Label("MissionsTitle", go, "missionsTitle", 0f, 300f);
+		GameObject rows = SceneKit.Obj("MissionRows", go);
+		screen.backButton = Button("MissionsBackButton", go, go, "Close", "missionsBack", -200f, -300f);
+		screen.continueButton = Button("MissionsContinueButton", go, go, "Close", "missionsContinue", 200f, -300f);
+		UIMissionAnimation anim = new UIMissionAnimation();
+		anim.updateSeconds = 1;
+		anim.missionPrefab = BuildMissionRowPrefab();
+		anim.missionsParent = rows.transform;
+		screen.missionAnimation = anim;
+		return screen;
+	}
+
+	// A mission row asset; the rows slide out (from -> to) and back when a completed mission is replaced.
+	static UIMission BuildMissionRowPrefab()
+	{
+		GameObject go = SceneKit.Prefab("MissionRow");
+		TweenPosition tween = go.AddComponent<TweenPosition>();
+		tween.from = Vector3.zero;
+		tween.to = new Vector3(ScreenW, 0f, 0f);
+		tween.duration = 0.4f;
+		tween.enabled = false;
+		UIMission row = go.AddComponent<UIMission>();
+		FillMission(row, go, "Mission");
+		row.completed = Sprite<UISprite>("MissionDone", go, "missionCompleted", 300f, 0f);
+		TweenAlpha alpha = row.completed.gameObject.AddComponent<TweenAlpha>();
+		alpha.from = 0f;
+		alpha.to = 1f;
+		alpha.duration = 0.4f;
+		alpha.enabled = false;
+		return row;
+	}
+
+	static void FillMission(UIMission row, GameObject go, string prefix)
+	{
+		row.reward = Text(prefix + "Reward", go, -350f, 0f);
+		row.description = Text(prefix + "Description", go, 0f, 20f);
+		row.missionCounter = Text(prefix + "Counter", go, 0f, -20f);
+		row.icons = new List<MeshRenderer>();
+		GameObject icons = SceneKit.Obj(prefix + "Icons", go, new Vector3(-250f, 0f, 0f));
+		foreach (string icon in missionIcons)
+		{
+			row.icons.Add(SceneKit.Obj(icon, icons).AddComponent<MeshRenderer>());
+		}
+	}
+
+	static UIEquipScreen BuildEquip()
+	{
+		GameObject go = SceneKit.Obj("EquipScreen", root);
+		UIEquipScreen equip = go.AddComponent<UIEquipScreen>();
+		equip.time = 3f;
+		Label("EquipTitle", go, "equipTitle", 0f, 250f);
+		Label("EquipCoinsTitle", go, "equipCoins", -100f, 180f);
+		equip.totalCoins = Text("EquipCoinsLabel", go, 100f, 180f);
+		equip.earlyConsumableItemIds = new List<string> { "silverHive", "goldenHive" };
+		equip.lateConsumableItemIds = new List<string> { "extraChance" };
+		equip.earlyConsumableItemButtons = new List<UIConsumableItemButtom>
+		{
+			Consumable("EquipItem1", go, equip, -200f),
+			Consumable("EquipItem2", go, equip, 200f)
+		};
+		equip.lateConsumableItemButtons = new List<UIConsumableItemButtom> { Consumable("ExtraChanceButton", go, equip, 0f) };
+		Button("EquipCloseButton", go, go, "InstantClose", "equipClose", 0f, -250f);
+		return equip;
+	}
+
+	static UIConsumableItemButtom Consumable(string name, GameObject parent, UIEquipScreen equip, float x)
+	{
+		GameObject go = Button(name, parent, null, null, "equipUse", x, 0f);
+		UIConsumableItemButtom button = go.AddComponent<UIConsumableItemButtom>();
+		button.manager = equip;
+		button.description = Text(name + "Price", go, 0f, -50f);
+		return button;
+	}
+
+	static UIHud BuildHud()
+	{
+		GameObject go = SceneKit.Obj("Hud", root);
+		UIHud hud = go.AddComponent<UIHud>();
+		hud.popupRetractTime = 2f;
+		hud.distanceLabel = new UILabel[] { Text("DistanceLabel", go, 350f, 330f) };
+		hud.honeyCollected = new UILabelAnimation();
+		hud.honeyCollected.updateSeconds = 1;
+		hud.honeyCollected.labels = new UILabel[] { Text("HoneyLabel", go, -350f, 330f) };
+		hud.honeyParticle = SceneKit.Obj("HoneyParticle", go, new Vector3(-350f, 330f, 0f)).AddComponent<ParticleSystem>();
+		GameObject target = SceneKit.Obj("HoneyTarget", go, new Vector3(-400f, 330f, 0f));
+		SceneKit.Anim(target, "honeyTarget", 0.3f);
+		hud.targetPosition = target.transform;
+		hud.honeySlider = SceneKit.Obj("HoneyBar", go, new Vector3(-350f, 280f, 0f)).AddComponent<UISlider>();
+		hud.honeyBackground = Sprite<UISprite>("HoneyBarBackground", hud.honeySlider.gameObject, "honeyBar", 0f, 0f);
+		TweenColor warn = hud.honeyBackground.gameObject.AddComponent<TweenColor>();
+		warn.from = Color.white;
+		warn.to = Color.red;
+		warn.style = UITweener.Style.PingPong;
+		warn.duration = 0.5f;
+		warn.enabled = false;
+
+		hud.hearts = new List<UIHudHeart>();
+		for (int i = 0; i < 3; i++)
+		{
+			hud.hearts.Add(Heart("Heart" + (i + 1), go, -100f + i * 100f));
+		}
+
+		GameObject collectible = SceneKit.Obj("CollectiblePopup", go, new Vector3(0f, 500f, 0f));
+		hud.collectiblePopup = Slide(collectible, new Vector3(0f, 500f, 0f), new Vector3(0f, 250f, 0f));
+		hud.collectibleLabel = Text("CollectiblePopupLabel", collectible, 0f, 0f);
+		hud.collectibleKeys = CollectibleKeys();
+		hud.collectibleIcons = CollectibleIcons("HudCollectible", collectible);
+
+		GameObject mission = SceneKit.Obj("MissionPopup", go, new Vector3(0f, -500f, 0f));
+		hud.missionPopup = Slide(mission, new Vector3(0f, -500f, 0f), new Vector3(0f, -250f, 0f));
+		hud.missionCompleted = mission.AddComponent<UIMission>();
+		Label("MissionPopupTitle", mission, "hudMissionCompleted", 0f, 60f);
+		FillMission(hud.missionCompleted, mission, "MissionPopup");
+		hud.missionCompleted.completed = Sprite<UISprite>("MissionPopupDone", mission, "missionCompleted", 300f, 0f);
+
+		Button("PauseButton", go, go, "Pause", "hudPause", 450f, 250f);
+		Button("HelpButton", go, go, "HelpClicked", "hudHelp", 450f, 150f);
+
+		// Outside the HUD, so opening the HUD does not show it; UIHud.Open shows it on the first race.
+		GameObject tutorial = SceneKit.Obj("HudTutorial", root, new Vector3(0f, 0f, -5f));
+		tutorial.AddComponent<UITimeStopPopUp>();
+		Label("HudTutorialText", tutorial, "hudTutorial", 0f, 50f);
+		Button("TutorialCloseButton", tutorial, go, "CloseTutorialWindow", "tipClose", 0f, -150f);
+		tutorial.SetActive(false);
+		hud.tutorial = tutorial;
+		hud.hiddenRose = new List<GameObject> { tutorial };
+		return hud;
+	}
+
+	static UIHudHeart Heart(string name, GameObject parent, float x)
+	{
+		GameObject go = SceneKit.Obj(name, parent, new Vector3(x, 250f, 0f));
+		UIHudHeart heart = go.AddComponent<UIHudHeart>();
+		heart.heartOn = Sprite<UISprite>(name + "On", go, "heartOn", 0f, 0f);
+		heart.heartOff = Sprite<UISprite>(name + "Off", go, "heartOff", 0f, 0f);
+		SceneKit.Anim(heart.heartOn.gameObject, "heartBeat", 0.5f);
+		SceneKit.Anim(heart.heartOff.gameObject, "heartBeat", 0.5f);
+		heart.heartEffect = SceneKit.Obj(name + "Effect", go);
+		return heart;
+	}
+
+	static UIResultScreen BuildResult(ParentalPopup parental)
+	{
+		GameObject go = SceneKit.Obj("ResultScreen", root);
+		UIResultScreen result = go.AddComponent<UIResultScreen>();
+		result.willyBackground = SceneKit.Obj("WillyBackground", go, new Vector3(0f, 0f, 10f));
+		Sprite<UISprite>("WillyBackgroundSprite", result.willyBackground, "willyBackground", 0f, 0f);
+		Label("ResultTitle", go, "resultsTitle", 0f, 320f);
+		Label("ResultDistanceTitle", go, "resultsDistance", -200f, 230f);
+		Label("ResultBestTitle", go, "resultsBest", -200f, 160f);
+		Label("ResultCoinsTitle", go, "resultsCoins", -200f, 90f);
+		result.distance = new UILabelAnimation();
+		result.distance.updateSeconds = 2;
+		result.distance.labels = new UILabel[] { Text("ResultDistanceLabel", go, 100f, 230f) };
+		result.bestDistance = new UINewRecordAnimation();
+		result.bestDistance.updateSeconds = 1;
+		result.bestDistance.labels = new UILabel[] { Text("ResultBestLabel", go, 100f, 160f) };
+		TweenScale record = result.bestDistance.labels[0].gameObject.AddComponent<TweenScale>();
+		record.from = new Vector3(2f, 2f, 1f);
+		record.to = Vector3.one;
+		record.duration = 0.5f;
+		record.enabled = false;
+		result.bestDistance.tweenTarget = record.transform;
+		result.totalCoins = new UILabelAnimation();
+		result.totalCoins.updateSeconds = 2;
+		result.totalCoins.labels = new UILabel[] { Text("ResultCoinsLabel", go, 100f, 90f) };
+
+		GameObject found = SceneKit.Obj("ResultCollectible", go, new Vector3(0f, -30f, 0f));
+		TweenScale pop = found.AddComponent<TweenScale>();
+		pop.from = new Vector3(0.1f, 0.1f, 1f);
+		pop.to = Vector3.one;
+		pop.duration = 0.4f;
+		pop.enabled = false;
+		result.collectible = new UICollectibleAnimation();
+		result.collectible.updateSeconds = 1;
+		result.collectible.title = Text("ResultCollectibleTitle", found, 0f, 30f);
+		result.collectible.desc = Text("ResultCollectibleDesc", found, 0f, -10f);
+		result.collectible.notCollected = Text("ResultNotCollected", found, 0f, -50f);
+		result.collectible.tweenTarget = pop;
+		result.collectible.collectibleKeys = CollectibleKeys();
+		result.collectible.collectibleIcons = CollectibleIcons("ResultCollectible", found);
+
+		result.skipButtons = new List<GameObject> { Button("ResultSkipButton", go, go, "Skip", "resultsSkip", 0f, -300f) };
+		result.parentalButtonFacebook = HoldButton("FacebookButton", go, "resultsFacebook", 350f, 100f);
+		result.parentalButtonTwitter = HoldButton("TwitterButton", go, "resultsTwitter", 350f, 0f);
+		result.parentalButtonLeaderboard = HoldButton("RankButton", go, "resultsRank", 350f, -100f);
+		result.buttons = new List<GameObject>
+		{
+			Button("ResultRestartButton", go, go, "Restart", "resultsRestart", -300f, -200f),
+			Button("ResultMenuButton", go, go, "Quit", "resultsMenu", -100f, -200f),
+			Button("ResultUpgradesButton", go, go, "Upgrades", "resultsUpgrades", 100f, -200f),
+			result.parentalButtonFacebook.gameObject,
+			result.parentalButtonTwitter.gameObject,
+			result.parentalButtonLeaderboard.gameObject
+		};
+		result.parentControlPopup = parental.tween;
+		result.waitTimeSlider = parental.bar;
+		result.parentControlLabel = parental.label;
+		BuildResultTip(result, go);
+		return result;
+	}
+
+	// The tip window after the results; outside the screen so opening the results does not show it.
+	static void BuildResultTip(UIResultScreen result, GameObject screen)
+	{
+		GameObject tip = SceneKit.Obj("ResultTip", root, new Vector3(0f, 0f, -5f));
+		result.tutorial = tip;
+		result.tutorialLabels = Hidden(Label("ResultTipTitle", tip, "tipTitle", 0f, 150f).gameObject);
+		result.lotOfHoney = new List<GameObject>
+		{
+			Hidden(Label("ShopTipText", tip, "tipLotOfHoney", 0f, 50f).gameObject),
+			Hidden(Button("SkipTipButton", tip, screen, "SkipTip", "tipSkip", 0f, -100f))
+		};
+		result.foundRose = new List<GameObject>
+		{
+			Hidden(Label("RoseTipText", tip, "tipFoundRose", 0f, 50f).gameObject),
+			Hidden(Button("NextTipButton", tip, screen, "NextFlowersMissions", "tipNext", 0f, -100f))
+		};
+		result.persistentRose = new List<GameObject> { Hidden(Sprite<UISprite>("RoseTipIcon", tip, "rose", -300f, 50f).gameObject) };
+		result.reminder = new List<GameObject> { Hidden(Label("ReminderTipText", tip, "tipReminder", 0f, 0f).gameObject) };
+		Button("TipCloseButton", tip, screen, "CloseTutorialWindow", "tipClose", 0f, -200f);
+		tip.SetActive(false);
+	}
+
+	static UIStoryScreen BuildStory(string name, string[] keys)
+	{
+		GameObject go = SceneKit.Obj(name, root);
+		UIStoryScreen story = go.AddComponent<UIStoryScreen>();
+		story.individualScreenTime = 3f;
+		story.storyPage = new ChangeImageAnimation[keys.Length];
+		for (int i = 0; i < keys.Length; i++)
+		{
+			// A page fades in when its ChangeImageAnimation is enabled and out on FadeOut; each tween end calls OnAnimationEnd.
+			GameObject page = SceneKit.Obj(name + "Page" + (i + 1), go);
+			UITexture texture = page.AddComponent<UITexture>();
+			texture.alpha = 0f;
+			TweenAlpha fade = page.AddComponent<TweenAlpha>();
+			fade.from = 0f;
+			fade.to = 1f;
+			fade.duration = 0.5f;
+			fade.eventReceiver = go;
+			fade.callWhenFinished = "OnAnimationEnd";
+			fade.enabled = false;
+			page.AddComponent<UIStoryLabel>().Page = texture;
+			Label(name + "Text" + (i + 1), page, keys[i], 0f, -250f).alpha = 0f;
+			ChangeImageAnimation change = page.AddComponent<ChangeImageAnimation>();
+			change.enabled = false;
+			story.storyPage[i] = change;
+		}
+		go.SetActive(false);
+		return story;
+	}
+
+	static UIControlModePopUp BuildControlModePopup()
+	{
+		GameObject go = SceneKit.Obj("ControlModePopup", root, new Vector3(0f, 0f, -5f));
+		UIControlModePopUp popup = go.AddComponent<UIControlModePopUp>();
+		popup.uiGameTouchMode = manager.uiGameTouchMode;
+		Label("ControlModeTitle", go, "controlTitle", 0f, 200f);
+		Button("TiltModeButton", go, go, "AccelerometerMode", "controlTiltMode", -200f, 0f);
+		Button("TouchModeButton", go, go, "TouchMode", "controlTouchMode", 200f, 0f);
+		GameObject dontAsk = Button("DontAskButton", go, go, "CanShowControlSelection", "controlDontAsk", 0f, -200f);
+		popup.checkedSprite = Sprite<UISprite>("DontAskCheck", dontAsk, "checkmark", -150f, 0f);
+		popup.checkedSprite.enabled = false;
+		go.SetActive(false);
+		return popup;
+	}
+
+	// UIPopup hides itself in Awake and shows on UIPopup.ShowPopup.
+	static void BuildMessagePopup()
+	{
+		GameObject go = SceneKit.Obj("MessagePopup", root, new Vector3(0f, 0f, -20f));
+		UIPopup popup = go.AddComponent<UIPopup>();
+		popup.titleLabel = Text("MessagePopupTitle", go, 0f, 100f);
+		popup.descLabel = Text("MessagePopupText", go, 0f, 0f);
+		Button("PopupOkButton", go, go, "ButtonClicked", "popupOk", 0f, -150f);
+	}
+
+	// Found collectibles in the menu garden; CollectiblesManager shows those up to the saved index when the menu opens.
+	static List<GameObject> BuildMenuCollectibles()
+	{
+		GameObject go = SceneKit.Obj("MenuCollectibles", root, new Vector3(0f, -50f, 20f));
+		List<GameObject> list = new List<GameObject>();
+		for (int i = 0; i < collectibleCount; i++)
+		{
+			GameObject c = SceneKit.Obj("MenuCollectible" + (i + 1), go, new Vector3(-400f + i * 100f, 0f, 0f));
+			Sprite<UISprite>("MenuCollectible" + (i + 1) + "Sprite", c, "collectible" + (i + 1), 0f, 0f);
+			c.SetActive(false);
+			list.Add(c);
+		}
+		return list;
+	}
+
+	#endregion
+
+	#region Widgets
+
+	static UILabel Text(string name, GameObject parent, float x, float y)
+	{
+		return SceneKit.Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<UILabel>();
+	}
+
+	static UILabel Label(string name, GameObject parent, string key, float x, float y)
+	{
+		UILabel label = Text(name, parent, x, y);
+		label.text = key;
+		label.gameObject.AddComponent<UILocalize>().key = key;
+		return label;
+	}
+
+	static T Sprite<T>(string name, GameObject parent, string spriteName, float x, float y) where T : UISprite
+	{
+		T sprite = SceneKit.Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<T>();
+		sprite.spriteName = spriteName;
+		return sprite;
+	}
+
+	// A button: collider, UIButtonMessage to target.functionName (none when functionName is null), and a localized label.
+	static GameObject Button(string name, GameObject parent, GameObject target, string functionName, string key, float x, float y)
+	{
+		GameObject go = SceneKit.Obj(name, parent, new Vector3(x, y, 0f));
+		go.AddComponent<BoxCollider>().size = new Vector3(180f, 70f, 1f);
+		if (functionName != null)
+		{
+			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+			message.target = target;
+			message.functionName = functionName;
+		}
+		if (key != null)
+		{
+			Label(name + "Label", go, key, 0f, 0f);
+		}
+		return go;
+	}
+
+	static UIShopParentalControlButton HoldButton(string name, GameObject parent, string key, float x, float y)
+	{
+		UIShopParentalControlButton hold = Button(name, parent, null, null, key, x, y).AddComponent<UIShopParentalControlButton>();
+		hold.timeToHold = 1f;
+		hold.timeToWait = 1f;
+		return hold;
+	}
+
+	static UIObjectToggleButton Toggle(string name, GameObject parent, GameObject target, string functionName, string onKey, string offKey, float x, float y)
+	{
+		GameObject go = Button(name, parent, target, functionName, null, x, y);
+		UIObjectToggleButton toggle = go.AddComponent<UIObjectToggleButton>();
+		toggle.on = Label(name + "On", go, onKey, 0f, 0f).gameObject;
+		toggle.off = Label(name + "Off", go, offKey, 0f, 0f).gameObject;
+		toggle.off.SetActive(false);
+		return toggle;
+	}
+
+	static UIOptionsTab OptionsTab(GameObject tab, Vector3 closed, Vector3 open)
+	{
+		UIOptionsTab options = tab.AddComponent<UIOptionsTab>();
+		options.tween = tab.AddComponent<TweenPosition>();
+		options.tween.from = closed;
+		options.tween.to = open;
+		options.tween.duration = 0.3f;
+		options.tween.enabled = false;
+		return options;
+	}
+
+	static TweenPosition Slide(GameObject go, Vector3 hidden, Vector3 shown)
+	{
+		TweenPosition tween = go.AddComponent<TweenPosition>();
+		tween.from = hidden;
+		tween.to = shown;
+		tween.duration = 0.4f;
+		tween.enabled = false;
+		return tween;
+	}
+
+	static List<string> CollectibleKeys()
+	{
+		List<string> keys = new List<string>();
+		for (int i = 0; i < collectibleCount; i++)
+		{
+			keys.Add("collectible" + (i + 1));
+		}
+		return keys;
+	}
+
+	static List<GameObject> CollectibleIcons(string prefix, GameObject parent)
+	{
+		List<GameObject> icons = new List<GameObject>();
+		for (int i = 0; i < collectibleCount; i++)
+		{
+			icons.Add(Sprite<UISprite>(prefix + "Icon" + (i + 1), parent, "collectible" + (i + 1), -200f, 0f).gameObject);
+		}
+		return icons;
+	}
+
+	static GameObject Hidden(GameObject go)
+	{
+		go.SetActive(false);
+		return go;
+	}
+
+	#endregion
+
+	static T Find<T>() where T : Component
+	{
+		List<T> all = FindAll<T>();
+		return all.Count > 0 ? all[0] : null;
+	}
+
+	static List<T> FindAll<T>() where T : Component
+	{
+		List<T> found = new List<T>();
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			T c = go.GetComponent<T>();
+			if (c != null)
+			{
+				found.Add(c);
+			}
+		}
+		return found;
+	}
+}

@@ -1,0 +1,234 @@
+// The start as a library: sets up the engine and scenes, runs typed commands and describes the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static class HostApp
+{
+	public const float Step = 1f / 30f;
+	// How far ahead of the main camera `show` looks, and how many world objects it lists.
+	const float ShowDistance = 80f;
+	const int ShowCount = 15;
+
+	static bool quit;
+
+	public static bool QuitRequested
+	{
+		get { return quit || Engine.QuitRequested; }
+	}
+
+	public static void Setup(string saveFolder)
+	{
+		quit = false;
+		Engine.Reset();
+		Scenes.Register();
+		string path = Path.GetFullPath(saveFolder);
+		Directory.CreateDirectory(path);
+		Engine.PersistentDataPath = path;
+		Engine.LoadScene("Loading");
+	}
+
+	/// <summary>
+	/// Runs one command line; returns what it has to print (the screen for `show`, an error), or "".
+	/// </summary>
+	public static string Execute(string commandLine)
+	{
+		string[] words = commandLine.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return "";
+		}
+		string command = words[0].ToLowerInvariant();
+		string rest = string.Join(" ", words.Skip(1));
+		float seconds;
+		switch (command)
+		{
+			case "wait":
+				if (words.Length != 2 || !TryNumber(words[1], out seconds))
+				{
+					return "usage: wait SECONDS";
+				}
+				Engine.Run(seconds, Step);
+				return "";
+			case "click":
+			{
+				GameObject go = Engine.Find(rest);
+				if (go == null)
+				{
+					return "no active object named '" + rest + "'";
+				}
+				UICamera.Click(go);
+				Engine.Step(Step);
+				return "";
+			}
+			case "hold":
+			{
+				if (words.Length < 3 || !TryNumber(words[words.Length - 1], out seconds))
+				{
+					return "usage: hold NAME SECONDS";
+				}
+				string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
+				GameObject go = Engine.Find(name);
+				if (go == null)
+				{
+					return "no active object named '" + name + "'";
+				}
+				UICamera.Press(go);
+				Engine.Run(seconds, Step);
+				UICamera.Release(go);
+				Engine.Step(Step);
+				return "";
+			}
+			case "touch":
+				if (words.Length != 3 || (words[1] != "left" && words[1] != "right") || !TryNumber(words[2], out seconds))
+				{
+					return "usage: touch left|right SECONDS";
+				}
+				return Touch(words[1] == "right", seconds);
+			case "tilt":
+				if (words.Length != 2 || !TryNumber(words[1], out seconds))
+				{
+					return "usage: tilt X";
+				}
+				Engine.SetAcceleration(new Vector3(seconds, 0f, 0f));
+				return "";
+			case "swipe":
+			{
+				string dir = words[words.Length - 1];
+				if (words.Length < 3 || (dir != "left" && dir != "right"))
+				{
+					return "usage: swipe NAME left|right";
+				}
+				string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
+				GameObject go = Engine.Find(name);
+				if (go == null)
+				{
+					return "no active object named '" + name + "'";
+				}
+				FingerGestures.Swipe(go, dir == "left" ? FingerGestures.SwipeDirection.Left : FingerGestures.SwipeDirection.Right, new Vector2(Screen.width / 2f, Screen.height / 2f));
+				Engine.Step(Step);
+				return "";
+			}
+			case "key":
+			{
+				KeyCode key;
+				if (words.Length != 2 || !Enum.TryParse(words[1], true, out key) || int.TryParse(words[1], out _))
+				{
+					return "usage: key KEYCODE (e.g. Escape, Menu, H, Alpha1)";
+				}
+				// Down in the first frame, up in the second.
+				Engine.PressKey(key);
+				Engine.Step(Step);
+				Engine.Step(Step);
+				return "";
+			}
+			case "pause":
+			case "resume":
+				Engine.SendToAll("OnApplicationPause", command == "pause");
+				Engine.Step(Step);
+				return "";
+			case "show":
+				return Show();
+			case "quit":
+				quit = true;
+				return "";
+			default:
+				return "unknown command '" + words[0] + "' (wait, click, hold, touch, tilt, swipe, key, pause, resume, show, quit)";
+		}
+	}
+
+	static bool TryNumber(string text, out float value)
+	{
+		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) && value >= -1000f && value <= 100000f;
+	}
+
+	/// <summary>
+	/// Presses the touch area at the middle of that half of the screen, holds, releases. The touch area
+	/// raycasts from its UI camera, so the point is checked to land on its collider first.
+	/// </summary>
+	static string Touch(bool right, float seconds)
+	{
+		UIGameTouchMode touch = null;
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			UIGameTouchMode t = go.activeInHierarchy ? go.GetComponent<UIGameTouchMode>() : null;
+			if (t != null)
+			{
+				touch = t;
+				break;
+			}
+		}
+		if (touch == null)
+		{
+			return "no active touch area (UIGameTouchMode)";
+		}
+		Vector3 point = new Vector3(Screen.width * (right ? 0.75f : 0.25f), Screen.height * 0.5f, 0f);
+		RaycastHit hit;
+		if (touch.m_uiCamera == null || !Physics.Raycast(touch.m_uiCamera.ScreenPointToRay(point), out hit, 1000f) || hit.collider.gameObject != touch.gameObject)
+		{
+			return "the touch area does not take touches now (its collider is off or not under that point)";
+		}
+		Engine.SetMousePosition(point);
+		UICamera.Press(touch.gameObject);
+		Engine.Run(seconds, Step);
+		UICamera.Release(touch.gameObject);
+		Engine.Step(Step);
+		return "";
+	}
+
+	/// <summary>
+	/// What the screen shows: open screens and popups, visible labels, and the world ahead of the
+	/// main camera (nearest first).
+	/// </summary>
+	public static string Show()
+	{
+		List<GameObject> objects = Engine.SceneObjects().Where(go => go != null && go.activeInHierarchy).ToList();
+		StringBuilder text = new StringBuilder();
+		List<string> screens = objects.Where(go => go.GetComponent<UIScreen>() != null || go.GetComponent<UIPopUp>() != null
+			|| go.GetComponent<UIPopup>() != null || go.GetComponent<UISplashScreen>() != null).Select(go => go.name).ToList();
+		text.Append("screens: ").Append(screens.Count > 0 ? string.Join(", ", screens) : "(none)");
+		text.Append("\nlabels:");
+		foreach (GameObject go in objects)
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+			{
+				text.Append("\n  ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " / "));
+			}
+		}
+		List<string> sounds = objects.Select(go => go.GetComponent<AudioSource>()).Where(a => a != null && a.isPlaying && a.clip != null && a.volume > 0f)
+			.Select(a => a.clip.name).ToList();
+		if (sounds.Count > 0)
+		{
+			text.Append("\nplaying: ").Append(string.Join(", ", sounds));
+		}
+		Camera cam = GameWorld.MainCamera;
+		if (cam != null && Engine.LoadedScene == "Game")
+		{
+			Vector3 eye = cam.transform.position;
+			Vector3 forward = cam.transform.forward;
+			var ahead = objects.Where(go => go.layer != GameWorld.UILayer && go.layer != GameWorld.ViewLayer && go.layer != GameWorld.BorderLayer
+					&& (HasEnabledCollider(go) || go.GetComponent<Renderer>() != null))
+				.Select(go => new { go, d = go.transform.position - eye })
+				.Where(o => Vector3.Dot(o.d, forward) > 0f && o.d.magnitude <= ShowDistance)
+				.OrderBy(o => o.d.magnitude).Take(ShowCount);
+			text.Append("\nworld ahead:");
+			foreach (var o in ahead)
+			{
+				Vector3 p = o.go.transform.position;
+				text.Append("\n  ").Append(o.go.name.Replace("(Clone)", "")).Append(string.Format(CultureInfo.InvariantCulture, " ({0:0.0}, {1:0.0}, {2:0.0})", p.x, p.y, p.z));
+			}
+		}
+		return text.ToString();
+	}
+
+	static bool HasEnabledCollider(GameObject go)
+	{
+		Collider c = go.GetComponent<Collider>();
+		return c != null && c.enabled;
+	}
+}

@@ -1,0 +1,30 @@
+// Camera utility: turns its camera to look at a point over a given time.
+using UnityEngine;
+
+public class CameraHelper : MonoBehaviour
+{
+	private Quaternion fromRotation;
+	private Quaternion toRotation;
+	private float duration;
+	private float elapsed;
+	private bool turning;
+
+	public void LookAt(Vector3 target, float time)
+	{
+		fromRotation = transform.rotation;
+		toRotation = Quaternion.LookRotation(target - transform.position);
+		duration = time;
+		elapsed = 0f;
+		turning = true;
+	}
+
+	void Update()
+	{
+		if (!turning)
+			return;
+		elapsed += Time.deltaTime;
+		float t = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
+		transform.rotation = Quaternion.Slerp(fromRotation, toRotation, t);
+		turning = t < 1f;
+	}
+}

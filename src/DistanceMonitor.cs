@@ -1,0 +1,64 @@
+// Whole metres flown forward (along z) in this run plus the distance hive-portal dashes credit; reports each change of the whole-metre value.
+using System;
+using UnityEngine;
+
+public class DistanceMonitor : MonoBehaviour
+{
+	public event Action<int> OnDistanceUpdated;
+	public event Action<int> OnDistancePortalUpdated;
+
+	private Player player;
+	private double flown;
+	private float lastZ;
+	private int distance;
+
+	public int Distance
+	{
+		get { return distance; }
+	}
+
+	/// <summary>
+	/// Distance credited by hive-portal dashes in this run; written by DistancePortalMovement.
+	/// </summary>
+	public int PortalDistanceSum { get; set; }
+
+	void Awake()
+	{
+		player = GameManager.Player;
+		lastZ = player.Motor.cachedTransform.position.z;
+		GameCycle.OnGameLoaded += OnGameLoaded;
+	}
+
+	void OnDestroy()
+	{
+		GameCycle.OnGameLoaded -= OnGameLoaded;
+	}
+
+	/// <summary>
+	/// Runs after physics has moved the player. Only forward motion counts, so the jump back to the
+	/// start on a reload adds nothing.
+	/// </summary>
+	void LateUpdate()
+	{
+		float z = player.Motor.cachedTransform.position.z;
+		if (z > lastZ)
+			flown += z - lastZ;
+		lastZ = z;
+		int current = (int)flown + PortalDistanceSum;
+		if (current == distance)
+			return;
+		distance = current;
+		if (player.Ai.portalBehaviour.enabled && OnDistancePortalUpdated != null)
+			OnDistancePortalUpdated(distance);
+		if (OnDistanceUpdated != null)
+			OnDistanceUpdated(distance);
+	}
+
+	private void OnGameLoaded()
+	{
+		flown = 0;
+		distance = 0;
+		PortalDistanceSum = 0;
+		lastZ = player.Motor.cachedTransform.position.z;
+	}
+}

@@ -1,0 +1,23 @@
+// Permanent item that can be put in use; only one equippable is in use at a time.
+using UnityEngine;
+
+public class EquippableItem : PermanentItem
+{
+	public bool Equipped
+	{
+		get { return State.equipped; }
+		set { State.equipped = value; }
+	}
+
+	public void Equip()
+	{
+		foreach(Item item in Inventory.Items)
+		{
+			EquippableItem other = item as EquippableItem;
+			if(other != null)
+				other.Equipped = other == this;
+		}
+		Inventory.Persist();
+		Inventory.Updated();
+	}
+}

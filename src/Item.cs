@@ -1,0 +1,59 @@
+// Inventory item on an inventory object: its id, store texts (localization keys), sprite and the price of its ItemPurchase.
+using UnityEngine;
+
+public class Item : MonoBehaviour
+{
+	public enum Category
+	{
+		Consumable,
+		Permanent,
+		Equippable,
+		Upgradable
+	}
+
+	public string id;
+	public string title;
+	public string description;
+	public string spriteName;
+
+	public string ID
+	{
+		get { return id; }
+	}
+
+	public string Title
+	{
+		get { return title; }
+	}
+
+	public string Description
+	{
+		get { return description; }
+	}
+
+	public string SpriteName
+	{
+		get { return spriteName; }
+	}
+
+	public string Price
+	{
+		get { return Purchase.Price; }
+	}
+
+	/// <summary>
+	/// How the item is paid for: the ItemPurchase on the same object.
+	/// </summary>
+	public virtual ItemPurchase Purchase
+	{
+		get { return GetComponent<ItemPurchase>(); }
+	}
+
+	/// <summary>
+	/// The saved state of this item, kept by the Inventory.
+	/// </summary>
+	protected Inventory.Entry State
+	{
+		get { return Inventory.GetState(id); }
+	}
+}

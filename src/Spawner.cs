@@ -1,0 +1,91 @@
+// Static object pool: hands out instances of a prefab and takes them back deactivated.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Spawner
+{
+	private static Dictionary<GameObject, List<GameObject>> free = new Dictionary<GameObject, List<GameObject>>(ReferenceEqualityComparer.Instance);
+	private static Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);
+
+	/// <summary>
+	/// Reuses a pooled instance or makes a new one; a new one is enabled once as a template and
+	/// disabled again before it is handed out active at the position. An empty pool always makes
+	/// one, whatever createOnDemand says, since every caller uses the result unchecked.
+	/// </summary>
+	public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation, bool createOnDemand)
+	{
+		List<GameObject> pool = Pool(prefab);
+		GameObject obj = null;
+		while (obj == null && pool.Count > 0)
+		{
+			obj = pool[pool.Count - 1];
+			pool.RemoveAt(pool.Count - 1);
+		}
+		if (obj == null)
+		{
+			obj = (GameObject)Object.Instantiate(prefab);
+			if (!obj.active)
+				obj.SetActive(true);
+			obj.SetActive(false);
+			prefabOf[obj] = prefab;
+		}
+		obj.transform.position = position;
+		obj.transform.rotation = rotation;
+		obj.SetActive(true);
+		return obj;
+	}
+
+	/// <summary>
+	/// Returns an instance to its pool, detached and deactivated; null is ignored and objects the
+	/// pool did not make are destroyed.
+	/// </summary>
+	public static void Destroy(GameObject obj)
+	{
+		if (obj == null)
+			return;
+		GameObject prefab;
+		if (!prefabOf.TryGetValue(obj, out prefab))
+		{
+			Object.Destroy(obj);
+			return;
+		}
+		List<GameObject> pool = Pool(prefab);
+		if (pool.Contains(obj))
+			return;
+		obj.transform.parent = null;
+		obj.SetActive(false);
+		pool.Add(obj);
+	}
+
+	/// <summary>
+	/// Destroys the pooled instances and the ones still in use at the scene root (the last run's
+	/// blocks, with everything spawned under them) at once, so the old track cannot fire triggers
+	/// in the new run. In-use instances parented elsewhere, such as list items, stay.
+	/// </summary>
+	public static void Clean()
+	{
+		Dictionary<GameObject, GameObject> kept = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);
+		foreach (KeyValuePair<GameObject, GameObject> entry in new List<KeyValuePair<GameObject, GameObject>>(prefabOf))
+		{
+			if (entry.Key == null)
+				continue;
+			if (entry.Key.transform.parent == null)
+				Object.DestroyImmediate(entry.Key);
+			else
+				kept[entry.Key] = entry.Value;
+		}
+		prefabOf = kept;
+		free.Clear();
+	}
+
+	private static List<GameObject> Pool(GameObject prefab)
+	{
+		List<GameObject> pool;
+		if (!free.TryGetValue(prefab, out pool))
+		{
+			pool = new List<GameObject>();
+			free[prefab] = pool;
+		}
+		return pool;
+	}
+}

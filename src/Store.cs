@@ -1,0 +1,61 @@
+// Purchase service: pays for an item through its ItemPurchase and hands over what was paid for.
+using UnityEngine;
+
+public static class Store
+{
+	// BuySuccesfull (what coin payments answer) is another name for Success (what the store screen waits for).
+	public enum Status
+	{
+		Success,
+		BuySuccesfull = Success,
+		NotEnoughCoins,
+		WaitingForInApp,
+		UpgradeAtMaxLevel,
+		Error
+	}
+
+	public static Status BuyItem(Item item)
+	{
+		UpgradableItem upgrade = item as UpgradableItem;
+		if(upgrade != null && upgrade.Level >= upgrade.MaxLevel)
+			return Status.UpgradeAtMaxLevel;
+		// A permanent item is bought once.
+		PermanentItem permanent = item as PermanentItem;
+		ItemPurchase purchase = item.Purchase;
+		if((permanent != null && permanent.Purchased) || purchase == null)
+			return Status.Error;
+
+		Status status = purchase.Buy();
+		if(status == Status.Success)
+			Deliver(item);
+		return status;
+	}
+
+	/// <summary>
+	/// Marks an item bought without paying (the contents of a bought pack); the caller persists.
+	/// </summary>
+	public static void SetPurchasedItem(PermanentItem item)
+	{
+		if(item.Purchased)
+			return;
+		item.Purchased = true;
+		Inventory.Updated();
+	}
+
+	/// <summary>
+	/// Applies a paid purchase by kind: one more consumable, the next level, or bought.
+	/// </summary>
+	internal static void Deliver(Item item)
+	{
+		ConsumableItem consumable = item as ConsumableItem;
+		UpgradableItem upgrade = item as UpgradableItem;
+		if(consumable != null)
+			consumable.Quantity++;
+		else if(upgrade != null)
+			upgrade.Level++;
+		else
+			((PermanentItem)item).Purchased = true;
+		Inventory.Persist();
+		Inventory.Updated();
+	}
+}

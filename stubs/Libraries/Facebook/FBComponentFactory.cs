@@ -1,0 +1,29 @@
+// Stand-in for the Facebook SDK's FBComponentFactory: SDK components live on one shared object.
+using UnityEngine;
+
+namespace Facebook
+{
+	public enum IfNotExist
+	{
+		AddNew
+	}
+
+	public class FBComponentFactory
+	{
+		static GameObject facebookGameObject;
+
+		public static T GetComponent<T>(IfNotExist ifNotExist = IfNotExist.AddNew) where T : MonoBehaviour
+		{
+			if (facebookGameObject == null)
+			{
+				facebookGameObject = new GameObject("UnityFacebookSDKPlugin");
+			}
+			T component = facebookGameObject.GetComponent<T>();
+			if (component == null && ifNotExist == IfNotExist.AddNew)
+			{
+				component = facebookGameObject.AddComponent<T>();
+			}
+			return component;
+		}
+	}
+}

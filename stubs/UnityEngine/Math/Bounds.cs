@@ -1,0 +1,109 @@
+// Stand-in for UnityEngine.Bounds: axis-aligned box (collider bounds, ray and overlap tests).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		private Vector3 m_Center;
+		private Vector3 m_Extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			m_Center = center;
+			m_Extents = size * 0.5f;
+		}
+
+		public Vector3 center
+		{
+			get { return m_Center; }
+			set { m_Center = value; }
+		}
+
+		public Vector3 size
+		{
+			get { return m_Extents * 2f; }
+			set { m_Extents = value * 0.5f; }
+		}
+
+		public Vector3 extents
+		{
+			get { return m_Extents; }
+			set { m_Extents = value; }
+		}
+
+		public Vector3 min { get { return m_Center - m_Extents; } }
+		public Vector3 max { get { return m_Center + m_Extents; } }
+
+		public void SetMinMax(Vector3 min, Vector3 max)
+		{
+			m_Extents = (max - min) * 0.5f;
+			m_Center = min + m_Extents;
+		}
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+
+		public bool Intersects(Bounds other)
+		{
+			Vector3 lo = min, hi = max, olo = other.min, ohi = other.max;
+			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
+		}
+
+		public bool IntersectRay(Ray ray)
+		{
+			float distance;
+			return IntersectRay(ray, out distance);
+		}
+
+		// Slab test; distance is where the ray enters the box, 0 when its origin is inside.
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			float tmin = 0f, tmax = float.PositiveInfinity;
+			Vector3 lo = min, hi = max, o = ray.origin, d = ray.direction;
+			distance = 0f;
+			for (int i = 0; i < 3; i++)
+			{
+				if (Math.Abs(d[i]) < 1E-08f)
+				{
+					if (o[i] < lo[i] || o[i] > hi[i])
+					{
+						return false;
+					}
+					continue;
+				}
+				float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+				tmin = Math.Max(tmin, Math.Min(t1, t2));
+				tmax = Math.Min(tmax, Math.Max(t1, t2));
+				if (tmin > tmax)
+				{
+					return false;
+				}
+			}
+			distance = tmin;
+			return true;
+		}
+
+		public void Encapsulate(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			SetMinMax(new Vector3(Math.Min(lo.x, point.x), Math.Min(lo.y, point.y), Math.Min(lo.z, point.z)),
+				new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
+		}
+
+		public void Encapsulate(Bounds bounds)
+		{
+			Encapsulate(bounds.min);
+			Encapsulate(bounds.max);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
+		}
+	}
+}

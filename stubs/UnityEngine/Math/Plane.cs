@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.Plane: plane through a point, ray intersection.
+namespace UnityEngine
+{
+	public struct Plane
+	{
+		private Vector3 m_Normal;
+		private float m_Distance;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint)
+		{
+			m_Normal = inNormal.normalized;
+			m_Distance = -Vector3.Dot(m_Normal, inPoint);
+		}
+
+		public Vector3 normal { get { return m_Normal; } }
+		public float distance { get { return m_Distance; } }
+
+		// enter is the distance along the ray; false when parallel or the plane is behind the origin (enter then negative or 0).
+		public bool Raycast(Ray ray, out float enter)
+		{
+			float vdot = Vector3.Dot(ray.direction, m_Normal);
+			float ndot = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
+			if (Mathf.Approximately(vdot, 0f))
+			{
+				enter = 0f;
+				return false;
+			}
+			enter = ndot / vdot;
+			return enter > 0f;
+		}
+	}
+}
