@@ -182,7 +182,7 @@ public class Profile : MonoBehaviour {
 		if (distance > this.bestRun)
 		{
 			BestRun = distance;
-			Leaderboard.ReportScore("Leaderboard", BestRun);
+			Leaderboard.ReportScore("leaderboard_leaderboard_maya", BestRun);
 		}
 		// The current selection is stored here so the next session starts with it.
 		this.selectedPlayer = PlayerSelection.PlayerSelected;
