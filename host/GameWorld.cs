@@ -546,9 +546,10 @@ public static class GameWorld
 		GameObject go = SceneKit.Prefab(name);
 		Renderer(go, "Track");
 		Block block = SceneKit.Add<Block>(go);
-		block.left = Border("Left", go, block, new Vector3(-BlockHalfWidth, 1f, BlockLength / 2f), new Vector3(1f, 6f, BlockLength));
-		block.right = Border("Right", go, block, new Vector3(BlockHalfWidth, 1f, BlockLength / 2f), new Vector3(1f, 6f, BlockLength));
-		block.front = Border("Front", go, block, new Vector3(0f, 1f, BlockLength), new Vector3(2f * BlockHalfWidth, 6f, 1f));
+		// The front border's position is where the next block starts.
+		block.left = Border("Left", go, block, new Vector3(-BlockHalfWidth, 0f, BlockLength / 2f), new Vector3(1f, 6f, BlockLength));
+		block.right = Border("Right", go, block, new Vector3(BlockHalfWidth, 0f, BlockLength / 2f), new Vector3(1f, 6f, BlockLength));
+		block.front = Border("Front", go, block, new Vector3(0f, 0f, BlockLength), new Vector3(2f * BlockHalfWidth, 6f, 1f));
 		block.obstacles = SceneKit.Obj("Obstacles", go).transform;
 		for (int i = 0; i + 2 < obstacles.Length; i += 3)
 		{
@@ -572,7 +573,7 @@ public static class GameWorld
 	static Transform Border(string name, GameObject block, Block parent, Vector3 position, Vector3 size)
 	{
 		GameObject go = SceneKit.Obj(name, block, position);
-		Trigger(go, BorderLayer, Vector3.zero, size);
+		Trigger(go, BorderLayer, new Vector3(0f, 1f, 0f), size);
 		SceneKit.Add<BorderTrigger>(go).parentBlock = parent;
 		return go.transform;
 	}

@@ -17,6 +17,7 @@ public class AI : MonoBehaviour
 	public int goldenHiveDistance = 500;
 
 	private Player player;
+	private Health health;
 	private WorldsManager worldsManager;
 	private ConsumablesManager consumables;
 	private Behaviour[] behaviours;
@@ -26,6 +27,7 @@ public class AI : MonoBehaviour
 	void Awake()
 	{
 		player = GameManager.Player;
+		health = player.Health;
 		worldsManager = GameManager.WorldsManager;
 		consumables = GameManager.ConsumablesManager;
 		idleBehaviour = Find(idleBehaviour);
@@ -40,7 +42,7 @@ public class AI : MonoBehaviour
 		GameCycle.OnInitialTransition += OnInitialTransition;
 		GameCycle.OnGameLoaded += OnGameLoaded;
 		GameCycle.OnGameInit += OnGameInit;
-		player.Health.OnDeath += OnDeath;
+		health.OnDeath += OnDeath;
 		worldsManager.OnWorldChangeBegin += OnWorldChangeBegin;
 		consumables.OnSilverHiveBegin += OnSilverHiveBegin;
 		consumables.OnGoldenHiveBegin += OnGoldenHiveBegin;
@@ -53,7 +55,7 @@ public class AI : MonoBehaviour
 		GameCycle.OnInitialTransition -= OnInitialTransition;
 		GameCycle.OnGameLoaded -= OnGameLoaded;
 		GameCycle.OnGameInit -= OnGameInit;
-		player.Health.OnDeath -= OnDeath;
+		health.OnDeath -= OnDeath;
 		worldsManager.OnWorldChangeBegin -= OnWorldChangeBegin;
 		consumables.OnSilverHiveBegin -= OnSilverHiveBegin;
 		consumables.OnGoldenHiveBegin -= OnGoldenHiveBegin;
@@ -164,7 +166,7 @@ public class AI : MonoBehaviour
 
 	private void OnExtraChanceBegin()
 	{
-		player.Health.Revive();
+		health.Revive();
 		player.HoneyMonitor.Refill();
 		Switch(flyBehaviour);
 		consumables.ExtraChanceEnds();

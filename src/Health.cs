@@ -8,6 +8,7 @@ public class Health : MonoBehaviour
 	public event Action OnDeath;
 
 	private Player player;
+	private HoneyMonitor honeyMonitor;
 	private int lifes;
 	private bool dead;
 
@@ -29,13 +30,14 @@ public class Health : MonoBehaviour
 	void Awake()
 	{
 		player = GameManager.Player;
-		player.HoneyMonitor.OnEmptyHoney += Die;
+		honeyMonitor = player.HoneyMonitor;
+		honeyMonitor.OnEmptyHoney += Die;
 		GameCycle.OnGameLoaded += Revive;
 	}
 
 	void OnDestroy()
 	{
-		player.HoneyMonitor.OnEmptyHoney -= Die;
+		honeyMonitor.OnEmptyHoney -= Die;
 		GameCycle.OnGameLoaded -= Revive;
 	}
 

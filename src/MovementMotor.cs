@@ -114,9 +114,6 @@ public class MovementMotor : MonoBehaviour {
 			this.speed = this.configEasyMode.GetSettings(Level.Easy).speed;
 		} else
 			this.speed = this.config.GetSettings(Level.Easy).speed;
-		
-		if(PlayerSelection.PlayerSelected == PlayerSelection.Player.Willy)
-			this.speed *= 1.15f;
 
 		this.cachedTransform.localPosition = startPosition;
 		this.factor = 1;
@@ -129,18 +126,12 @@ public class MovementMotor : MonoBehaviour {
 			this.speed = this.configEasyMode.GetSettings(level).speed;
 		} else
 			this.speed = this.config.GetSettings(level).speed;
-
-		if(PlayerSelection.PlayerSelected == PlayerSelection.Player.Willy)
-			this.speed *= 1.15f;
 	}
 	
 	private void ResetPlayer () {
 		this.Start();
 	}
 	
-	/// <summary>
-	/// Leaves out the Willy 15% boost that Start and OnLevelUpdated add.
-	/// </summary>
 	private void OnGameInit () {
 		if(Profile.EasyMode) {
 			this.speed = this.configEasyMode.GetSettings(Level.Easy).speed;

@@ -1,4 +1,4 @@
-// The player: hands out its AI, motor, health and monitors (serialized or looked up on first use) and reports the end of the world-change animation.
+// The player: hands out its AI, motor, health and monitors (serialized, or looked up on first use) and reports the end of the world-change animation.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,11 +23,12 @@ public class Player : MonoBehaviour
 		get { return materials; }
 	}
 
+	// Lookups only replace unset fields (not destroyed ones), so teardown code can still unsubscribe.
 	public AI Ai
 	{
 		get
 		{
-			if (ai == null)
+			if ((object)ai == null)
 				ai = GetComponentInChildren<AI>();
 			return ai;
 		}
@@ -37,7 +38,7 @@ public class Player : MonoBehaviour
 	{
 		get
 		{
-			if (motor == null)
+			if ((object)motor == null)
 				motor = GetComponentInChildren<MovementMotor>();
 			return motor;
 		}
@@ -47,7 +48,7 @@ public class Player : MonoBehaviour
 	{
 		get
 		{
-			if (health == null)
+			if ((object)health == null)
 				health = GetComponentInChildren<Health>();
 			return health;
 		}
@@ -57,7 +58,7 @@ public class Player : MonoBehaviour
 	{
 		get
 		{
-			if (honeyMonitor == null)
+			if ((object)honeyMonitor == null)
 				honeyMonitor = GetComponentInChildren<HoneyMonitor>();
 			return honeyMonitor;
 		}
@@ -67,7 +68,7 @@ public class Player : MonoBehaviour
 	{
 		get
 		{
-			if (distanceMonitor == null)
+			if ((object)distanceMonitor == null)
 				distanceMonitor = GetComponentInChildren<DistanceMonitor>();
 			return distanceMonitor;
 		}
