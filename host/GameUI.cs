@@ -4,26 +4,25 @@ using UnityEngine;
 
 public static class GameUI
 {
-	static float ScreenW;
-	static float ScreenH;
+	static float screenW;
+	static float screenH;
 
 	static readonly string[] StoryInitKeys = { "storyInit1", "storyInit2", "storyInit3" };
 	static readonly string[] StoryEndKeys = { "storyEnd1", "storyEnd2" };
 
 	static GameObject root;
-	static GameObject managerObject;
 	static UIGameManager manager;
 	static int collectibleCount;
 	static List<string> missionIcons;
 
 	public static void Build()
 	{
-		ScreenW = Screen.width;
-		ScreenH = Screen.height;
-		CollectiblesManager collectibles = Find<CollectiblesManager>();
-		collectibleCount = collectibles != null && collectibles.distances != null ? collectibles.distances.Count : 0;
+		screenW = Screen.width;
+		screenH = Screen.height;
+		CollectiblesManager collectibles = GameWorld.CollectiblesManager;
+		collectibleCount = collectibles.distances.Count;
 		missionIcons = new List<string>();
-		foreach (Mission m in FindAll<Mission>())
+		foreach (Mission m in GameWorld.MissionManager.GetComponentsInChildren<Mission>(true))
 		{
 			if (!string.IsNullOrEmpty(m.icon) && !missionIcons.Contains(m.icon))
 			{
@@ -34,25 +33,16 @@ public static class GameUI
 		// Far from the world, so rays from the UI camera meet only UI colliders.
 		root = new GameObject("UIRoot");
 		root.transform.position = new Vector3(10000f, 10000f, 0f);
-		managerObject = root;
 		manager = root.AddComponent<UIGameManager>();
 
 		GameObject camObject = SceneKit.Obj("UICamera", root, new Vector3(0f, 0f, -100f));
 		Camera cam = camObject.AddComponent<Camera>();
 		cam.orthographic = true;
-		cam.orthographicSize = ScreenH / 2f;
-		UICamera uiCamera = camObject.AddComponent<UICamera>();
-		GameManager gameManager = Find<GameManager>();
-		if (gameManager != null)
-		{
-			gameManager.guiCamera = uiCamera;
-		}
+		cam.orthographicSize = screenH / 2f;
+		GameWorld.GameManager.guiCamera = camObject.AddComponent<UICamera>();
 
 		manager.uiGameTouchMode = BuildTouchMode(cam);
-		foreach (FlyMovement fly in FindAll<FlyMovement>())
-		{
-			fly.uiGameTouchMode = manager.uiGameTouchMode;
-		}
+		GameWorld.FlyMovement.uiGameTouchMode = manager.uiGameTouchMode;
 
 		ParentalPopup parental = BuildParentalPopup();
 		manager.uiMenu = BuildMenu(parental);
@@ -66,10 +56,7 @@ public static class GameUI
 		manager.uiStoryEnd = BuildStory("StoryEndScreen", StoryEndKeys);
 		manager.uiControlModePopUp = BuildControlModePopup();
 		BuildMessagePopup();
-		if (collectibles != null && (collectibles.menuCollectibles == null || collectibles.menuCollectibles.Count == 0))
-		{
-			collectibles.menuCollectibles = BuildMenuCollectibles();
-		}
+		collectibles.menuCollectibles = BuildMenuCollectibles();
 
 		GameUIStore.Build(root, manager.uiMenu.gameObject);
 		manager.uiStore = GameUIStore.StoreScreen;
@@ -101,7 +88,7 @@ public static class GameUI
 		// In front of every other UI collider, so the camera's ray meets it first.
 		GameObject go = SceneKit.Obj("TouchArea", root, new Vector3(0f, 0f, -50f));
 		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = new Vector3(ScreenW, ScreenH, 1f);
+		box.size = new Vector3(screenW, screenH, 1f);
 		box.enabled = false;
 		UIGameTouchMode touch = go.AddComponent<UIGameTouchMode>();
 		touch.m_uiCamera = cam;
@@ -117,7 +104,7 @@ public static class GameUI
 		p.tween.from = new Vector3(0.1f, 0.1f, 1f);
 		p.tween.to = Vector3.one;
 		p.tween.duration = 0.2f;
-		p.tween.eventReceiver = managerObject;
+		p.tween.eventReceiver = root;
 		p.tween.callWhenFinished = "FinishTweenParetalPopUp";
 		p.tween.enabled = false;
 		go.transform.localScale = p.tween.from;
@@ -139,26 +126,26 @@ public static class GameUI
 		menu.bee = menu.mayaAnim;
 
 		BuildLogo(go);
-		Button("PlayButton", go, go, "Play", "menuPlay", 0f, -150f);
-		Button("MissionsButton", go, go, "Missions", "menuMissions", -250f, -300f);
-		Button("StoreButton", go, go, "Store", "menuStore", 250f, -300f);
-		menu.zoomButton = Button("ZoomButton", go, go, "ZoomCollectibles", "menuCollectibles", 400f, -150f);
-		menu.storyEndButton = Button("StoryEndButton", go, managerObject, "ShowStoryEnd", "menuStoryEnd", -400f, -150f);
-		Button("BeeButton", go, go, "BeeMenuClicked", "menuBee", 0f, 50f);
+		Button("PlayButton", go, go, "Play", "menuPlay", 0f, -60f);
+		Button("MissionsButton", go, go, "Missions", "menuMissions", -120f, -150f);
+		Button("StoreButton", go, go, "Store", "menuStore", 120f, -150f);
+		menu.zoomButton = Button("ZoomButton", go, go, "ZoomCollectibles", "menuCollectibles", 300f, -60f);
+		menu.storyEndButton = Button("StoryEndButton", go, root, "ShowStoryEnd", "menuStoryEnd", -300f, -60f);
+		Button("BeeButton", go, go, "BeeMenuClicked", "menuBee", 0f, 60f);
 
-		GameObject tab = SceneKit.Obj("OptionsTab", go, new Vector3(-600f, 250f, 0f));
+		GameObject tab = SceneKit.Obj("OptionsTab", go, new Vector3(-440f, 170f, 0f));
 		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
 		Label("OptionsTabLabel", tab, "menuOptions", 0f, 0f);
-		menu.optionsTab = OptionsTab(tab, new Vector3(-600f, 250f, 0f), new Vector3(-380f, 250f, 0f));
-		menu.fxButton = Toggle("SoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 120f);
-		menu.musicButton = Toggle("MusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, 40f);
-		GameObject control = Button("ControlModeButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -40f);
+		menu.optionsTab = OptionsTab(tab, new Vector3(-440f, 170f, 0f), new Vector3(-300f, 170f, 0f));
+		menu.fxButton = Toggle("SoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 0f);
+		menu.musicButton = Toggle("MusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, -50f);
+		GameObject control = Button("ControlModeButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -100f);
 		menu.accelerometerButton = Sprite<UISprite>("TiltIcon", control, "controlTilt", -60f, 0f);
 		menu.touchButton = Sprite<UISprite>("TouchIcon", control, "controlTouch", 60f, 0f);
-		menu.playerButton = Toggle("PlayerButton", tab, go, "TogglePlayer", "optionPlayer", "optionPlayer", 100f, -120f);
+		menu.playerButton = Toggle("PlayerButton", tab, go, "TogglePlayer", "optionPlayer", "optionPlayer", 100f, -150f);
 		menu.easyModeButton = Toggle("EasyModeButton", tab, go, "ToggleEasyMode", "optionEasyOn", "optionEasyOff", 100f, -200f);
-		menu.parentalLinkButton = HoldButton("LinkButton", tab, "menuLink", 100f, -280f);
-		menu.moreGamesButton = HoldButton("MoreGamesButton", tab, "menuMoreGames", 100f, -360f);
+		menu.parentalLinkButton = HoldButton("LinkButton", tab, "menuLink", 100f, -250f);
+		menu.moreGamesButton = HoldButton("MoreGamesButton", tab, "menuMoreGames", 100f, -300f);
 
 		menu.parentControlPopup = parental.tween;
 		menu.waitTimeSlider = parental.bar;
@@ -168,7 +155,7 @@ public static class GameUI
 
 	static void BuildLogo(GameObject parent)
 	{
-		GameObject go = SceneKit.Obj("MenuLogo", parent, new Vector3(0f, 300f, 0f));
+		GameObject go = SceneKit.Obj("MenuLogo", parent, new Vector3(0f, 190f, 0f));
 		UILogoSelector selector = go.AddComponent<UILogoSelector>();
 		selector.logos = new List<UIMenuLogo>();
 		GameObject logo = SceneKit.Obj("LogoEnglish", go);
@@ -182,19 +169,19 @@ public static class GameUI
 		GameObject go = SceneKit.Obj("PauseScreen", root);
 		UIPauseScreen pause = go.AddComponent<UIPauseScreen>();
 		pause.gameTouchMode = manager.uiGameTouchMode;
-		Label("PauseTitle", go, "pauseTitle", 0f, 250f);
-		Button("ResumeButton", go, go, "Resume", "pauseResume", 0f, 100f);
+		Label("PauseTitle", go, "pauseTitle", 0f, 180f);
+		Button("ResumeButton", go, go, "Resume", "pauseResume", 0f, 80f);
 		Button("PauseRestartButton", go, go, "Restart", "pauseRestart", 0f, 0f);
-		Button("PauseMissionsButton", go, go, "Missions", "pauseMissions", 0f, -100f);
-		Button("QuitButton", go, go, "QuitGame", "pauseQuit", 0f, -200f);
+		Button("PauseMissionsButton", go, go, "Missions", "pauseMissions", 0f, -80f);
+		Button("QuitButton", go, go, "QuitGame", "pauseQuit", 0f, -160f);
 
-		GameObject tab = SceneKit.Obj("PauseOptionsTab", go, new Vector3(-600f, 250f, 0f));
+		GameObject tab = SceneKit.Obj("PauseOptionsTab", go, new Vector3(-440f, 170f, 0f));
 		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
 		Label("PauseOptionsTabLabel", tab, "menuOptions", 0f, 0f);
-		pause.optionsTab = OptionsTab(tab, new Vector3(-600f, 250f, 0f), new Vector3(-380f, 250f, 0f));
-		pause.fxButton = Toggle("PauseSoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 120f);
-		pause.musicButton = Toggle("PauseMusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, 40f);
-		GameObject control = Button("PauseControlButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -40f);
+		pause.optionsTab = OptionsTab(tab, new Vector3(-440f, 170f, 0f), new Vector3(-300f, 170f, 0f));
+		pause.fxButton = Toggle("PauseSoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 0f);
+		pause.musicButton = Toggle("PauseMusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, -50f);
+		GameObject control = Button("PauseControlButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -100f);
 		pause.accelerometerButton = Sprite<UISprite>("PauseTiltIcon", control, "controlTilt", -60f, 0f);
 		pause.touchButton = Sprite<UISprite>("PauseTouchIcon", control, "controlTouch", 60f, 0f);
 		return pause;
@@ -204,9 +191,9 @@ public static class GameUI
 	{
 		GameObject go = SceneKit.Obj("HelpScreen", root);
 		UIHelpScreen help = go.AddComponent<UIHelpScreen>();
-		Label("HelpTitle", go, "helpTitle", 0f, 250f);
-		Label("HelpText", go, "helpText", 0f, 50f);
-		Button("HelpCloseButton", go, go, "Close", "helpClose", 0f, -250f);
+		Label("HelpTitle", go, "helpTitle", 0f, 180f);
+		Label("HelpText", go, "helpText", 0f, 40f);
+		Button("HelpCloseButton", go, go, "Close", "helpClose", 0f, -180f);
 		return help;
 	}
 
@@ -216,12 +203,11 @@ public static class GameUI
 		UIMissionScreen screen = go.AddComponent<UIMissionScreen>();
 		screen.background = SceneKit.Obj("MissionsBackground", go, new Vector3(0f, 0f, 10f));
 		Sprite<UISprite>("MissionsBackgroundSprite", screen.background, "missionsBackground", 0f, 0f);
-		Label("MissionsTitle", go, "missionsTitle", 0f, 300f);
+		Label("MissionsTitle", go, "missionsTitle", 0f, 210f);
 		GameObject rows = SceneKit.Obj("MissionRows", go);
-		screen.backButton = Button("MissionsBackButton", go, go, "Close", "missionsBack", -200f, -300f);
-		screen.continueButton = Button("MissionsContinueButton", go, go, "Close", "missionsContinue", 200f, -300f);
+		screen.backButton = Button("MissionsBackButton", go, go, "Close", "missionsBack", -150f, -210f);
+		screen.continueButton = Button("MissionsContinueButton", go, go, "Close", "missionsContinue", 150f, -210f);
 		UIMissionAnimation anim = new UIMissionAnimation();
-		anim.updateSeconds = 1;
 		anim.missionPrefab = BuildMissionRowPrefab();
 		anim.missionsParent = rows.transform;
 		screen.missionAnimation = anim;
@@ -234,12 +220,12 @@ public static class GameUI
 		GameObject go = SceneKit.Prefab("MissionRow");
 		TweenPosition tween = go.AddComponent<TweenPosition>();
 		tween.from = Vector3.zero;
-		tween.to = new Vector3(ScreenW, 0f, 0f);
+		tween.to = new Vector3(screenW, 0f, 0f);
 		tween.duration = 0.4f;
 		tween.enabled = false;
 		UIMission row = go.AddComponent<UIMission>();
 		FillMission(row, go, "Mission");
-		row.completed = Sprite<UISprite>("MissionDone", go, "missionCompleted", 300f, 0f);
+		row.completed = Sprite<UISprite>("MissionDone", go, "missionCompleted", 280f, 0f);
 		TweenAlpha alpha = row.completed.gameObject.AddComponent<TweenAlpha>();
 		alpha.from = 0f;
 		alpha.to = 1f;
@@ -250,11 +236,11 @@ public static class GameUI
 
 	static void FillMission(UIMission row, GameObject go, string prefix)
 	{
-		row.reward = Text(prefix + "Reward", go, -350f, 0f);
+		row.reward = Text(prefix + "Reward", go, -300f, 0f);
 		row.description = Text(prefix + "Description", go, 0f, 20f);
 		row.missionCounter = Text(prefix + "Counter", go, 0f, -20f);
 		row.icons = new List<MeshRenderer>();
-		GameObject icons = SceneKit.Obj(prefix + "Icons", go, new Vector3(-250f, 0f, 0f));
+		GameObject icons = SceneKit.Obj(prefix + "Icons", go, new Vector3(-220f, 0f, 0f));
 		foreach (string icon in missionIcons)
 		{
 			row.icons.Add(SceneKit.Obj(icon, icons).AddComponent<MeshRenderer>());
@@ -266,18 +252,18 @@ public static class GameUI
 		GameObject go = SceneKit.Obj("EquipScreen", root);
 		UIEquipScreen equip = go.AddComponent<UIEquipScreen>();
 		equip.time = 3f;
-		Label("EquipTitle", go, "equipTitle", 0f, 250f);
-		Label("EquipCoinsTitle", go, "equipCoins", -100f, 180f);
-		equip.totalCoins = Text("EquipCoinsLabel", go, 100f, 180f);
+		Label("EquipTitle", go, "equipTitle", 0f, 180f);
+		Label("EquipCoinsTitle", go, "equipCoins", -80f, 130f);
+		equip.totalCoins = Text("EquipCoinsLabel", go, 80f, 130f);
 		equip.earlyConsumableItemIds = new List<string> { "silverHive", "goldenHive" };
 		equip.lateConsumableItemIds = new List<string> { "extraChance" };
 		equip.earlyConsumableItemButtons = new List<UIConsumableItemButtom>
 		{
-			Consumable("EquipItem1", go, equip, -200f),
-			Consumable("EquipItem2", go, equip, 200f)
+			Consumable("EquipItem1", go, equip, -150f),
+			Consumable("EquipItem2", go, equip, 150f)
 		};
 		equip.lateConsumableItemButtons = new List<UIConsumableItemButtom> { Consumable("ExtraChanceButton", go, equip, 0f) };
-		Button("EquipCloseButton", go, go, "InstantClose", "equipClose", 0f, -250f);
+		Button("EquipCloseButton", go, go, "InstantClose", "equipClose", 0f, -180f);
 		return equip;
 	}
 
@@ -295,15 +281,15 @@ public static class GameUI
 		GameObject go = SceneKit.Obj("Hud", root);
 		UIHud hud = go.AddComponent<UIHud>();
 		hud.popupRetractTime = 2f;
-		hud.distanceLabel = new UILabel[] { Text("DistanceLabel", go, 350f, 330f) };
+		hud.distanceLabel = new UILabel[] { Text("DistanceLabel", go, 300f, 210f) };
 		hud.honeyCollected = new UILabelAnimation();
 		hud.honeyCollected.updateSeconds = 1;
-		hud.honeyCollected.labels = new UILabel[] { Text("HoneyLabel", go, -350f, 330f) };
-		hud.honeyParticle = SceneKit.Obj("HoneyParticle", go, new Vector3(-350f, 330f, 0f)).AddComponent<ParticleSystem>();
-		GameObject target = SceneKit.Obj("HoneyTarget", go, new Vector3(-400f, 330f, 0f));
+		hud.honeyCollected.labels = new UILabel[] { Text("HoneyLabel", go, -300f, 210f) };
+		hud.honeyParticle = SceneKit.Obj("HoneyParticle", go, new Vector3(-300f, 210f, 0f)).AddComponent<ParticleSystem>();
+		GameObject target = SceneKit.Obj("HoneyTarget", go, new Vector3(-340f, 210f, 0f));
 		SceneKit.Anim(target, "honeyTarget", 0.3f);
 		hud.targetPosition = target.transform;
-		hud.honeySlider = SceneKit.Obj("HoneyBar", go, new Vector3(-350f, 280f, 0f)).AddComponent<UISlider>();
+		hud.honeySlider = SceneKit.Obj("HoneyBar", go, new Vector3(-300f, 170f, 0f)).AddComponent<UISlider>();
 		hud.honeyBackground = Sprite<UISprite>("HoneyBarBackground", hud.honeySlider.gameObject, "honeyBar", 0f, 0f);
 		TweenColor warn = hud.honeyBackground.gameObject.AddComponent<TweenColor>();
 		warn.from = Color.white;
@@ -318,21 +304,20 @@ public static class GameUI
 			hud.hearts.Add(Heart("Heart" + (i + 1), go, -100f + i * 100f));
 		}
 
-		GameObject collectible = SceneKit.Obj("CollectiblePopup", go, new Vector3(0f, 500f, 0f));
-		hud.collectiblePopup = Slide(collectible, new Vector3(0f, 500f, 0f), new Vector3(0f, 250f, 0f));
+		GameObject collectible = SceneKit.Obj("CollectiblePopup", go, new Vector3(0f, 400f, 0f));
+		hud.collectiblePopup = Slide(collectible, new Vector3(0f, 400f, 0f), new Vector3(0f, 150f, 0f));
 		hud.collectibleLabel = Text("CollectiblePopupLabel", collectible, 0f, 0f);
 		hud.collectibleKeys = CollectibleKeys();
 		hud.collectibleIcons = CollectibleIcons("HudCollectible", collectible);
 
-		GameObject mission = SceneKit.Obj("MissionPopup", go, new Vector3(0f, -500f, 0f));
-		hud.missionPopup = Slide(mission, new Vector3(0f, -500f, 0f), new Vector3(0f, -250f, 0f));
+		GameObject mission = SceneKit.Obj("MissionPopup", go, new Vector3(0f, -400f, 0f));
+		hud.missionPopup = Slide(mission, new Vector3(0f, -400f, 0f), new Vector3(0f, -150f, 0f));
 		hud.missionCompleted = mission.AddComponent<UIMission>();
-		Label("MissionPopupTitle", mission, "hudMissionCompleted", 0f, 60f);
 		FillMission(hud.missionCompleted, mission, "MissionPopup");
-		hud.missionCompleted.completed = Sprite<UISprite>("MissionPopupDone", mission, "missionCompleted", 300f, 0f);
+		hud.missionCompleted.completed = Sprite<UISprite>("MissionPopupDone", mission, "missionCompleted", 280f, 0f);
 
-		Button("PauseButton", go, go, "Pause", "hudPause", 450f, 250f);
-		Button("HelpButton", go, go, "HelpClicked", "hudHelp", 450f, 150f);
+		Button("PauseButton", go, go, "Pause", "hudPause", 350f, 150f);
+		Button("HelpButton", go, go, "HelpClicked", "hudHelp", 350f, 80f);
 
 		// Outside the HUD, so opening the HUD does not show it; UIHud.Open shows it on the first race.
 		GameObject tutorial = SceneKit.Obj("HudTutorial", root, new Vector3(0f, 0f, -5f));
@@ -347,7 +332,7 @@ public static class GameUI
 
 	static UIHudHeart Heart(string name, GameObject parent, float x)
 	{
-		GameObject go = SceneKit.Obj(name, parent, new Vector3(x, 250f, 0f));
+		GameObject go = SceneKit.Obj(name, parent, new Vector3(x, 170f, 0f));
 		UIHudHeart heart = go.AddComponent<UIHudHeart>();
 		heart.heartOn = Sprite<UISprite>(name + "On", go, "heartOn", 0f, 0f);
 		heart.heartOff = Sprite<UISprite>(name + "Off", go, "heartOff", 0f, 0f);
@@ -363,16 +348,15 @@ public static class GameUI
 		UIResultScreen result = go.AddComponent<UIResultScreen>();
 		result.willyBackground = SceneKit.Obj("WillyBackground", go, new Vector3(0f, 0f, 10f));
 		Sprite<UISprite>("WillyBackgroundSprite", result.willyBackground, "willyBackground", 0f, 0f);
-		Label("ResultTitle", go, "resultsTitle", 0f, 320f);
-		Label("ResultDistanceTitle", go, "resultsDistance", -200f, 230f);
-		Label("ResultBestTitle", go, "resultsBest", -200f, 160f);
-		Label("ResultCoinsTitle", go, "resultsCoins", -200f, 90f);
+		Label("ResultTitle", go, "resultsTitle", 0f, 220f);
+		Label("ResultDistanceTitle", go, "resultsDistance", -150f, 160f);
+		Label("ResultBestTitle", go, "resultsBest", -150f, 110f);
+		Label("ResultCoinsTitle", go, "resultsCoins", -150f, 60f);
 		result.distance = new UILabelAnimation();
 		result.distance.updateSeconds = 2;
-		result.distance.labels = new UILabel[] { Text("ResultDistanceLabel", go, 100f, 230f) };
+		result.distance.labels = new UILabel[] { Text("ResultDistanceLabel", go, 100f, 160f) };
 		result.bestDistance = new UINewRecordAnimation();
-		result.bestDistance.updateSeconds = 1;
-		result.bestDistance.labels = new UILabel[] { Text("ResultBestLabel", go, 100f, 160f) };
+		result.bestDistance.labels = new UILabel[] { Text("ResultBestLabel", go, 100f, 110f) };
 		TweenScale record = result.bestDistance.labels[0].gameObject.AddComponent<TweenScale>();
 		record.from = new Vector3(2f, 2f, 1f);
 		record.to = Vector3.one;
@@ -381,16 +365,15 @@ public static class GameUI
 		result.bestDistance.tweenTarget = record.transform;
 		result.totalCoins = new UILabelAnimation();
 		result.totalCoins.updateSeconds = 2;
-		result.totalCoins.labels = new UILabel[] { Text("ResultCoinsLabel", go, 100f, 90f) };
+		result.totalCoins.labels = new UILabel[] { Text("ResultCoinsLabel", go, 100f, 60f) };
 
-		GameObject found = SceneKit.Obj("ResultCollectible", go, new Vector3(0f, -30f, 0f));
+		GameObject found = SceneKit.Obj("ResultCollectible", go, new Vector3(0f, -20f, 0f));
 		TweenScale pop = found.AddComponent<TweenScale>();
 		pop.from = new Vector3(0.1f, 0.1f, 1f);
 		pop.to = Vector3.one;
 		pop.duration = 0.4f;
 		pop.enabled = false;
 		result.collectible = new UICollectibleAnimation();
-		result.collectible.updateSeconds = 1;
 		result.collectible.title = Text("ResultCollectibleTitle", found, 0f, 30f);
 		result.collectible.desc = Text("ResultCollectibleDesc", found, 0f, -10f);
 		result.collectible.notCollected = Text("ResultNotCollected", found, 0f, -50f);
@@ -398,15 +381,15 @@ public static class GameUI
 		result.collectible.collectibleKeys = CollectibleKeys();
 		result.collectible.collectibleIcons = CollectibleIcons("ResultCollectible", found);
 
-		result.skipButtons = new List<GameObject> { Button("ResultSkipButton", go, go, "Skip", "resultsSkip", 0f, -300f) };
-		result.parentalButtonFacebook = HoldButton("FacebookButton", go, "resultsFacebook", 350f, 100f);
-		result.parentalButtonTwitter = HoldButton("TwitterButton", go, "resultsTwitter", 350f, 0f);
-		result.parentalButtonLeaderboard = HoldButton("RankButton", go, "resultsRank", 350f, -100f);
+		result.skipButtons = new List<GameObject> { Button("ResultSkipButton", go, go, "Skip", "resultsSkip", 0f, -200f) };
+		result.parentalButtonFacebook = HoldButton("FacebookButton", go, "resultsFacebook", 300f, 60f);
+		result.parentalButtonTwitter = HoldButton("TwitterButton", go, "resultsTwitter", 300f, 0f);
+		result.parentalButtonLeaderboard = HoldButton("RankButton", go, "resultsRank", 300f, -60f);
 		result.buttons = new List<GameObject>
 		{
-			Button("ResultRestartButton", go, go, "Restart", "resultsRestart", -300f, -200f),
-			Button("ResultMenuButton", go, go, "Quit", "resultsMenu", -100f, -200f),
-			Button("ResultUpgradesButton", go, go, "Upgrades", "resultsUpgrades", 100f, -200f),
+			Button("ResultRestartButton", go, go, "Restart", "resultsRestart", -250f, -150f),
+			Button("ResultMenuButton", go, go, "Quit", "resultsMenu", -80f, -150f),
+			Button("ResultUpgradesButton", go, go, "Upgrades", "resultsUpgrades", 90f, -150f),
 			result.parentalButtonFacebook.gameObject,
 			result.parentalButtonTwitter.gameObject,
 			result.parentalButtonLeaderboard.gameObject
@@ -436,7 +419,7 @@ public static class GameUI
 		};
 		result.persistentRose = new List<GameObject> { Hidden(Sprite<UISprite>("RoseTipIcon", tip, "rose", -300f, 50f).gameObject) };
 		result.reminder = new List<GameObject> { Hidden(Label("ReminderTipText", tip, "tipReminder", 0f, 0f).gameObject) };
-		Button("TipCloseButton", tip, screen, "CloseTutorialWindow", "tipClose", 0f, -200f);
+		Button("TipCloseButton", tip, screen, "CloseTutorialWindow", "tipClose", 0f, -180f);
 		tip.SetActive(false);
 	}
 
@@ -460,7 +443,7 @@ public static class GameUI
 			fade.callWhenFinished = "OnAnimationEnd";
 			fade.enabled = false;
 			page.AddComponent<UIStoryLabel>().Page = texture;
-			Label(name + "Text" + (i + 1), page, keys[i], 0f, -250f).alpha = 0f;
+			Label(name + "Text" + (i + 1), page, keys[i], 0f, -180f).alpha = 0f;
 			ChangeImageAnimation change = page.AddComponent<ChangeImageAnimation>();
 			change.enabled = false;
 			story.storyPage[i] = change;
@@ -474,10 +457,10 @@ public static class GameUI
 		GameObject go = SceneKit.Obj("ControlModePopup", root, new Vector3(0f, 0f, -5f));
 		UIControlModePopUp popup = go.AddComponent<UIControlModePopUp>();
 		popup.uiGameTouchMode = manager.uiGameTouchMode;
-		Label("ControlModeTitle", go, "controlTitle", 0f, 200f);
+		Label("ControlModeTitle", go, "controlTitle", 0f, 150f);
 		Button("TiltModeButton", go, go, "AccelerometerMode", "controlTiltMode", -200f, 0f);
 		Button("TouchModeButton", go, go, "TouchMode", "controlTouchMode", 200f, 0f);
-		GameObject dontAsk = Button("DontAskButton", go, go, "CanShowControlSelection", "controlDontAsk", 0f, -200f);
+		GameObject dontAsk = Button("DontAskButton", go, go, "CanShowControlSelection", "controlDontAsk", 0f, -150f);
 		popup.checkedSprite = Sprite<UISprite>("DontAskCheck", dontAsk, "checkmark", -150f, 0f);
 		popup.checkedSprite.enabled = false;
 		go.SetActive(false);
@@ -494,15 +477,15 @@ public static class GameUI
 		Button("PopupOkButton", go, go, "ButtonClicked", "popupOk", 0f, -150f);
 	}
 
-	// Found collectibles in the menu garden; CollectiblesManager shows those up to the saved index when the menu opens.
+	// Found collectibles as flowers in the menu garden, in front of the menu camera beside the bee; CollectiblesManager shows those up to the saved index when the menu opens.
 	static List<GameObject> BuildMenuCollectibles()
 	{
-		GameObject go = SceneKit.Obj("MenuCollectibles", root, new Vector3(0f, -50f, 20f));
+		GameObject go = SceneKit.Obj("MenuGarden", null, new Vector3(0f, 0.3f, 1.5f));
 		List<GameObject> list = new List<GameObject>();
 		for (int i = 0; i < collectibleCount; i++)
 		{
-			GameObject c = SceneKit.Obj("MenuCollectible" + (i + 1), go, new Vector3(-400f + i * 100f, 0f, 0f));
-			Sprite<UISprite>("MenuCollectible" + (i + 1) + "Sprite", c, "collectible" + (i + 1), 0f, 0f);
+			GameObject c = SceneKit.Obj("MenuFlower" + (i + 1), go, new Vector3(-2.8f + i * 0.8f, 0f, 0f));
+			c.AddComponent<MeshRenderer>().sharedMaterial = new Material("Collectible" + (i + 1));
 			c.SetActive(false);
 			list.Add(c);
 		}
@@ -521,7 +504,7 @@ public static class GameUI
 	static UILabel Label(string name, GameObject parent, string key, float x, float y)
 	{
 		UILabel label = Text(name, parent, x, y);
-		label.text = key;
+		label.text = Localization.Localize(key);
 		label.gameObject.AddComponent<UILocalize>().key = key;
 		return label;
 	}
@@ -617,24 +600,4 @@ public static class GameUI
 	}
 
 	#endregion
-
-	static T Find<T>() where T : Component
-	{
-		List<T> all = FindAll<T>();
-		return all.Count > 0 ? all[0] : null;
-	}
-
-	static List<T> FindAll<T>() where T : Component
-	{
-		List<T> found = new List<T>();
-		foreach (GameObject go in Engine.SceneObjects())
-		{
-			T c = go.GetComponent<T>();
-			if (c != null)
-			{
-				found.Add(c);
-			}
-		}
-		return found;
-	}
 }

@@ -22,7 +22,6 @@ public static class GameWorld
 	public static Animation MenuWilly;
 	public static ConsumablesManager ConsumablesManager;
 	public static CollectiblesManager CollectiblesManager;
-	public static CollectableManager CollectableManager;
 	public static MissionManager MissionManager;
 	public static WorldsManager WorldsManager;
 	public static BlockManager BlockManager;
@@ -69,7 +68,7 @@ public static class GameWorld
 		CollectiblesManager.distances = new List<int> { 150, 200, 250, 300, 350, 400, 450, 500 };
 		CollectiblesManager.menuCollectibles = new List<GameObject>();
 		ConsumablesManager = SceneKit.Add<ConsumablesManager>(SceneKit.Obj("ConsumablesManager", null));
-		CollectableManager = BuildCollectables();
+		BuildCollectables();
 		MissionManager = BuildMissions();
 
 		GameManager.player = Player;
@@ -380,6 +379,7 @@ public static class GameWorld
 	static GameObject Effect(string name, GameObject parent)
 	{
 		GameObject go = SceneKit.Obj(name, parent, new Vector3(0f, 0f, 10f));
+		Renderer(go, name);
 		go.SetActive(false);
 		return go;
 	}
@@ -624,7 +624,7 @@ public static class GameWorld
 		"A hive keeps itself at about 35 degrees."
 	};
 
-	static CollectableManager BuildCollectables()
+	static void BuildCollectables()
 	{
 		GameObject go = SceneKit.Obj("CollectableManager", null);
 		CollectableManager manager = SceneKit.Add<CollectableManager>(go);
@@ -640,7 +640,6 @@ public static class GameWorld
 			AddCollectable<SoundtrackCollectable>(soundtracks, "soundtrack" + i, 200 * i).soundtrack = i == 1 ? "music_intro" : "music_loop";
 			AddCollectable<WallpaperCollectable>(wallpapers, "wallpaper" + i, 250 * i).wallpaper = "wallpaper" + i;
 		}
-		return manager;
 	}
 
 	// Title and description keys: id + "Title", id + "Desc" (with "#value" for the goal score).

@@ -61,6 +61,10 @@ public static class HostApp
 				{
 					return "no active object named '" + rest + "'";
 				}
+				if (InputBlocked())
+				{
+					return Blocked;
+				}
 				UICamera.Click(go);
 				Engine.Step(Step);
 				return "";
@@ -76,6 +80,10 @@ public static class HostApp
 				if (go == null)
 				{
 					return "no active object named '" + name + "'";
+				}
+				if (InputBlocked())
+				{
+					return Blocked;
 				}
 				UICamera.Press(go);
 				Engine.Run(seconds, Step);
@@ -141,6 +149,22 @@ public static class HostApp
 		}
 	}
 
+	const string Blocked = "input is blocked now (the UI camera takes no touches)";
+
+	// UICamera drops all input while an enabled one has useTouch off.
+	static bool InputBlocked()
+	{
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			UICamera cam = go.activeInHierarchy ? go.GetComponent<UICamera>() : null;
+			if (cam != null && cam.enabled && !cam.useTouch)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
 	static bool TryNumber(string text, out float value)
 	{
 		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) && value >= -1000f && value <= 100000f;
@@ -165,6 +189,10 @@ public static class HostApp
 		if (touch == null)
 		{
 			return "no active touch area (UIGameTouchMode)";
+		}
+		if (InputBlocked())
+		{
+			return Blocked;
 		}
 		Vector3 point = new Vector3(Screen.width * (right ? 0.75f : 0.25f), Screen.height * 0.5f, 0f);
 		RaycastHit hit;

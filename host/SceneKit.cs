@@ -40,12 +40,6 @@ public static class SceneKit
 		return parent == null ? Engine.NewPrefab(name) : Obj(name, parent);
 	}
 
-	// A blank placeholder clip.
-	public static AudioClip Clip(string name, float length)
-	{
-		return new AudioClip(name, length);
-	}
-
 	// An Animation with placeholder clips of the given names and lengths (pairs: name, length).
 	public static Animation Anim(GameObject go, params object[] clips)
 	{

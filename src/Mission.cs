@@ -77,6 +77,8 @@ public class Mission : MonoBehaviour
 
 	protected virtual void Awake()
 	{
+		// Missions swapped in after a run are not passed through Init by MissionManager.
+		Init();
 	}
 
 	protected virtual void OnDisable()
