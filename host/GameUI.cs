@@ -391,8 +391,7 @@ public static class GameUI
 			Button("ResultMenuButton", go, go, "Quit", "resultsMenu", -80f, -150f),
 			Button("ResultUpgradesButton", go, go, "Upgrades", "resultsUpgrades", 90f, -150f),
 			result.parentalButtonFacebook.gameObject,
-			result.parentalButtonTwitter.gameObject,
-			result.parentalButtonLeaderboard.gameObject
+			result.parentalButtonTwitter.gameObject
 		};
 		result.parentControlPopup = parental.tween;
 		result.waitTimeSlider = parental.bar;

@@ -223,10 +223,15 @@ public static class HostApp
 		foreach (GameObject go in objects)
 		{
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+			if (label != null && label.enabled && label.alpha > 0f && !string.IsNullOrEmpty(label.text))
 			{
 				text.Append("\n  ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " / "));
 			}
+		}
+		List<string> sprites = objects.Select(go => go.GetComponent<UISprite>()).Where(s => s != null && s.enabled && s.alpha > 0f).Select(s => s.name).ToList();
+		if (sprites.Count > 0)
+		{
+			text.Append("\nsprites: ").Append(string.Join(", ", sprites));
 		}
 		List<string> sounds = objects.Select(go => go.GetComponent<AudioSource>()).Where(a => a != null && a.isPlaying && a.clip != null && a.volume > 0f)
 			.Select(a => a.clip.name).ToList();

@@ -144,7 +144,7 @@ public class UIResultScreen : UIScreen
 	{
 		foreach(GameObject go in buttons)
 		{
-			// The leaderboard button is skipped here, so it stays hidden as Open left it.
+			// The leaderboard button is skipped here, so it keeps the state Open left it.
 			if(go == parentalButtonLeaderboard.gameObject)
 			{
 				continue;
@@ -178,8 +178,6 @@ public class UIResultScreen : UIScreen
 		{
 			willyBackground.active = false;	
 		}
-		
-		parentalButtonLeaderboard.gameObject.SetActive(false);
 		
 		// When the screen is reopened after the animations finished, the final state is shown at
 		// once. The coins label reads the current wallet instead of replaying.
