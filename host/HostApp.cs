@@ -208,6 +208,23 @@ public static class HostApp
 		return "";
 	}
 
+	// Widgets shrunk away or moved outside the UI camera's view (closed tabs and popups) are not seen.
+	static bool OnScreen(GameObject go, Camera uiCamera)
+	{
+		Vector3 scale = go.transform.lossyScale;
+		if (scale.x < 0.1f || scale.y < 0.1f)
+		{
+			return false;
+		}
+		if (uiCamera == null)
+		{
+			return true;
+		}
+		Vector3 d = go.transform.position - uiCamera.transform.position;
+		float h = uiCamera.orthographicSize;
+		return Mathf.Abs(d.x) <= h * Screen.width / Screen.height && Mathf.Abs(d.y) <= h;
+	}
+
 	/// <summary>
 	/// What the screen shows: open screens and popups, visible labels, and the world ahead of the
 	/// main camera (nearest first).
@@ -219,16 +236,17 @@ public static class HostApp
 		List<string> screens = objects.Where(go => go.GetComponent<UIScreen>() != null || go.GetComponent<UIPopUp>() != null
 			|| go.GetComponent<UIPopup>() != null || go.GetComponent<UISplashScreen>() != null).Select(go => go.name).ToList();
 		text.Append("screens: ").Append(screens.Count > 0 ? string.Join(", ", screens) : "(none)");
+		Camera uiCamera = objects.Where(go => go.GetComponent<UICamera>() != null).Select(go => go.GetComponent<Camera>()).FirstOrDefault();
 		text.Append("\nlabels:");
 		foreach (GameObject go in objects)
 		{
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null && label.enabled && label.alpha > 0f && !string.IsNullOrEmpty(label.text))
+			if (label != null && label.enabled && label.alpha > 0f && OnScreen(go, uiCamera) && !string.IsNullOrEmpty(label.text))
 			{
 				text.Append("\n  ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " / "));
 			}
 		}
-		List<string> sprites = objects.Select(go => go.GetComponent<UISprite>()).Where(s => s != null && s.enabled && s.alpha > 0f).Select(s => s.name).ToList();
+		List<string> sprites = objects.Select(go => go.GetComponent<UISprite>()).Where(s => s != null && s.enabled && s.alpha > 0f && OnScreen(s.gameObject, uiCamera)).Select(s => s.name).ToList();
 		if (sprites.Count > 0)
 		{
 			text.Append("\nsprites: ").Append(string.Join(", ", sprites));

@@ -50,9 +50,11 @@ public class UIStoreEquippableItem : UIStoreItem {
 		if(!eItem)
 			return;
 		if(eItem.Purchased) {
-			equipButton.SetActiveRecursively(true);
+			MakeUnbuyable();
 		}
-		Equip(eItem.Equipped);
+		else {
+			equipButton.SetActiveRecursively(false);
+		}
 	}
 	
 	//******************************

@@ -144,7 +144,7 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		internal Vector3 lossyScale
+		public Vector3 lossyScale
 		{
 			get { return (object)parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue); }
 		}

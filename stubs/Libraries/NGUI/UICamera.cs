@@ -33,9 +33,10 @@ public class UICamera : MonoBehaviour
 		return go != null && go.activeInHierarchy;
 	}
 
+	// A touch only lands on an object whose collider is on.
 	public static void Press(GameObject go)
 	{
-		if (!Accepts(go))
+		if (!Accepts(go) || (go.collider != null && !go.collider.enabled))
 		{
 			return;
 		}
@@ -51,6 +52,10 @@ public class UICamera : MonoBehaviour
 			return;
 		}
 		bool click = mPressed == go;
+		if (!click)
+		{
+			return;
+		}
 		mPressed = null;
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		if (click && go.activeInHierarchy)

@@ -1,7 +1,8 @@
 // Stand-in for NGUI 2.x UILabel: a widget showing a text.
+using UnityEngine;
 public class UILabel : UIWidget
 {
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	public string text
 	{
