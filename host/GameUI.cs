@@ -107,11 +107,12 @@ public static class GameUI
 		p.tween.eventReceiver = root;
 		p.tween.callWhenFinished = "FinishTweenParetalPopUp";
 		p.tween.enabled = false;
-		go.transform.localScale = p.tween.from;
 		UILabel label = Label("ParentalText", go, "parentalPopupDescBlocked", 0f, 40f);
 		p.label = label.GetComponent<UILocalize>();
 		p.bar = Sprite<UIFilledSprite>("ParentalWaitBar", go, "waitBar", 0f, -40f);
 		p.bar.fillAmount = 0f;
+		// Shrunk after its children are added, since parenting keeps their world scale.
+		go.transform.localScale = p.tween.from;
 		go.SetActive(false);
 		return p;
 	}
@@ -387,9 +388,9 @@ public static class GameUI
 		result.parentalButtonLeaderboard = HoldButton("RankButton", go, "resultsRank", 300f, -60f);
 		result.buttons = new List<GameObject>
 		{
-			Button("ResultRestartButton", go, go, "Restart", "resultsRestart", -250f, -150f),
-			Button("ResultMenuButton", go, go, "Quit", "resultsMenu", -80f, -150f),
-			Button("ResultUpgradesButton", go, go, "Upgrades", "resultsUpgrades", 90f, -150f),
+			LeaveButton("ResultRestartButton", go, "Restart", "resultsRestart", -250f),
+			LeaveButton("ResultMenuButton", go, "Quit", "resultsMenu", -80f),
+			LeaveButton("ResultUpgradesButton", go, "Upgrades", "resultsUpgrades", 90f),
 			result.parentalButtonFacebook.gameObject,
 			result.parentalButtonTwitter.gameObject
 		};
@@ -398,6 +399,16 @@ public static class GameUI
 		result.parentControlLabel = parental.label;
 		BuildResultTip(result, go);
 		return result;
+	}
+
+	// A results button that leaves the screen; it first closes the tip window, which sits outside the screen.
+	static GameObject LeaveButton(string name, GameObject screen, string functionName, string key, float x)
+	{
+		GameObject go = Button(name, screen, screen, "CloseTutorialWindow", key, x, -150f);
+		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+		message.target = screen;
+		message.functionName = functionName;
+		return go;
 	}
 
 	// The tip window after the results; outside the screen so opening the results does not show it.

@@ -98,10 +98,11 @@ public static class GameUIStore
 		store.parentControlPopup.from = new Vector3(0.01f, 0.01f, 1f);
 		store.parentControlPopup.duration = 0.2f;
 		store.parentControlPopup.enabled = false;
-		parental.transform.localScale = store.parentControlPopup.from;
 		store.parentControlLabel = Text("StoreParentalText", parental, 0f, 40f).gameObject.AddComponent<UILocalize>();
 		store.waitTimeSlider = Sprite<UIFilledSprite>("StoreParentalBar", parental, "waitBar", 0f, -40f);
 		store.waitTimeSlider.fillAmount = 0f;
+		// Shrunk after its children are added, since parenting keeps their world scale.
+		parental.transform.localScale = store.parentControlPopup.from;
 		return store;
 	}
 

@@ -80,8 +80,6 @@ public static class GameWorld
 		GameManager.collectiblesManager = CollectiblesManager;
 
 		BuildCamera();
-		MenuBee = BuildMenuBee("MenuBeeMaya", -0.6f);
-		MenuWilly = BuildMenuBee("MenuBeeWilly", 0.6f);
 		SceneKit.Add<SoundEventConnector>(SceneKit.Obj("SoundEventConnector", null));
 
 		SceneKit.Add<Advertisement>(SceneKit.Obj("Advertisement", null));
@@ -275,9 +273,11 @@ public static class GameWorld
 		ai.silverHiveDistance = 250;
 		ai.goldenHiveDistance = 500;
 
+		// The menu's Maya and Willy are the player's own looks; the menu keeps the selected one on.
 		GameObject mesh = SceneKit.Obj("Mesh", go);
-		MeshRenderer bee = Renderer(SceneKit.Obj("Bee", mesh), "BeeBody");
-		Player.materials.Add(bee.sharedMaterial);
+		MenuBee = BuildMenuBee("MenuBeeMaya", mesh);
+		MenuWilly = BuildMenuBee("MenuBeeWilly", mesh);
+		MenuWilly.gameObject.SetActive(false);
 		GameObject shadow = SceneKit.Obj("Shadow", go, new Vector3(0f, -0.9f, 0f));
 		Renderer(shadow, "BeeShadow");
 		PlayerInclination inclination = SceneKit.Add<PlayerInclination>(go);
@@ -317,10 +317,10 @@ public static class GameWorld
 		return s;
 	}
 
-	static Animation BuildMenuBee(string name, float x)
+	static Animation BuildMenuBee(string name, GameObject mesh)
 	{
-		GameObject go = SceneKit.Obj(name, null, new Vector3(x, 1.4f, -2f));
-		Renderer(go, name);
+		GameObject go = SceneKit.Obj(name, mesh);
+		Player.materials.Add(Renderer(go, name).sharedMaterial);
 		return SceneKit.Anim(go, "idle", 2f, "sprint", 1f, "interact", 1.2f, "evade_screen", 0.8f, "enter_screen", 0.8f);
 	}
 

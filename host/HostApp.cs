@@ -251,6 +251,12 @@ public static class HostApp
 		{
 			text.Append("\nsprites: ").Append(string.Join(", ", sprites));
 		}
+		List<string> bars = objects.Where(go => OnScreen(go, uiCamera)).Select(go => go.GetComponent<UISlider>() != null ? go.name + "=" + go.GetComponent<UISlider>().sliderValue.ToString("0.00", CultureInfo.InvariantCulture)
+			: go.GetComponent<UIFilledSprite>() != null ? go.name + "=" + go.GetComponent<UIFilledSprite>().fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : null).Where(b => b != null).ToList();
+		if (bars.Count > 0)
+		{
+			text.Append("\nbars: ").Append(string.Join(", ", bars));
+		}
 		List<string> sounds = objects.Select(go => go.GetComponent<AudioSource>()).Where(a => a != null && a.isPlaying && a.clip != null && a.volume > 0f)
 			.Select(a => a.clip.name).ToList();
 		if (sounds.Count > 0)

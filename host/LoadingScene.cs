@@ -22,10 +22,13 @@ public static class LoadingScene
 			screen.tween.from = new Color(1f, 1f, 1f, 0f);
 			screen.tween.to = Color.white;
 			screen.tween.enabled = false;
+			// Hidden until the manager shows it, so nothing is on screen before the first frame.
+			splash.SetActive(false);
 			manager.splashScreens[i] = screen;
 		}
 		manager.loadingScreen = SceneKit.Obj("LoadingScreen", root);
 		SceneKit.Child<UITexture>("LoadingBackground", manager.loadingScreen);
 		SceneKit.Child<UILabel>("LoadingLabel", manager.loadingScreen).text = "Loading...";
+		manager.loadingScreen.SetActive(false);
 	}
 }

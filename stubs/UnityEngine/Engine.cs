@@ -35,6 +35,7 @@ namespace UnityEngine
 		private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		private static readonly List<Object> pendingDestroy = new List<Object>();
 		private static string pendingScene;
+		private static bool pendingShown;
 		private static AsyncOperation pendingOperation;
 		private static TextWriter log = Console.Out;
 
@@ -178,12 +179,18 @@ namespace UnityEngine
 			}
 			pendingDestroy.Clear();
 			Purge();
-			if (pendingScene != null)
+			// An async load lets the frame that asked for it be seen, and loads at the end of the next one.
+			if (pendingScene != null && !pendingShown)
+			{
+				pendingShown = true;
+			}
+			else if (pendingScene != null)
 			{
 				string scene = pendingScene;
 				AsyncOperation op = pendingOperation;
 				pendingScene = null;
 				LoadScene(scene);
+				RunStarts();
 				op.isDone = true;
 			}
 			Input.EndFrame();
@@ -250,6 +257,7 @@ namespace UnityEngine
 		internal static AsyncOperation LoadLater(string name)
 		{
 			pendingScene = name;
+			pendingShown = false;
 			pendingOperation = new AsyncOperation();
 			return pendingOperation;
 		}
