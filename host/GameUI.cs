@@ -134,19 +134,19 @@ public static class GameUI
 		menu.storyEndButton = Button("StoryEndButton", go, root, "ShowStoryEnd", "menuStoryEnd", -300f, -60f);
 		Button("BeeButton", go, go, "BeeMenuClicked", "menuBee", 0f, 60f);
 
-		GameObject tab = SceneKit.Obj("OptionsTab", go, new Vector3(-440f, 170f, 0f));
+		GameObject tab = SceneKit.Obj("OptionsTab", go, new Vector3(-370f, 170f, 0f));
 		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
 		Label("OptionsTabLabel", tab, "menuOptions", 0f, 0f);
-		menu.optionsTab = OptionsTab(tab, new Vector3(-440f, 170f, 0f), new Vector3(-300f, 170f, 0f));
-		menu.fxButton = Toggle("SoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 0f);
-		menu.musicButton = Toggle("MusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, -50f);
-		GameObject control = Button("ControlModeButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -100f);
+		menu.optionsTab = OptionsTab(tab, new Vector3(-370f, 170f, 0f), new Vector3(-150f, 170f, 0f));
+		menu.fxButton = Toggle("SoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", -150f, 0f);
+		menu.musicButton = Toggle("MusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", -150f, -50f);
+		GameObject control = Button("ControlModeButton", tab, go, "SwitchGameControlMode", "optionControl", -150f, -100f);
 		menu.accelerometerButton = Sprite<UISprite>("TiltIcon", control, "controlTilt", -60f, 0f);
 		menu.touchButton = Sprite<UISprite>("TouchIcon", control, "controlTouch", 60f, 0f);
-		menu.playerButton = Toggle("PlayerButton", tab, go, "TogglePlayer", "optionPlayer", "optionPlayer", 100f, -150f);
-		menu.easyModeButton = Toggle("EasyModeButton", tab, go, "ToggleEasyMode", "optionEasyOn", "optionEasyOff", 100f, -200f);
-		menu.parentalLinkButton = HoldButton("LinkButton", tab, "menuLink", 100f, -250f);
-		menu.moreGamesButton = HoldButton("MoreGamesButton", tab, "menuMoreGames", 100f, -300f);
+		menu.playerButton = Toggle("PlayerButton", tab, go, "TogglePlayer", "optionPlayer", "optionPlayer", -150f, -150f);
+		menu.easyModeButton = Toggle("EasyModeButton", tab, go, "ToggleEasyMode", "optionEasyOn", "optionEasyOff", -150f, -200f);
+		menu.parentalLinkButton = HoldButton("LinkButton", tab, "menuLink", -150f, -250f);
+		menu.moreGamesButton = HoldButton("MoreGamesButton", tab, "menuMoreGames", -150f, -300f);
 
 		menu.parentControlPopup = parental.tween;
 		menu.waitTimeSlider = parental.bar;
@@ -176,13 +176,13 @@ public static class GameUI
 		Button("PauseMissionsButton", go, go, "Missions", "pauseMissions", 0f, -80f);
 		Button("QuitButton", go, go, "QuitGame", "pauseQuit", 0f, -160f);
 
-		GameObject tab = SceneKit.Obj("PauseOptionsTab", go, new Vector3(-440f, 170f, 0f));
+		GameObject tab = SceneKit.Obj("PauseOptionsTab", go, new Vector3(-370f, 170f, 0f));
 		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
 		Label("PauseOptionsTabLabel", tab, "menuOptions", 0f, 0f);
-		pause.optionsTab = OptionsTab(tab, new Vector3(-440f, 170f, 0f), new Vector3(-300f, 170f, 0f));
-		pause.fxButton = Toggle("PauseSoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", 100f, 0f);
-		pause.musicButton = Toggle("PauseMusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", 100f, -50f);
-		GameObject control = Button("PauseControlButton", tab, go, "SwitchGameControlMode", "optionControl", 100f, -100f);
+		pause.optionsTab = OptionsTab(tab, new Vector3(-370f, 170f, 0f), new Vector3(-150f, 170f, 0f));
+		pause.fxButton = Toggle("PauseSoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", -150f, 0f);
+		pause.musicButton = Toggle("PauseMusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", -150f, -50f);
+		GameObject control = Button("PauseControlButton", tab, go, "SwitchGameControlMode", "optionControl", -150f, -100f);
 		pause.accelerometerButton = Sprite<UISprite>("PauseTiltIcon", control, "controlTilt", -60f, 0f);
 		pause.touchButton = Sprite<UISprite>("PauseTouchIcon", control, "controlTouch", 60f, 0f);
 		return pause;

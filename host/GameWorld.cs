@@ -53,6 +53,8 @@ public static class GameWorld
 		BuildInventory();
 		SceneKit.Add<InAppPurchase>(SceneKit.Obj("InAppPurchase", null));
 		SceneKit.Add<GameCycle>(SceneKit.Obj("GameCycle", null));
+		// Before GameManager, so MissionManager picks the active missions first on OnMenuCalled.
+		MissionManager = BuildMissions();
 		GameManager = SceneKit.Add<GameManager>(SceneKit.Obj("GameManager", null));
 		GameManager.controlMode = GameControlMode.AccelerometerMode;
 		GameManager.invincibleTimeOnHitWorldPortal = 3f;
@@ -69,7 +71,6 @@ public static class GameWorld
 		CollectiblesManager.menuCollectibles = new List<GameObject>();
 		ConsumablesManager = SceneKit.Add<ConsumablesManager>(SceneKit.Obj("ConsumablesManager", null));
 		BuildCollectables();
-		MissionManager = BuildMissions();
 
 		GameManager.player = Player;
 		GameManager.blockManager = BlockManager;

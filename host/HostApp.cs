@@ -12,7 +12,7 @@ public static class HostApp
 	public const float Step = 1f / 30f;
 	// How far ahead of the main camera `show` looks, and how many world objects it lists.
 	const float ShowDistance = 80f;
-	const int ShowCount = 15;
+	const int ShowCount = 25;
 
 	static bool quit;
 
@@ -65,7 +65,10 @@ public static class HostApp
 				{
 					return Blocked;
 				}
-				UICamera.Click(go);
+				// A tap: press, one frame, release.
+				UICamera.Press(go);
+				Engine.Step(Step);
+				UICamera.Release(go);
 				Engine.Step(Step);
 				return "";
 			}
