@@ -1,6 +1,7 @@
 // Game scene, part 2: the UI root, UI camera, UIGameManager and the main-flow screens and popups (built in code).
 using System.Collections.Generic;
 using UnityEngine;
+using static SceneKit;
 
 public static class GameUI
 {
@@ -63,15 +64,6 @@ public static class GameUI
 		manager.uiZoom = GameUIStore.ZoomScreen;
 		SetLayer(root.transform);
 		SetLayer(manager.uiMission.missionAnimation.missionPrefab.transform);
-	}
-
-	static void SetLayer(Transform t)
-	{
-		t.gameObject.layer = GameWorld.UILayer;
-		foreach (Transform child in t)
-		{
-			SetLayer(child);
-		}
 	}
 
 	class ParentalPopup
@@ -506,44 +498,6 @@ public static class GameUI
 
 	#region Widgets
 
-	static UILabel Text(string name, GameObject parent, float x, float y)
-	{
-		return SceneKit.Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<UILabel>();
-	}
-
-	static UILabel Label(string name, GameObject parent, string key, float x, float y)
-	{
-		UILabel label = Text(name, parent, x, y);
-		label.text = Localization.Localize(key);
-		label.gameObject.AddComponent<UILocalize>().key = key;
-		return label;
-	}
-
-	static T Sprite<T>(string name, GameObject parent, string spriteName, float x, float y) where T : UISprite
-	{
-		T sprite = SceneKit.Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<T>();
-		sprite.spriteName = spriteName;
-		return sprite;
-	}
-
-	// A button: collider, UIButtonMessage to target.functionName (none when functionName is null), and a localized label.
-	static GameObject Button(string name, GameObject parent, GameObject target, string functionName, string key, float x, float y)
-	{
-		GameObject go = SceneKit.Obj(name, parent, new Vector3(x, y, 0f));
-		go.AddComponent<BoxCollider>().size = new Vector3(180f, 70f, 1f);
-		if (functionName != null)
-		{
-			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-			message.target = target;
-			message.functionName = functionName;
-		}
-		if (key != null)
-		{
-			Label(name + "Label", go, key, 0f, 0f);
-		}
-		return go;
-	}
-
 	static UIShopParentalControlButton HoldButton(string name, GameObject parent, string key, float x, float y)
 	{
 		UIShopParentalControlButton hold = Button(name, parent, null, null, key, x, y).AddComponent<UIShopParentalControlButton>();
@@ -571,16 +525,6 @@ public static class GameUI
 		options.tween.duration = 0.3f;
 		options.tween.enabled = false;
 		return options;
-	}
-
-	static TweenPosition Slide(GameObject go, Vector3 hidden, Vector3 shown)
-	{
-		TweenPosition tween = go.AddComponent<TweenPosition>();
-		tween.from = hidden;
-		tween.to = shown;
-		tween.duration = 0.4f;
-		tween.enabled = false;
-		return tween;
 	}
 
 	static List<string> CollectibleKeys()

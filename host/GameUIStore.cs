@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using static SceneKit;
 
 public static class GameUIStore
 {
@@ -115,7 +116,7 @@ public static class GameUIStore
 		list.panel = panel;
 		list.grid = go.AddComponent<UIGrid>();
 		list.prefabs = new List<GameObject> { prefab };
-		Layer(prefab.transform);
+		SetLayer(prefab.transform);
 		return list;
 	}
 
@@ -298,7 +299,7 @@ public static class GameUIStore
 		{
 			Button(kind + "Open", go, go, "Open", "album" + kind + "Open", 0f, -30f);
 		}
-		Layer(go.transform);
+		SetLayer(go.transform);
 		return go;
 	}
 
@@ -344,70 +345,6 @@ public static class GameUIStore
 		tab.view.dragPanel = SceneKit.Child<UIDraggablePanel>(prefix + "Panel", view);
 		bar.tabs.Add(tab);
 		return tab.view.dragPanel;
-	}
-
-	static TweenPosition Slide(GameObject go, Vector3 from, Vector3 to)
-	{
-		TweenPosition tween = go.AddComponent<TweenPosition>();
-		tween.from = from;
-		tween.to = to;
-		tween.duration = 0.3f;
-		tween.enabled = false;
-		go.transform.localPosition = from;
-		return tween;
-	}
-
-	static UILabel Text(string name, GameObject parent, float x, float y)
-	{
-		return SceneKit.Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<UILabel>();
-	}
-
-	static UILabel Label(string name, GameObject parent, string key, float x, float y)
-	{
-		UILabel label = Text(name, parent, x, y);
-		label.text = key;
-		label.gameObject.AddComponent<UILocalize>().key = key;
-		return label;
-	}
-
-	static T Sprite<T>(string name, GameObject parent, string spriteName, float x, float y) where T : UISprite
-	{
-		T sprite = SceneKit.Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<T>();
-		sprite.spriteName = spriteName;
-		return sprite;
-	}
-
-	// A button: collider, UIButtonMessage to target.functionName (none when functionName is null), and a localized label.
-	static GameObject Button(string name, GameObject parent, GameObject target, string functionName, string key, float x, float y)
-	{
-		GameObject go = SceneKit.Obj(name, parent, new Vector3(x, y, 0f));
-		go.AddComponent<BoxCollider>().size = new Vector3(160f, 50f, 1f);
-		if (functionName != null)
-		{
-			Message(go, target, functionName);
-		}
-		if (key != null)
-		{
-			Label(name + "Label", go, key, 0f, 0f);
-		}
-		return go;
-	}
-
-	static void Message(GameObject go, GameObject target, string functionName)
-	{
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = functionName;
-	}
-
-	// Assets are outside the UI root, which GameUI puts on the UI layer; their copies are made on it.
-	static void Layer(Transform t)
-	{
-		t.gameObject.layer = GameWorld.UILayer;
-		foreach (Transform child in t)
-		{
-			Layer(child);
-		}
 	}
 
 	#endregion

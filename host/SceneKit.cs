@@ -55,4 +55,67 @@ public static class SceneKit
 		}
 		return anim;
 	}
+
+	public static UILabel Text(string name, GameObject parent, float x, float y)
+	{
+		return Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<UILabel>();
+	}
+
+	public static UILabel Label(string name, GameObject parent, string key, float x, float y)
+	{
+		UILabel label = Text(name, parent, x, y);
+		label.text = Localization.Localize(key);
+		label.gameObject.AddComponent<UILocalize>().key = key;
+		return label;
+	}
+
+	public static T Sprite<T>(string name, GameObject parent, string spriteName, float x, float y) where T : UISprite
+	{
+		T sprite = Obj(name, parent, new Vector3(x, y, 0f)).AddComponent<T>();
+		sprite.spriteName = spriteName;
+		return sprite;
+	}
+
+	// A button: collider, UIButtonMessage to target.functionName (none when functionName is null), and a localized label.
+	public static GameObject Button(string name, GameObject parent, GameObject target, string functionName, string key, float x, float y)
+	{
+		GameObject go = Obj(name, parent, new Vector3(x, y, 0f));
+		go.AddComponent<BoxCollider>().size = new Vector3(180f, 70f, 1f);
+		if (functionName != null)
+		{
+			Message(go, target, functionName);
+		}
+		if (key != null)
+		{
+			Label(name + "Label", go, key, 0f, 0f);
+		}
+		return go;
+	}
+
+	public static void Message(GameObject go, GameObject target, string functionName)
+	{
+		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = functionName;
+	}
+
+	public static TweenPosition Slide(GameObject go, Vector3 from, Vector3 to)
+	{
+		TweenPosition tween = go.AddComponent<TweenPosition>();
+		tween.from = from;
+		tween.to = to;
+		tween.duration = 0.3f;
+		tween.enabled = false;
+		go.transform.localPosition = from;
+		return tween;
+	}
+
+	public static void SetLayer(Transform t)
+	{
+		t.gameObject.layer = GameWorld.UILayer;
+		foreach (Transform child in t)
+		{
+			SetLayer(child);
+		}
+	}
 }
