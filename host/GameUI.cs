@@ -5,9 +5,6 @@ using static SceneKit;
 
 public static class GameUI
 {
-	static float screenW;
-	static float screenH;
-
 	static readonly string[] StoryInitKeys = { "storyInit1", "storyInit2", "storyInit3" };
 	static readonly string[] StoryEndKeys = { "storyEnd1", "storyEnd2" };
 
@@ -18,8 +15,6 @@ public static class GameUI
 
 	public static void Build()
 	{
-		screenW = Screen.width;
-		screenH = Screen.height;
 		CollectiblesManager collectibles = GameWorld.CollectiblesManager;
 		collectibleCount = collectibles.distances.Count;
 		missionIcons = new List<string>();
@@ -36,14 +31,14 @@ public static class GameUI
 		root.transform.position = new Vector3(10000f, 10000f, 0f);
 		manager = root.AddComponent<UIGameManager>();
 
-		GameObject camObject = SceneKit.Obj("UICamera", root, new Vector3(0f, 0f, -100f));
+		GameObject camObject = Obj("UICamera", root, new Vector3(0f, 0f, -100f));
 		Camera cam = camObject.AddComponent<Camera>();
 		cam.orthographic = true;
-		cam.orthographicSize = screenH / 2f;
+		cam.orthographicSize = Screen.height / 2f;
 		GameWorld.GameManager.guiCamera = camObject.AddComponent<UICamera>();
 
 		manager.uiGameTouchMode = BuildTouchMode(cam);
-		GameWorld.FlyMovement.uiGameTouchMode = manager.uiGameTouchMode;
+		GameWorld.Player.ai.flyBehaviour.uiGameTouchMode = manager.uiGameTouchMode;
 
 		ParentalPopup parental = BuildParentalPopup();
 		manager.uiMenu = BuildMenu(parental);
@@ -73,14 +68,23 @@ public static class GameUI
 		public UILocalize label;
 	}
 
+	class Options
+	{
+		public UIOptionsTab tab;
+		public UIObjectToggleButton fx;
+		public UIObjectToggleButton music;
+		public UISprite tilt;
+		public UISprite touch;
+	}
+
 	#region Screens
 
 	static UIGameTouchMode BuildTouchMode(Camera cam)
 	{
 		// In front of every other UI collider, so the camera's ray meets it first.
-		GameObject go = SceneKit.Obj("TouchArea", root, new Vector3(0f, 0f, -50f));
+		GameObject go = Obj("TouchArea", root, new Vector3(0f, 0f, -50f));
 		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = new Vector3(screenW, screenH, 1f);
+		box.size = new Vector3(Screen.width, Screen.height, 1f);
 		box.enabled = false;
 		UIGameTouchMode touch = go.AddComponent<UIGameTouchMode>();
 		touch.m_uiCamera = cam;
@@ -90,11 +94,10 @@ public static class GameUI
 	// One hold-to-confirm popup shared by the menu and the results; the finish callback goes to UIGameManager.
 	static ParentalPopup BuildParentalPopup()
 	{
-		GameObject go = SceneKit.Obj("ParentalPopup", root, new Vector3(0f, 0f, -10f));
+		GameObject go = Obj("ParentalPopup", root, new Vector3(0f, 0f, -10f));
 		ParentalPopup p = new ParentalPopup();
 		p.tween = go.AddComponent<TweenScale>();
 		p.tween.from = new Vector3(0.1f, 0.1f, 1f);
-		p.tween.to = Vector3.one;
 		p.tween.duration = 0.2f;
 		p.tween.eventReceiver = root;
 		p.tween.callWhenFinished = "FinishTweenParetalPopUp";
@@ -111,7 +114,7 @@ public static class GameUI
 
 	static UIMainMenuScreen BuildMenu(ParentalPopup parental)
 	{
-		GameObject go = SceneKit.Obj("MenuScreen", root);
+		GameObject go = Obj("MenuScreen", root);
 		UIMainMenuScreen menu = go.AddComponent<UIMainMenuScreen>();
 		menu.linkURL = "https://example.com/parents";
 		menu.mayaAnim = GameWorld.MenuBee;
@@ -126,15 +129,13 @@ public static class GameUI
 		menu.storyEndButton = Button("StoryEndButton", go, root, "ShowStoryEnd", "menuStoryEnd", -300f, -60f);
 		Button("BeeButton", go, go, "BeeMenuClicked", "menuBee", 0f, 60f);
 
-		GameObject tab = SceneKit.Obj("OptionsTab", go, new Vector3(-370f, 170f, 0f));
-		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
-		Label("OptionsTabLabel", tab, "menuOptions", 0f, 0f);
-		menu.optionsTab = OptionsTab(tab, new Vector3(-370f, 170f, 0f), new Vector3(-150f, 170f, 0f));
-		menu.fxButton = Toggle("SoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", -150f, 0f);
-		menu.musicButton = Toggle("MusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", -150f, -50f);
-		GameObject control = Button("ControlModeButton", tab, go, "SwitchGameControlMode", "optionControl", -150f, -100f);
-		menu.accelerometerButton = Sprite<UISprite>("TiltIcon", control, "controlTilt", -60f, 0f);
-		menu.touchButton = Sprite<UISprite>("TouchIcon", control, "controlTouch", 60f, 0f);
+		Options o = OptionsTab(go, "", "ControlModeButton");
+		GameObject tab = o.tab.gameObject;
+		menu.optionsTab = o.tab;
+		menu.fxButton = o.fx;
+		menu.musicButton = o.music;
+		menu.accelerometerButton = o.tilt;
+		menu.touchButton = o.touch;
 		menu.playerButton = Toggle("PlayerButton", tab, go, "TogglePlayer", "optionPlayer", "optionPlayer", -150f, -150f);
 		menu.easyModeButton = Toggle("EasyModeButton", tab, go, "ToggleEasyMode", "optionEasyOn", "optionEasyOff", -150f, -200f);
 		menu.parentalLinkButton = HoldButton("LinkButton", tab, "menuLink", -150f, -250f);
@@ -148,10 +149,10 @@ public static class GameUI
 
 	static void BuildLogo(GameObject parent)
 	{
-		GameObject go = SceneKit.Obj("MenuLogo", parent, new Vector3(0f, 190f, 0f));
+		GameObject go = Obj("MenuLogo", parent, new Vector3(0f, 190f, 0f));
 		UILogoSelector selector = go.AddComponent<UILogoSelector>();
 		selector.logos = new List<UIMenuLogo>();
-		GameObject logo = SceneKit.Obj("LogoEnglish", go);
+		GameObject logo = Obj("LogoEnglish", go);
 		logo.AddComponent<UIMenuLogo>().logoLanguage = SystemLanguage.English;
 		Label("LogoTitle", logo, "gameTitle", 0f, 0f);
 		selector.logos.Add(logo.GetComponent<UIMenuLogo>());
@@ -159,7 +160,7 @@ public static class GameUI
 
 	static UIPauseScreen BuildPause()
 	{
-		GameObject go = SceneKit.Obj("PauseScreen", root);
+		GameObject go = Obj("PauseScreen", root);
 		UIPauseScreen pause = go.AddComponent<UIPauseScreen>();
 		pause.gameTouchMode = manager.uiGameTouchMode;
 		Label("PauseTitle", go, "pauseTitle", 0f, 180f);
@@ -168,21 +169,18 @@ public static class GameUI
 		Button("PauseMissionsButton", go, go, "Missions", "pauseMissions", 0f, -80f);
 		Button("QuitButton", go, go, "QuitGame", "pauseQuit", 0f, -160f);
 
-		GameObject tab = SceneKit.Obj("PauseOptionsTab", go, new Vector3(-370f, 170f, 0f));
-		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
-		Label("PauseOptionsTabLabel", tab, "menuOptions", 0f, 0f);
-		pause.optionsTab = OptionsTab(tab, new Vector3(-370f, 170f, 0f), new Vector3(-150f, 170f, 0f));
-		pause.fxButton = Toggle("PauseSoundButton", tab, go, "ToggleSound", "optionSoundOn", "optionSoundOff", -150f, 0f);
-		pause.musicButton = Toggle("PauseMusicButton", tab, go, "ToggleMusic", "optionMusicOn", "optionMusicOff", -150f, -50f);
-		GameObject control = Button("PauseControlButton", tab, go, "SwitchGameControlMode", "optionControl", -150f, -100f);
-		pause.accelerometerButton = Sprite<UISprite>("PauseTiltIcon", control, "controlTilt", -60f, 0f);
-		pause.touchButton = Sprite<UISprite>("PauseTouchIcon", control, "controlTouch", 60f, 0f);
+		Options o = OptionsTab(go, "Pause", "PauseControlButton");
+		pause.optionsTab = o.tab;
+		pause.fxButton = o.fx;
+		pause.musicButton = o.music;
+		pause.accelerometerButton = o.tilt;
+		pause.touchButton = o.touch;
 		return pause;
 	}
 
 	static UIHelpScreen BuildHelp()
 	{
-		GameObject go = SceneKit.Obj("HelpScreen", root);
+		GameObject go = Obj("HelpScreen", root);
 		UIHelpScreen help = go.AddComponent<UIHelpScreen>();
 		Label("HelpTitle", go, "helpTitle", 0f, 180f);
 		Label("HelpText", go, "helpText", 0f, 40f);
@@ -192,12 +190,12 @@ public static class GameUI
 
 	static UIMissionScreen BuildMissions()
 	{
-		GameObject go = SceneKit.Obj("MissionsScreen", root);
+		GameObject go = Obj("MissionsScreen", root);
 		UIMissionScreen screen = go.AddComponent<UIMissionScreen>();
-		screen.background = SceneKit.Obj("MissionsBackground", go, new Vector3(0f, 0f, 10f));
+		screen.background = Obj("MissionsBackground", go, new Vector3(0f, 0f, 10f));
 		Sprite<UISprite>("MissionsBackgroundSprite", screen.background, "missionsBackground", 0f, 0f);
 		Label("MissionsTitle", go, "missionsTitle", 0f, 210f);
-		GameObject rows = SceneKit.Obj("MissionRows", go);
+		GameObject rows = Obj("MissionRows", go);
 		screen.backButton = Button("MissionsBackButton", go, go, "Close", "missionsBack", -150f, -210f);
 		screen.continueButton = Button("MissionsContinueButton", go, go, "Close", "missionsContinue", 150f, -210f);
 		UIMissionAnimation anim = new UIMissionAnimation();
@@ -210,10 +208,9 @@ public static class GameUI
 	// A mission row asset; the rows slide out (from -> to) and back when a completed mission is replaced.
 	static UIMission BuildMissionRowPrefab()
 	{
-		GameObject go = SceneKit.Prefab("MissionRow");
+		GameObject go = Engine.NewPrefab("MissionRow");
 		TweenPosition tween = go.AddComponent<TweenPosition>();
-		tween.from = Vector3.zero;
-		tween.to = new Vector3(screenW, 0f, 0f);
+		tween.to = new Vector3(Screen.width, 0f, 0f);
 		tween.duration = 0.4f;
 		tween.enabled = false;
 		UIMission row = go.AddComponent<UIMission>();
@@ -221,7 +218,6 @@ public static class GameUI
 		row.completed = Sprite<UISprite>("MissionDone", go, "missionCompleted", 280f, 0f);
 		TweenAlpha alpha = row.completed.gameObject.AddComponent<TweenAlpha>();
 		alpha.from = 0f;
-		alpha.to = 1f;
 		alpha.duration = 0.4f;
 		alpha.enabled = false;
 		return row;
@@ -233,16 +229,16 @@ public static class GameUI
 		row.description = Text(prefix + "Description", go, 0f, 20f);
 		row.missionCounter = Text(prefix + "Counter", go, 0f, -20f);
 		row.icons = new List<MeshRenderer>();
-		GameObject icons = SceneKit.Obj(prefix + "Icons", go, new Vector3(-220f, 0f, 0f));
+		GameObject icons = Obj(prefix + "Icons", go, new Vector3(-220f, 0f, 0f));
 		foreach (string icon in missionIcons)
 		{
-			row.icons.Add(SceneKit.Obj(icon, icons).AddComponent<MeshRenderer>());
+			row.icons.Add(Obj(icon, icons).AddComponent<MeshRenderer>());
 		}
 	}
 
 	static UIEquipScreen BuildEquip()
 	{
-		GameObject go = SceneKit.Obj("EquipScreen", root);
+		GameObject go = Obj("EquipScreen", root);
 		UIEquipScreen equip = go.AddComponent<UIEquipScreen>();
 		equip.time = 3f;
 		Label("EquipTitle", go, "equipTitle", 0f, 180f);
@@ -271,21 +267,20 @@ public static class GameUI
 
 	static UIHud BuildHud()
 	{
-		GameObject go = SceneKit.Obj("Hud", root);
+		GameObject go = Obj("Hud", root);
 		UIHud hud = go.AddComponent<UIHud>();
 		hud.popupRetractTime = 2f;
 		hud.distanceLabel = new UILabel[] { Text("DistanceLabel", go, 300f, 210f) };
 		hud.honeyCollected = new UILabelAnimation();
 		hud.honeyCollected.updateSeconds = 1;
 		hud.honeyCollected.labels = new UILabel[] { Text("HoneyLabel", go, -300f, 210f) };
-		hud.honeyParticle = SceneKit.Obj("HoneyParticle", go, new Vector3(-300f, 210f, 0f)).AddComponent<ParticleSystem>();
-		GameObject target = SceneKit.Obj("HoneyTarget", go, new Vector3(-340f, 210f, 0f));
-		SceneKit.Anim(target, "honeyTarget", 0.3f);
+		hud.honeyParticle = Obj("HoneyParticle", go, new Vector3(-300f, 210f, 0f)).AddComponent<ParticleSystem>();
+		GameObject target = Obj("HoneyTarget", go, new Vector3(-340f, 210f, 0f));
+		Anim(target, "honeyTarget", 0.3f);
 		hud.targetPosition = target.transform;
-		hud.honeySlider = SceneKit.Obj("HoneyBar", go, new Vector3(-300f, 170f, 0f)).AddComponent<UISlider>();
+		hud.honeySlider = Obj("HoneyBar", go, new Vector3(-300f, 170f, 0f)).AddComponent<UISlider>();
 		hud.honeyBackground = Sprite<UISprite>("HoneyBarBackground", hud.honeySlider.gameObject, "honeyBar", 0f, 0f);
 		TweenColor warn = hud.honeyBackground.gameObject.AddComponent<TweenColor>();
-		warn.from = Color.white;
 		warn.to = Color.red;
 		warn.style = UITweener.Style.PingPong;
 		warn.duration = 0.5f;
@@ -297,13 +292,13 @@ public static class GameUI
 			hud.hearts.Add(Heart("Heart" + (i + 1), go, -100f + i * 100f));
 		}
 
-		GameObject collectible = SceneKit.Obj("CollectiblePopup", go, new Vector3(0f, 400f, 0f));
+		GameObject collectible = Obj("CollectiblePopup", go, new Vector3(0f, 400f, 0f));
 		hud.collectiblePopup = Slide(collectible, new Vector3(0f, 400f, 0f), new Vector3(0f, 150f, 0f));
 		hud.collectibleLabel = Text("CollectiblePopupLabel", collectible, 0f, 0f);
 		hud.collectibleKeys = CollectibleKeys();
 		hud.collectibleIcons = CollectibleIcons("HudCollectible", collectible);
 
-		GameObject mission = SceneKit.Obj("MissionPopup", go, new Vector3(0f, -400f, 0f));
+		GameObject mission = Obj("MissionPopup", go, new Vector3(0f, -400f, 0f));
 		hud.missionPopup = Slide(mission, new Vector3(0f, -400f, 0f), new Vector3(0f, -150f, 0f));
 		hud.missionCompleted = mission.AddComponent<UIMission>();
 		FillMission(hud.missionCompleted, mission, "MissionPopup");
@@ -313,7 +308,7 @@ public static class GameUI
 		Button("HelpButton", go, go, "HelpClicked", "hudHelp", 350f, 80f);
 
 		// Outside the HUD, so opening the HUD does not show it; UIHud.Open shows it on the first race.
-		GameObject tutorial = SceneKit.Obj("HudTutorial", root, new Vector3(0f, 0f, -5f));
+		GameObject tutorial = Obj("HudTutorial", root, new Vector3(0f, 0f, -5f));
 		tutorial.AddComponent<UITimeStopPopUp>();
 		Label("HudTutorialText", tutorial, "hudTutorial", 0f, 50f);
 		Button("TutorialCloseButton", tutorial, go, "CloseTutorialWindow", "tipClose", 0f, -150f);
@@ -325,21 +320,21 @@ public static class GameUI
 
 	static UIHudHeart Heart(string name, GameObject parent, float x)
 	{
-		GameObject go = SceneKit.Obj(name, parent, new Vector3(x, 170f, 0f));
+		GameObject go = Obj(name, parent, new Vector3(x, 170f, 0f));
 		UIHudHeart heart = go.AddComponent<UIHudHeart>();
 		heart.heartOn = Sprite<UISprite>(name + "On", go, "heartOn", 0f, 0f);
 		heart.heartOff = Sprite<UISprite>(name + "Off", go, "heartOff", 0f, 0f);
-		SceneKit.Anim(heart.heartOn.gameObject, "heartBeat", 0.5f);
-		SceneKit.Anim(heart.heartOff.gameObject, "heartBeat", 0.5f);
-		heart.heartEffect = SceneKit.Obj(name + "Effect", go);
+		Anim(heart.heartOn.gameObject, "heartBeat", 0.5f);
+		Anim(heart.heartOff.gameObject, "heartBeat", 0.5f);
+		heart.heartEffect = Obj(name + "Effect", go);
 		return heart;
 	}
 
 	static UIResultScreen BuildResult(ParentalPopup parental)
 	{
-		GameObject go = SceneKit.Obj("ResultScreen", root);
+		GameObject go = Obj("ResultScreen", root);
 		UIResultScreen result = go.AddComponent<UIResultScreen>();
-		result.willyBackground = SceneKit.Obj("WillyBackground", go, new Vector3(0f, 0f, 10f));
+		result.willyBackground = Obj("WillyBackground", go, new Vector3(0f, 0f, 10f));
 		Sprite<UISprite>("WillyBackgroundSprite", result.willyBackground, "willyBackground", 0f, 0f);
 		Label("ResultTitle", go, "resultsTitle", 0f, 220f);
 		Label("ResultDistanceTitle", go, "resultsDistance", -150f, 160f);
@@ -352,7 +347,6 @@ public static class GameUI
 		result.bestDistance.labels = new UILabel[] { Text("ResultBestLabel", go, 100f, 110f) };
 		TweenScale record = result.bestDistance.labels[0].gameObject.AddComponent<TweenScale>();
 		record.from = new Vector3(2f, 2f, 1f);
-		record.to = Vector3.one;
 		record.duration = 0.5f;
 		record.enabled = false;
 		result.bestDistance.tweenTarget = record.transform;
@@ -360,10 +354,9 @@ public static class GameUI
 		result.totalCoins.updateSeconds = 2;
 		result.totalCoins.labels = new UILabel[] { Text("ResultCoinsLabel", go, 100f, 60f) };
 
-		GameObject found = SceneKit.Obj("ResultCollectible", go, new Vector3(0f, -20f, 0f));
+		GameObject found = Obj("ResultCollectible", go, new Vector3(0f, -20f, 0f));
 		TweenScale pop = found.AddComponent<TweenScale>();
 		pop.from = new Vector3(0.1f, 0.1f, 1f);
-		pop.to = Vector3.one;
 		pop.duration = 0.4f;
 		pop.enabled = false;
 		result.collectible = new UICollectibleAnimation();
@@ -397,16 +390,14 @@ public static class GameUI
 	static GameObject LeaveButton(string name, GameObject screen, string functionName, string key, float x)
 	{
 		GameObject go = Button(name, screen, screen, "CloseTutorialWindow", key, x, -150f);
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = screen;
-		message.functionName = functionName;
+		Message(go, screen, functionName);
 		return go;
 	}
 
 	// The tip window after the results; outside the screen so opening the results does not show it.
 	static void BuildResultTip(UIResultScreen result, GameObject screen)
 	{
-		GameObject tip = SceneKit.Obj("ResultTip", root, new Vector3(0f, 0f, -5f));
+		GameObject tip = Obj("ResultTip", root, new Vector3(0f, 0f, -5f));
 		result.tutorial = tip;
 		result.tutorialLabels = Hidden(Label("ResultTipTitle", tip, "tipTitle", 0f, 150f).gameObject);
 		result.lotOfHoney = new List<GameObject>
@@ -427,19 +418,18 @@ public static class GameUI
 
 	static UIStoryScreen BuildStory(string name, string[] keys)
 	{
-		GameObject go = SceneKit.Obj(name, root);
+		GameObject go = Obj(name, root);
 		UIStoryScreen story = go.AddComponent<UIStoryScreen>();
 		story.individualScreenTime = 3f;
 		story.storyPage = new ChangeImageAnimation[keys.Length];
 		for (int i = 0; i < keys.Length; i++)
 		{
 			// A page fades in when its ChangeImageAnimation is enabled and out on FadeOut; each tween end calls OnAnimationEnd.
-			GameObject page = SceneKit.Obj(name + "Page" + (i + 1), go);
+			GameObject page = Obj(name + "Page" + (i + 1), go);
 			UITexture texture = page.AddComponent<UITexture>();
 			texture.alpha = 0f;
 			TweenAlpha fade = page.AddComponent<TweenAlpha>();
 			fade.from = 0f;
-			fade.to = 1f;
 			fade.duration = 0.5f;
 			fade.eventReceiver = go;
 			fade.callWhenFinished = "OnAnimationEnd";
@@ -456,7 +446,7 @@ public static class GameUI
 
 	static UIControlModePopUp BuildControlModePopup()
 	{
-		GameObject go = SceneKit.Obj("ControlModePopup", root, new Vector3(0f, 0f, -5f));
+		GameObject go = Obj("ControlModePopup", root, new Vector3(0f, 0f, -5f));
 		UIControlModePopUp popup = go.AddComponent<UIControlModePopUp>();
 		popup.uiGameTouchMode = manager.uiGameTouchMode;
 		Label("ControlModeTitle", go, "controlTitle", 0f, 150f);
@@ -472,21 +462,21 @@ public static class GameUI
 	// UIPopup hides itself in Awake and shows on UIPopup.ShowPopup.
 	static void BuildMessagePopup()
 	{
-		GameObject go = SceneKit.Obj("MessagePopup", root, new Vector3(0f, 0f, -20f));
+		GameObject go = Obj("MessagePopup", root, new Vector3(0f, 0f, -20f));
 		UIPopup popup = go.AddComponent<UIPopup>();
 		popup.titleLabel = Text("MessagePopupTitle", go, 0f, 100f);
 		popup.descLabel = Text("MessagePopupText", go, 0f, 0f);
 		Button("PopupOkButton", go, go, "ButtonClicked", "popupOk", 0f, -150f);
 	}
 
-	// Found collectibles as flowers in the menu garden, in front of the menu camera beside the bee; CollectiblesManager shows those up to the saved index when the menu opens.
+	// Found collectibles as flowers beside the menu bee; CollectiblesManager shows those found.
 	static List<GameObject> BuildMenuCollectibles()
 	{
-		GameObject go = SceneKit.Obj("MenuGarden", null, new Vector3(0f, 0.3f, 1.5f));
+		GameObject go = Obj("MenuGarden", null, new Vector3(0f, 0.3f, 1.5f));
 		List<GameObject> list = new List<GameObject>();
 		for (int i = 0; i < collectibleCount; i++)
 		{
-			GameObject c = SceneKit.Obj("MenuFlower" + (i + 1), go, new Vector3(-2.8f + i * 0.8f, 0f, 0f));
+			GameObject c = Obj("MenuFlower" + (i + 1), go, new Vector3(-2.8f + i * 0.8f, 0f, 0f));
 			c.AddComponent<MeshRenderer>().sharedMaterial = new Material("Collectible" + (i + 1));
 			c.SetActive(false);
 			list.Add(c);
@@ -500,10 +490,7 @@ public static class GameUI
 
 	static UIShopParentalControlButton HoldButton(string name, GameObject parent, string key, float x, float y)
 	{
-		UIShopParentalControlButton hold = Button(name, parent, null, null, key, x, y).AddComponent<UIShopParentalControlButton>();
-		hold.timeToHold = 1f;
-		hold.timeToWait = 1f;
-		return hold;
+		return Button(name, parent, null, null, key, x, y).AddComponent<UIShopParentalControlButton>();
 	}
 
 	static UIObjectToggleButton Toggle(string name, GameObject parent, GameObject target, string functionName, string onKey, string offKey, float x, float y)
@@ -516,15 +503,22 @@ public static class GameUI
 		return toggle;
 	}
 
-	static UIOptionsTab OptionsTab(GameObject tab, Vector3 closed, Vector3 open)
+	// The options tab of the menu and the pause screen.
+	static Options OptionsTab(GameObject screen, string prefix, string controlName)
 	{
-		UIOptionsTab options = tab.AddComponent<UIOptionsTab>();
-		options.tween = tab.AddComponent<TweenPosition>();
-		options.tween.from = closed;
-		options.tween.to = open;
-		options.tween.duration = 0.3f;
-		options.tween.enabled = false;
-		return options;
+		Vector3 closed = new Vector3(-370f, 170f, 0f);
+		GameObject tab = Obj(prefix + "OptionsTab", screen, closed);
+		tab.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
+		Label(prefix + "OptionsTabLabel", tab, "menuOptions", 0f, 0f);
+		Options o = new Options();
+		o.tab = tab.AddComponent<UIOptionsTab>();
+		o.tab.tween = Slide(tab, closed, new Vector3(-150f, 170f, 0f));
+		o.fx = Toggle(prefix + "SoundButton", tab, screen, "ToggleSound", "optionSoundOn", "optionSoundOff", -150f, 0f);
+		o.music = Toggle(prefix + "MusicButton", tab, screen, "ToggleMusic", "optionMusicOn", "optionMusicOff", -150f, -50f);
+		GameObject control = Button(controlName, tab, screen, "SwitchGameControlMode", "optionControl", -150f, -100f);
+		o.tilt = Sprite<UISprite>(prefix + "TiltIcon", control, "controlTilt", -60f, 0f);
+		o.touch = Sprite<UISprite>(prefix + "TouchIcon", control, "controlTouch", 60f, 0f);
+		return o;
 	}
 
 	static List<string> CollectibleKeys()

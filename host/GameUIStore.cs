@@ -17,18 +17,16 @@ public static class GameUIStore
 	public static void Build(GameObject uiRoot, GameObject menuScreen)
 	{
 		StoreScreen = BuildStore(uiRoot);
-		BuildStorePopup(uiRoot);
 		ZoomScreen = BuildZoom(uiRoot);
 		MenuButton("AlbumButton", menuScreen, BuildAlbum(uiRoot), "AlbumBackButton", "menuAlbum", -330f);
 		MenuButton("CreditsButton", menuScreen, BuildCredits(uiRoot), "CreditsBackButton", "menuCredits", 330f);
 	}
 
-	// Album and credits open over the menu. Nothing in the game opens them and messages do not reach
-	// inactive objects, so the button switches its screen on with a UIObjectToggleButton (disabled, so
-	// its OnEnable never applies it) and then sends it Open; the screen's back button clicks the toggle again.
+	// Nothing in the game opens album and credits, so the menu button switches its screen on with a disabled
+	// UIObjectToggleButton, then sends it Open; the screen's back button clicks the toggle again.
 	static void MenuButton(string name, GameObject menu, UIScreen screen, string back, string key, float x)
 	{
-		GameObject go = SceneKit.Obj(name, menu, new Vector3(x, -210f, 0f));
+		GameObject go = Obj(name, menu, new Vector3(x, -210f, 0f));
 		go.AddComponent<BoxCollider>().size = new Vector3(160f, 50f, 1f);
 		UIObjectToggleButton toggle = go.AddComponent<UIObjectToggleButton>();
 		toggle.enabled = false;
@@ -43,7 +41,7 @@ public static class GameUIStore
 
 	static UIStoreScreen BuildStore(GameObject uiRoot)
 	{
-		GameObject go = SceneKit.Obj("StoreScreen", uiRoot);
+		GameObject go = Obj("StoreScreen", uiRoot);
 		UIStoreScreen store = go.AddComponent<UIStoreScreen>();
 		Label("StoreTitle", go, "storeTitle", 0f, 210f);
 		Label("StoreCoinsTitle", go, "storeCoins", 220f, 210f);
@@ -53,7 +51,7 @@ public static class GameUIStore
 
 		GameObject header = Sprite<UISprite>("StoreHeader", go, "tabHeader", 0f, 0f).gameObject;
 		store.headerTween = Slide(header, new Vector3(-100f, 130f, 0f), new Vector3(100f, 130f, 0f));
-		store.tabBar = SceneKit.Child<UITabBar>("StoreTabs", go);
+		store.tabBar = Child<UITabBar>("StoreTabs", go);
 		store.tabBar.tabs = new List<UITabBar.Tab>();
 		UIDraggablePanel extras = Tab(store.tabBar, go, "ButtonExtras", "storeExtras", "Extras", "Extras", -100f, store.headerTween, new Vector3(-1000f, 0f, 0f));
 		UIDraggablePanel upgrades = Tab(store.tabBar, go, "ButtonUpgrades", "storeUpgrades", "Upgrades", "Upgrades", 100f, store.headerTween, new Vector3(1000f, 0f, 0f));
@@ -94,7 +92,7 @@ public static class GameUIStore
 		store.upgradeItems = new List<UIStoreUpgradeItem>(go.GetComponentsInChildren<UIStoreUpgradeItem>(true));
 
 		// Shown by UIStoreScreen.OnHoldBehaviour's toggles; stays on, scaled down, while closed.
-		GameObject parental = SceneKit.Obj("StoreParentalPopup", go, new Vector3(0f, 0f, -10f));
+		GameObject parental = Obj("StoreParentalPopup", go, new Vector3(0f, 0f, -10f));
 		store.parentControlPopup = parental.AddComponent<TweenScale>();
 		store.parentControlPopup.from = new Vector3(0.01f, 0.01f, 1f);
 		store.parentControlPopup.duration = 0.2f;
@@ -109,7 +107,7 @@ public static class GameUIStore
 
 	static UIStoreList StoreList(string name, UIDraggablePanel panel, Item.Category category, GameObject prefab, float y)
 	{
-		GameObject go = SceneKit.Obj(name, panel.gameObject, new Vector3(-300f, y, 0f));
+		GameObject go = Obj(name, panel.gameObject, new Vector3(-300f, y, 0f));
 		UIStoreList list = go.AddComponent<UIStoreList>();
 		list.title = name;
 		list.category = category;
@@ -130,14 +128,14 @@ public static class GameUIStore
 		}
 	}
 
-	// A list item asset: hold to buy (a short tap shows the parental popup); title, description, price, icon.
+	// A list item asset: hold to buy (a short tap shows the parental popup) unless it has a board; title, description, price, icon.
 	static T ItemPrefab<T>(string name, bool board = false) where T : UIStoreItem
 	{
-		GameObject go = SceneKit.Prefab(name);
+		GameObject go = Engine.NewPrefab(name);
 		go.AddComponent<BoxCollider>().size = new Vector3(180f, 80f, 1f);
 		T item = go.AddComponent<T>();
-		item.holdButtonBehaviour = true;
-		GameObject texts = board ? SceneKit.Obj("Board", go, new Vector3(0f, -120f, 0f)) : go;
+		item.holdButtonBehaviour = !board;
+		GameObject texts = board ? Obj("Board", go, new Vector3(0f, -120f, 0f)) : go;
 		item.titleLabel = Text("Title", go, 0f, 30f);
 		item.descriptionLabel = Text("Desc", texts, 0f, 10f);
 		item.priceLabel = Text("Price", texts, 0f, -10f);
@@ -178,7 +176,6 @@ public static class GameUIStore
 	{
 		UIStoreUpgradeItem item = ItemPrefab<UIStoreUpgradeItem>("UpgradeItem", true);
 		GameObject go = item.gameObject;
-		item.holdButtonBehaviour = false;
 		item.board = item.priceLabel.transform.parent.gameObject;
 		item.availableUpgrades = new List<GameObject>();
 		item.purchasedUpgrades = new List<GameObject>();
@@ -200,27 +197,13 @@ public static class GameUIStore
 		return go;
 	}
 
-	// Item details popup (UIStorePopUp); nothing in the game opens it.
-	static void BuildStorePopup(GameObject uiRoot)
-	{
-		GameObject go = SceneKit.Obj("StoreItemPopup", uiRoot, new Vector3(0f, 0f, -15f));
-		UIStorePopUp popup = go.AddComponent<UIStorePopUp>();
-		popup.manager = StoreScreen;
-		popup.titleLabel = Text("StoreItemPopupTitle", go, 0f, 80f);
-		popup.descriptionLabel = Text("StoreItemPopupDesc", go, 0f, 30f);
-		popup.price = Text("StoreItemPopupPrice", go, 0f, -20f);
-		popup.sprite = Sprite<UISprite>("StoreItemPopupIcon", go, null, -150f, 30f);
-		Button("StoreItemPopupClose", go, go, "Close", "storeClose", 0f, -100f);
-		go.SetActive(false);
-	}
-
 	#endregion
 
 	#region Zoom, album, credits
 
 	static UIZoomCollectibles BuildZoom(GameObject uiRoot)
 	{
-		GameObject go = SceneKit.Obj("ZoomScreen", uiRoot);
+		GameObject go = Obj("ZoomScreen", uiRoot);
 		UIZoomCollectibles zoom = go.AddComponent<UIZoomCollectibles>();
 		Label("ZoomTitle", go, "zoomTitle", 0f, 210f);
 		Button("ZoomBackButton", go, go, "ZoomOut", "zoomBack", -320f, 210f);
@@ -230,7 +213,7 @@ public static class GameUIStore
 
 	static UICollectableScreen BuildAlbum(GameObject uiRoot)
 	{
-		GameObject go = SceneKit.Obj("AlbumScreen", uiRoot, new Vector3(0f, 0f, -30f));
+		GameObject go = Obj("AlbumScreen", uiRoot, new Vector3(0f, 0f, -30f));
 		UICollectableScreen album = go.AddComponent<UICollectableScreen>();
 		// Populate (Start) leaves its items off until an Open switches the whole screen on, so the
 		// screen starts on and this tween hides it a few frames after Start.
@@ -241,7 +224,7 @@ public static class GameUIStore
 		Label("AlbumTitle", go, "albumTitle", 0f, 210f);
 		album.tabLabel = Text("AlbumTabTitle", go, 0f, 170f);
 		Button("AlbumBackButton", go, null, null, "albumBack", -320f, 210f);
-		album.tabBar = SceneKit.Child<UITabBar>("AlbumTabs", go);
+		album.tabBar = Child<UITabBar>("AlbumTabs", go);
 		album.tabBar.tabs = new List<UITabBar.Tab>();
 		album.collectableLists = new List<UICollectableList>();
 		for (int i = 0; i < Categories.Length; i++)
@@ -249,7 +232,7 @@ public static class GameUIStore
 			string title = Categories[i];
 			string kind = title.Substring(0, title.Length - 1);
 			UIDraggablePanel panel = Tab(album.tabBar, go, "Album" + title + "Button", "album" + title, title, "Album" + title, -240f + 160f * i, null, new Vector3(1000f, 0f, 0f));
-			GameObject listObject = SceneKit.Obj("Album" + title + "List", panel.gameObject, new Vector3(-300f, 60f, 0f));
+			GameObject listObject = Obj("Album" + title + "List", panel.gameObject, new Vector3(-300f, 60f, 0f));
 			UICollectableList list = listObject.AddComponent<UICollectableList>();
 			list.title = title;
 			list.category = (Collectable.Category)i;
@@ -262,7 +245,7 @@ public static class GameUIStore
 			album.collectableLists.Add(list);
 		}
 
-		GameObject popupObject = SceneKit.Obj("AlbumFactPopup", go, new Vector3(0f, 0f, -10f));
+		GameObject popupObject = Obj("AlbumFactPopup", go, new Vector3(0f, 0f, -10f));
 		UICollectablePopUp popup = popupObject.AddComponent<UICollectablePopUp>();
 		popup.titleLabel = Text("FactPopupTitle", popupObject, 0f, 80f);
 		popup.descriptionLabel = Text("FactPopupText", popupObject, 0f, 20f);
@@ -275,7 +258,7 @@ public static class GameUIStore
 	// An album item asset; an unlocked one has its action: read the fact, open the picture or wallpaper link, play the track.
 	static GameObject CollectablePrefab(string kind, System.Type type, bool unlocked)
 	{
-		GameObject go = SceneKit.Prefab(kind + (unlocked ? "Unlocked" : "Locked"));
+		GameObject go = Engine.NewPrefab(kind + (unlocked ? "Unlocked" : "Locked"));
 		UICollectable item = (UICollectable)go.AddComponent(type);
 		item.titleLabel = Text(kind + "Title", go, 0f, 30f);
 		item.descriptionLabel = Text(kind + "Desc", go, 0f, 0f);
@@ -306,7 +289,7 @@ public static class GameUIStore
 	// Lines are copies of the two template labels, made in Start under the scrolling roll.
 	static UICreditScreen BuildCredits(GameObject uiRoot)
 	{
-		GameObject go = SceneKit.Obj("CreditsScreen", uiRoot, new Vector3(0f, 0f, -30f));
+		GameObject go = Obj("CreditsScreen", uiRoot, new Vector3(0f, 0f, -30f));
 		UICreditScreen credits = go.AddComponent<UICreditScreen>();
 		credits.guiCamera = uiRoot.GetComponentInChildren<Camera>();
 		credits.credits = new TextAsset(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data", "Credits.txt")));
@@ -314,7 +297,7 @@ public static class GameUIStore
 		credits.highlightedText = Text("CreditsHeading", go, 0f, 0f);
 		credits.highlightedText.color = Color.yellow;
 		credits.lineSpacing = 30f;
-		GameObject roll = SceneKit.Obj("CreditsRoll", go, new Vector3(0f, -Screen.height / 2f, 0f));
+		GameObject roll = Obj("CreditsRoll", go, new Vector3(0f, -Screen.height / 2f, 0f));
 		roll.AddComponent<UIScrollUp>().speed = 40f;
 		credits.root = roll.transform;
 		Button("CreditsBackButton", go, null, null, "creditsBack", -320f, 210f);
@@ -326,11 +309,11 @@ public static class GameUIStore
 
 	#region Widgets
 
-	// A tab: its button (collider, label with a colour tween) and its view, which slides in from `hidden`; returns the view's scroll panel.
+	// A tab button and its view, which slides in from `hidden`; returns the view's scroll panel.
 	static UIDraggablePanel Tab(UITabBar bar, GameObject parent, string buttonName, string key, string title, string prefix, float x, TweenPosition header, Vector3 hidden)
 	{
 		UITabBar.Tab tab = new UITabBar.Tab();
-		GameObject button = SceneKit.Obj(buttonName, parent, new Vector3(x, 160f, 0f));
+		GameObject button = Obj(buttonName, parent, new Vector3(x, 160f, 0f));
 		button.AddComponent<BoxCollider>().size = new Vector3(150f, 50f, 1f);
 		tab.button = button.AddComponent<UITabButton>();
 		tab.button.headerTween = header;
@@ -338,11 +321,11 @@ public static class GameUIStore
 		color.to = Color.yellow;
 		color.duration = 0.2f;
 		color.enabled = false;
-		GameObject view = SceneKit.Obj(prefix + "Tab", parent);
+		GameObject view = Obj(prefix + "Tab", parent);
 		Slide(view, hidden, Vector3.zero);
 		tab.view = view.AddComponent<UITab>();
 		tab.view.title = title;
-		tab.view.dragPanel = SceneKit.Child<UIDraggablePanel>(prefix + "Panel", view);
+		tab.view.dragPanel = Child<UIDraggablePanel>(prefix + "Panel", view);
 		bar.tabs.Add(tab);
 		return tab.view.dragPanel;
 	}

@@ -1,6 +1,7 @@
 // Game scene, part 1: everything that is not UI (managers, inventory, player, track and world prefabs, levels, camera, sound, ads, services).
 using System.Collections.Generic;
 using UnityEngine;
+using static SceneKit;
 
 public static class GameWorld
 {
@@ -15,16 +16,12 @@ public static class GameWorld
 
 	public static GameManager GameManager;
 	public static Player Player;
-	public static FlyMovement FlyMovement;
 	public static Camera MainCamera;
-	public static Camera PlayerCamera;
 	public static Animation MenuBee;
 	public static Animation MenuWilly;
-	public static ConsumablesManager ConsumablesManager;
 	public static CollectiblesManager CollectiblesManager;
 	public static MissionManager MissionManager;
 	public static WorldsManager WorldsManager;
-	public static BlockManager BlockManager;
 	public static LevelManager LevelManager;
 
 	// Obstacle kinds (Element0..Element8), one look per world: forest, pond, thekla.
@@ -47,54 +44,50 @@ public static class GameWorld
 	{
 		Layers();
 
-		SceneKit.Add<Profile>(SceneKit.Obj("Profile", null)).load = true;
-		SceneKit.Add<PlayerSelection>(SceneKit.Obj("PlayerSelection", null));
-		SceneKit.Add<TexturesManager>(SceneKit.Obj("TexturesManager", null));
+		Add<Profile>(Obj("Profile", null)).load = true;
+		Add<PlayerSelection>(Obj("PlayerSelection", null));
+		Add<TexturesManager>(Obj("TexturesManager", null));
 		BuildInventory();
-		SceneKit.Add<InAppPurchase>(SceneKit.Obj("InAppPurchase", null));
-		SceneKit.Add<GameCycle>(SceneKit.Obj("GameCycle", null));
+		Add<InAppPurchase>(Obj("InAppPurchase", null));
+		Add<GameCycle>(Obj("GameCycle", null));
 		// Before GameManager, so MissionManager picks the active missions first on OnMenuCalled.
 		MissionManager = BuildMissions();
-		GameManager = SceneKit.Add<GameManager>(SceneKit.Obj("GameManager", null));
-		GameManager.controlMode = GameControlMode.AccelerometerMode;
+		GameManager = Add<GameManager>(Obj("GameManager", null));
 		GameManager.invincibleTimeOnHitWorldPortal = 3f;
 		BuildSound();
 
 		BuildPlayer();
 		WorldsManager = BuildWorlds();
-		LevelManager = SceneKit.Add<LevelManager>(SceneKit.Obj("LevelManager", null));
+		LevelManager = Add<LevelManager>(Obj("LevelManager", null));
 		LevelManager.config = PerLevel<LevelManager.Config, LevelManager.Settings>(FinalDistance(150), FinalDistance(300), FinalDistance(500), FinalDistance(700), FinalDistance(900), FinalDistance(1200));
-		BlockManager = BuildBlocks();
-		CollectiblesManager = SceneKit.Add<CollectiblesManager>(SceneKit.Obj("CollectiblesManager", null));
+		GameManager.blockManager = BuildBlocks();
+		CollectiblesManager = Add<CollectiblesManager>(Obj("CollectiblesManager", null));
 		CollectiblesManager.distanceAfterFirstShown = 100;
 		CollectiblesManager.distances = new List<int> { 150, 200, 250, 300, 350, 400, 450, 500 };
-		CollectiblesManager.menuCollectibles = new List<GameObject>();
-		ConsumablesManager = SceneKit.Add<ConsumablesManager>(SceneKit.Obj("ConsumablesManager", null));
+		GameManager.consumablesManager = Add<ConsumablesManager>(Obj("ConsumablesManager", null));
 		BuildCollectables();
 
 		GameManager.player = Player;
-		GameManager.blockManager = BlockManager;
 		GameManager.worldManager = WorldsManager;
 		GameManager.levelManager = LevelManager;
 		GameManager.fadeManager = Player.GetComponent<FadeManager>();
-		GameManager.consumablesManager = ConsumablesManager;
 		GameManager.collectiblesManager = CollectiblesManager;
 
 		BuildCamera();
-		SceneKit.Add<SoundEventConnector>(SceneKit.Obj("SoundEventConnector", null));
+		Add<SoundEventConnector>(Obj("SoundEventConnector", null));
 
-		SceneKit.Add<Advertisement>(SceneKit.Obj("Advertisement", null));
-		MayaAdvertise ads = SceneKit.Add<MayaAdvertise>(SceneKit.Obj("MayaAdvertise", null));
+		Add<Advertisement>(Obj("Advertisement", null));
+		MayaAdvertise ads = Add<MayaAdvertise>(Obj("MayaAdvertise", null));
 		ads.CallAdInLevels = new List<string> { "Game" };
-		SceneKit.Add<MayaPlayhavenPlugin>(SceneKit.Obj("MayaPlayhavenPlugin", null));
-		SceneKit.Add<Analitycs>(SceneKit.Obj("Analitycs", null));
-		SceneKit.Add<Social>(SceneKit.Obj("Social", null));
-		SceneKit.Add<Popup>(SceneKit.Obj("Popup", null));
-		SceneKit.Add<BillingService>(SceneKit.Obj("BillingService", null));
-		SceneKit.Add<SocialService>(SceneKit.Obj("SocialService", null));
-		SceneKit.Add<LeaderboardService>(SceneKit.Obj("LeaderboardService", null));
-		SceneKit.Add<AnalyticsService>(SceneKit.Obj("AnalyticsService", null));
-		SceneKit.Add<NativeDialogService>(SceneKit.Obj("NativeDialogService", null));
+		Add<MayaPlayhavenPlugin>(Obj("MayaPlayhavenPlugin", null));
+		Add<Analitycs>(Obj("Analitycs", null));
+		Add<Social>(Obj("Social", null));
+		Add<Popup>(Obj("Popup", null));
+		Add<BillingService>(Obj("BillingService", null));
+		Add<SocialService>(Obj("SocialService", null));
+		Add<LeaderboardService>(Obj("LeaderboardService", null));
+		Add<AnalyticsService>(Obj("AnalyticsService", null));
+		Add<NativeDialogService>(Obj("NativeDialogService", null));
 	}
 
 	static void Layers()
@@ -124,7 +117,7 @@ public static class GameWorld
 
 	static void BuildInventory()
 	{
-		GameObject inventory = SceneKit.Obj("Inventory", null);
+		GameObject inventory = Obj("Inventory", null);
 		Upgrade(inventory, "honeycomb", 100, 250, 500);
 		Upgrade(inventory, "hivePortal", 100, 250, 500);
 		Upgrade(inventory, "honeyMeter", 80, 200, 400);
@@ -147,7 +140,7 @@ public static class GameWorld
 	// Titles and descriptions are localization keys: id + "Title", id + "Desc".
 	static T AddItem<T>(GameObject parent, string id) where T : Item
 	{
-		T item = SceneKit.Add<T>(SceneKit.Obj(id, parent));
+		T item = Add<T>(Obj(id, parent));
 		item.id = id;
 		item.title = id + "Title";
 		item.description = id + "Desc";
@@ -157,12 +150,12 @@ public static class GameWorld
 
 	static void Coins(Item item, int price)
 	{
-		SceneKit.Add<GameMoneyItem>(item.gameObject).price = price;
+		Add<GameMoneyItem>(item.gameObject).price = price;
 	}
 
 	static void Paid(Item item, string productId, string price)
 	{
-		InAppItem purchase = SceneKit.Add<InAppItem>(item.gameObject);
+		InAppItem purchase = Add<InAppItem>(item.gameObject);
 		purchase.id = productId;
 		purchase.price = price;
 	}
@@ -182,7 +175,7 @@ public static class GameWorld
 		item.levelPurchases = new List<ItemPurchase>();
 		for (int i = 0; i < prices.Length; i++)
 		{
-			GameMoneyItem level = SceneKit.Add<GameMoneyItem>(SceneKit.Obj("Level" + (i + 1), item.gameObject));
+			GameMoneyItem level = Add<GameMoneyItem>(Obj("Level" + (i + 1), item.gameObject));
 			level.price = prices[i];
 			item.levelPurchases.Add(level);
 		}
@@ -194,22 +187,22 @@ public static class GameWorld
 
 	static void BuildSound()
 	{
-		GameObject music = SceneKit.Obj("SoundMusicManager", null);
-		SoundMusicManager musicManager = SceneKit.Add<SoundMusicManager>(music);
-		musicManager.audioSource = SceneKit.Child<AudioSource>("MusicSource", music);
+		GameObject music = Obj("SoundMusicManager", null);
+		SoundMusicManager musicManager = Add<SoundMusicManager>(music);
+		musicManager.audioSource = Child<AudioSource>("MusicSource", music);
 		musicManager.unityProjectAudioClips = new List<AudioClip> { new AudioClip("music_intro", 6f), new AudioClip("music_loop", 40f) };
 
-		GameObject fx = SceneKit.Obj("SoundFXManager", null);
-		SoundFXManager fxManager = SceneKit.Add<SoundFXManager>(fx);
+		GameObject fx = Obj("SoundFXManager", null);
+		SoundFXManager fxManager = Add<SoundFXManager>(fx);
 		fxManager.audioSources = new List<AudioSource>();
 		fxManager.loopedAudioSources = new List<AudioSource>();
 		for (int i = 1; i <= 4; i++)
 		{
-			fxManager.audioSources.Add(SceneKit.Child<AudioSource>("FXSource" + i, fx));
+			fxManager.audioSources.Add(Child<AudioSource>("FXSource" + i, fx));
 		}
 		for (int i = 1; i <= 2; i++)
 		{
-			AudioSource loop = SceneKit.Child<AudioSource>("FXLoop" + i, fx);
+			AudioSource loop = Child<AudioSource>("FXLoop" + i, fx);
 			loop.loop = true;
 			fxManager.loopedAudioSources.Add(loop);
 		}
@@ -237,59 +230,49 @@ public static class GameWorld
 
 	static void BuildPlayer()
 	{
-		GameObject go = SceneKit.Obj("Player", null, new Vector3(0f, 1f, 0f));
-		Player = SceneKit.Add<Player>(go);
-		SceneKit.Add<Rigidbody>(go);
-		CapsuleCollider body = SceneKit.Add<CapsuleCollider>(go);
+		GameObject go = Obj("Player", null, new Vector3(0f, 1f, 0f));
+		Player = Add<Player>(go);
+		Add<Rigidbody>(go);
+		CapsuleCollider body = Add<CapsuleCollider>(go);
 		body.radius = 0.5f;
 		body.height = 1.2f;
 
-		MovementMotor motor = SceneKit.Add<MovementMotor>(go);
+		MovementMotor motor = Add<MovementMotor>(go);
 		motor.config = PerLevel<MovementMotor.Config, MovementMotor.Settings>(Speed(10f), Speed(11f), Speed(12f), Speed(13f), Speed(14f), Speed(15f));
 		motor.configEasyMode = PerLevel<MovementMotor.Config, MovementMotor.Settings>(Speed(7f), Speed(7.5f), Speed(8f), Speed(8.5f), Speed(9f), Speed(9.5f));
-		Health health = SceneKit.Add<Health>(go);
-		HoneyMonitor honey = SceneKit.Add<HoneyMonitor>(go);
-		honey.fullMeterTime = 20f;
-		honey.fullMeterTimePerLevel = 10f;
-		honey.lowHoney = 0.25f;
-		honey.honeyRefill = 0.05f;
-		honey.honeycombRefill = 0.3f;
-		DistanceMonitor distance = SceneKit.Add<DistanceMonitor>(go);
+		Health health = Add<Health>(go);
+		HoneyMonitor honey = Add<HoneyMonitor>(go);
+		DistanceMonitor distance = Add<DistanceMonitor>(go);
 
 		// Only the AI turns the movement behaviours on.
-		AI ai = SceneKit.Add<AI>(go);
-		ai.idleBehaviour = Off(SceneKit.Add<IdleMovement>(go));
+		AI ai = Add<AI>(go);
+		ai.idleBehaviour = Off(Add<IdleMovement>(go));
 		ai.idleBehaviour.playerObject = go;
-		ai.startBehaviour = Off(SceneKit.Add<StartMovement>(go));
+		ai.startBehaviour = Off(Add<StartMovement>(go));
 		ai.startBehaviour.playerObject = go;
 		ai.startBehaviour.sprintAnimationTime = 1.5f;
-		ai.flyBehaviour = Off(SceneKit.Add<FlyMovement>(go));
-		FlyMovement = ai.flyBehaviour;
-		ai.deathBehaviour = Off(SceneKit.Add<DeathMovement>(go));
+		ai.flyBehaviour = Off(Add<FlyMovement>(go));
+		ai.deathBehaviour = Off(Add<DeathMovement>(go));
 		ai.deathBehaviour.distance = new float[0];
-		ai.changeWorldBehaviour = Off(SceneKit.Add<ChangeWorldMovement>(go));
-		ai.portalBehaviour = Off(SceneKit.Add<DistancePortalMovement>(go));
-		ai.portalBehaviour.dashTime = 2.5f;
-		ai.portalDistance = 100;
-		ai.silverHiveDistance = 250;
-		ai.goldenHiveDistance = 500;
+		ai.changeWorldBehaviour = Off(Add<ChangeWorldMovement>(go));
+		ai.portalBehaviour = Off(Add<DistancePortalMovement>(go));
 
 		// The menu's Maya and Willy are the player's own looks; the menu keeps the selected one on.
-		GameObject mesh = SceneKit.Obj("Mesh", go);
+		GameObject mesh = Obj("Mesh", go);
 		MenuBee = BuildMenuBee("MenuBeeMaya", mesh);
 		MenuWilly = BuildMenuBee("MenuBeeWilly", mesh);
 		MenuWilly.gameObject.SetActive(false);
-		GameObject shadow = SceneKit.Obj("Shadow", go, new Vector3(0f, -0.9f, 0f));
+		GameObject shadow = Obj("Shadow", go, new Vector3(0f, -0.9f, 0f));
 		Renderer(shadow, "BeeShadow");
-		PlayerInclination inclination = SceneKit.Add<PlayerInclination>(go);
+		PlayerInclination inclination = Add<PlayerInclination>(go);
 		inclination.flyAI = ai.flyBehaviour;
 		inclination.playerMesh = mesh.transform;
 		inclination.shadowMesh = shadow.transform;
-		SceneKit.Add<FadeManager>(go);
+		Add<FadeManager>(go);
 
 		// Long ahead, so the next blocks are placed well before the bee arrives.
-		Trigger(SceneKit.Obj("ViewCollider", go), ViewLayer, new Vector3(0f, 0f, 35f), new Vector3(6f, 6f, 70f));
-		Trigger(SceneKit.Obj("Bottom", go), ViewLayer, new Vector3(0f, 0f, -8f), new Vector3(6f, 6f, 4f));
+		Trigger(Obj("ViewCollider", go), ViewLayer, new Vector3(0f, 0f, 35f), new Vector3(6f, 6f, 70f));
+		Trigger(Obj("Bottom", go), ViewLayer, new Vector3(0f, 0f, -8f), new Vector3(6f, 6f, 4f));
 
 		Player.ai = ai;
 		Player.motor = motor;
@@ -320,9 +303,9 @@ public static class GameWorld
 
 	static Animation BuildMenuBee(string name, GameObject mesh)
 	{
-		GameObject go = SceneKit.Obj(name, mesh);
+		GameObject go = Obj(name, mesh);
 		Player.materials.Add(Renderer(go, name).sharedMaterial);
-		return SceneKit.Anim(go, "idle", 2f, "sprint", 1f, "interact", 1.2f, "evade_screen", 0.8f, "enter_screen", 0.8f);
+		return Anim(go, "idle", 2f, "sprint", 1f, "interact", 1.2f, "evade_screen", 0.8f, "enter_screen", 0.8f);
 	}
 
 	#endregion
@@ -331,55 +314,55 @@ public static class GameWorld
 
 	static void BuildCamera()
 	{
-		GameObject rig = SceneKit.Obj("CameraRig", null, new Vector3(0f, 4f, -7f));
-		CameraPosition position = SceneKit.Add<CameraPosition>(rig);
-		GameObject main = SceneKit.Obj("MainCamera", rig);
+		GameObject rig = Obj("CameraRig", null, new Vector3(0f, 4f, -7f));
+		CameraPosition position = Add<CameraPosition>(rig);
+		GameObject main = Obj("MainCamera", rig);
 		main.tag = "MainCamera";
 		main.transform.localRotation = Quaternion.Euler(12f, 0f, 0f);
-		MainCamera = SceneKit.Add<Camera>(main);
-		position.mainCam = SceneKit.Add<CameraHelper>(main);
-		CurveComponent curve = SceneKit.Add<CurveComponent>(main);
+		MainCamera = Add<Camera>(main);
+		position.mainCam = Add<CameraHelper>(main);
+		CurveComponent curve = Add<CurveComponent>(main);
 		curve.rayCamera = MainCamera;
 		curve.transformReference = Player.transform;
 		curve.curvature = 0.002f;
 		curve.curvatureStartingPoint = 10f;
-		SceneKit.Anim(main, "zoomCollectables", 1f);
-		SceneKit.Add<CameraZoomCollectibles>(main);
+		Anim(main, "zoomCollectables", 1f);
+		Add<CameraZoomCollectibles>(main);
 
-		GameObject playerCam = SceneKit.Obj("PlayerCamera", rig);
-		PlayerCamera = SceneKit.Add<Camera>(playerCam);
-		PlayerCamera.orthographic = true;
-		PlayerCamera.orthographicSize = 3f;
-		position.playerCam = PlayerCamera;
+		GameObject playerCam = Obj("PlayerCamera", rig);
+		Camera playerCamera = Add<Camera>(playerCam);
+		playerCamera.orthographic = true;
+		playerCamera.orthographicSize = 3f;
+		position.playerCam = playerCamera;
 		StartMovement start = Player.GetComponent<StartMovement>();
 		start.cam = main.transform;
-		start.mayaCamera = PlayerCamera;
+		start.mayaCamera = playerCamera;
 
-		EffectsManager effects = SceneKit.Add<EffectsManager>(rig);
+		EffectsManager effects = Add<EffectsManager>(rig);
 		effects.mainCamera = MainCamera;
-		effects.changeWorldPlane = SceneKit.Obj("ChangeWorldPlane", main, new Vector3(0f, 0f, 2f));
+		effects.changeWorldPlane = Obj("ChangeWorldPlane", main, new Vector3(0f, 0f, 2f));
 		effects.changeWorldPlane.layer = LayerMask.NameToLayer("TransparentFX");
 		Renderer(effects.changeWorldPlane, "PortalFlash");
-		effects.hiveEffect = SceneKit.Obj("HiveEffect", main, new Vector3(0f, 0f, 3f));
+		effects.hiveEffect = Obj("HiveEffect", main, new Vector3(0f, 0f, 3f));
 		effects.shadow = Player.transform.Find("Shadow").gameObject;
 		effects.forestEffect = Effect("ForestPollen", rig);
 		effects.pondEffect = Effect("PondDragonflies", rig);
 		effects.theklaEffect = Effect("TheklaSparkles", rig);
 
-		GameObject sky = SceneKit.Obj("Skybox", rig);
-		IlsSkybox skybox = SceneKit.Add<IlsSkybox>(sky);
-		GameObject far = SceneKit.Obj("SkyFar", sky, new Vector3(0f, 20f, 400f));
+		GameObject sky = Obj("Skybox", rig);
+		IlsSkybox skybox = Add<IlsSkybox>(sky);
+		GameObject far = Obj("SkyFar", sky, new Vector3(0f, 20f, 400f));
 		skybox.far = far.transform;
 		skybox.farMaterial = Renderer(far, "SkyFar").sharedMaterial;
-		GameObject near = SceneKit.Obj("SkyNear", sky, new Vector3(0f, 5f, 150f));
+		GameObject near = Obj("SkyNear", sky, new Vector3(0f, 5f, 150f));
 		skybox.near = near.transform;
 		skybox.config = PerWorld<IlsSkybox.Config, IlsSkybox.Settings>(Sky("Forest", near), Sky("Pond", near), Sky("Thekla", near));
-		SceneKit.Add<WaterShader>(sky);
+		Add<WaterShader>(sky);
 	}
 
 	static GameObject Effect(string name, GameObject parent)
 	{
-		GameObject go = SceneKit.Obj(name, parent, new Vector3(0f, 0f, 10f));
+		GameObject go = Obj(name, parent, new Vector3(0f, 0f, 10f));
 		Renderer(go, name);
 		go.SetActive(false);
 		return go;
@@ -389,7 +372,7 @@ public static class GameWorld
 	{
 		IlsSkybox.Settings s = new IlsSkybox.Settings();
 		s.far = new Texture("Sky" + world);
-		s.near = SceneKit.Obj("SkyNear" + world, near);
+		s.near = Obj("SkyNear" + world, near);
 		Renderer(s.near, "Hills" + world);
 		return s;
 	}
@@ -400,7 +383,7 @@ public static class GameWorld
 
 	static WorldsManager BuildWorlds()
 	{
-		WorldsManager worlds = SceneKit.Add<WorldsManager>(SceneKit.Obj("WorldsManager", null));
+		WorldsManager worlds = Add<WorldsManager>(Obj("WorldsManager", null));
 		worlds.worldPortalInterval = 300;
 		worlds.elements = new List<GameObject>();
 		for (int i = 0; i < Obstacles.GetLength(0); i++)
@@ -429,14 +412,14 @@ public static class GameWorld
 	// One look per world under a WorldElement; only the current world's look is switched on.
 	static GameObject ObstaclePrefab(int kind)
 	{
-		GameObject go = SceneKit.Prefab("Obstacle" + kind);
-		WorldElement element = SceneKit.Add<WorldElement>(go);
+		GameObject go = Engine.NewPrefab("Obstacle" + kind);
+		WorldElement element = Add<WorldElement>(go);
 		GameObject[] looks = new GameObject[3];
 		for (int world = 0; world < 3; world++)
 		{
-			GameObject look = SceneKit.Obj(Obstacles[kind, world], go);
+			GameObject look = Obj(Obstacles[kind, world], go);
 			Trigger(look, ElementLayer, new Vector3(0f, 0.5f, 0f), new Vector3(1.5f, 3f, 1.5f));
-			SceneKit.Add<OnObstacleHit>(look);
+			Add<OnObstacleHit>(look);
 			Renderer(look, Obstacles[kind, world]);
 			look.SetActive(false);
 			looks[world] = look;
@@ -450,8 +433,8 @@ public static class GameWorld
 
 	static GameObject HoneyPrefab(string name, bool honeycomb, int amount)
 	{
-		GameObject go = SceneKit.Prefab(name);
-		OnHoneyHit hit = honeycomb ? SceneKit.Add<OnHoneycombHit>(go) : SceneKit.Add<OnHoneyHit>(go);
+		GameObject go = Engine.NewPrefab(name);
+		OnHoneyHit hit = honeycomb ? Add<OnHoneycombHit>(go) : Add<OnHoneyHit>(go);
 		hit.honeyAmount = amount;
 		Trigger(go, ElementLayer, Vector3.zero, Vector3.one);
 		Renderer(go, name);
@@ -461,20 +444,20 @@ public static class GameWorld
 	// The selector shows the collectible the profile is up to; its pieces and glow start off.
 	static GameObject CollectiblePrefab()
 	{
-		GameObject go = SceneKit.Prefab("Collectible");
+		GameObject go = Engine.NewPrefab("Collectible");
 		go.layer = ElementLayer;
-		CollectibleSelector selector = SceneKit.Add<CollectibleSelector>(go);
+		CollectibleSelector selector = Add<CollectibleSelector>(go);
 		selector.collectibles = new List<GameObject>();
 		for (int i = 1; i <= Collectibles; i++)
 		{
-			GameObject piece = SceneKit.Obj("Collectible" + i, go);
+			GameObject piece = Obj("Collectible" + i, go);
 			Trigger(piece, ElementLayer, Vector3.zero, new Vector3(1.5f, 1.5f, 1.5f));
-			SceneKit.Add<CollectibleComponent>(piece);
+			Add<CollectibleComponent>(piece);
 			Renderer(piece, "Collectible" + i);
 			piece.SetActive(false);
 			selector.collectibles.Add(piece);
 		}
-		selector.effect = SceneKit.Obj("CollectibleGlow", go);
+		selector.effect = Obj("CollectibleGlow", go);
 		SoundOn(selector.effect, SoundPlayOnEvent.EventInformation.EventTypeSound.PlayFX, "collectible_appear", true);
 		selector.effect.SetActive(false);
 		return go;
@@ -482,8 +465,8 @@ public static class GameWorld
 
 	static GameObject PortalPrefab<T>(string name, Vector3 size) where T : BlockElement
 	{
-		GameObject go = SceneKit.Prefab(name);
-		SceneKit.Add<T>(go);
+		GameObject go = Engine.NewPrefab(name);
+		Add<T>(go);
 		Trigger(go, ElementLayer, new Vector3(0f, 1f, 0f), size);
 		Renderer(go, name);
 		if (typeof(T) == typeof(OnWorldPortalHit))
@@ -496,16 +479,16 @@ public static class GameWorld
 
 	static GameObject GroundPrefab(string name, bool water)
 	{
-		GameObject go = SceneKit.Prefab(name);
+		GameObject go = Engine.NewPrefab(name);
 		Renderer(go, name);
-		SceneKit.Add<CombineChildren>(go);
-		GroundSelector selector = SceneKit.Add<GroundSelector>(go);
-		selector.props = SceneKit.Obj(name + "Props", go);
+		Add<CombineChildren>(go);
+		GroundSelector selector = Add<GroundSelector>(go);
+		selector.props = Obj(name + "Props", go);
 		Renderer(selector.props, "Flowers");
 		if (water)
 		{
 			selector.isWater = true;
-			selector.waterPlane = SceneKit.Obj("WaterPlane", go, new Vector3(0f, 0.1f, BlockLength / 2f));
+			selector.waterPlane = Obj("WaterPlane", go, new Vector3(0f, 0.1f, BlockLength / 2f));
 			Renderer(selector.waterPlane, "WaterLow");
 			selector.waterHighMaterial = new Material("WaterHigh");
 		}
@@ -523,7 +506,7 @@ public static class GameWorld
 		Block hardA = BlockPrefab("BlockHardA", 2, -2f, 3f, 3, 2f, 7f, 4, -2f, 11f, 5, 2f, 15f, 6, -2f, 19f);
 		Block hardB = BlockPrefab("BlockHardB", 7, -1.8f, 4f, 8, 1.8f, 8f, 0, -1.8f, 12f, 1, 1.8f, 16f, 2, 3.5f, 19f);
 
-		BlockManager blocks = SceneKit.Add<BlockManager>(SceneKit.Obj("BlockManager", null));
+		BlockManager blocks = Add<BlockManager>(Obj("BlockManager", null));
 		blocks.initialBlocks = new List<Block> { start };
 		blocks.config = PerLevel<BlockManager.Config, BlockManager.Settings>(Blocks(easyA, easyB), Blocks(easyB, mediumA), Blocks(mediumA, mediumB),
 			Blocks(mediumB, hardA), Blocks(hardA, hardB), Blocks(hardB));
@@ -531,7 +514,6 @@ public static class GameWorld
 		blocks.spawnHivePortalProbabilities = new List<float> { 0.5f, 0.65f, 0.8f, 0.95f };
 		blocks.spawnHoneyCombProbabilities = new List<float> { 0.2f, 0.35f, 0.5f, 0.65f };
 		blocks.distanceToHivePortal = 100;
-		blocks.blockAdjustPositionX = 0.2f;
 		return blocks;
 	}
 
@@ -544,44 +526,44 @@ public static class GameWorld
 
 	static Block BlockPrefab(string name, params float[] obstacles)
 	{
-		GameObject go = SceneKit.Prefab(name);
+		GameObject go = Engine.NewPrefab(name);
 		Renderer(go, "Track");
-		Block block = SceneKit.Add<Block>(go);
+		Block block = Add<Block>(go);
 		// The front border's position is where the next block starts.
 		block.left = Border("Left", go, block, new Vector3(-BlockHalfWidth, 0f, BlockLength / 2f), new Vector3(1f, 6f, BlockLength));
 		block.right = Border("Right", go, block, new Vector3(BlockHalfWidth, 0f, BlockLength / 2f), new Vector3(1f, 6f, BlockLength));
 		block.front = Border("Front", go, block, new Vector3(0f, 0f, BlockLength), new Vector3(2f * BlockHalfWidth, 6f, 1f));
-		block.obstacles = SceneKit.Obj("Obstacles", go).transform;
+		block.obstacles = Obj("Obstacles", go).transform;
 		for (int i = 0; i + 2 < obstacles.Length; i += 3)
 		{
 			Spot(block.obstacles, (WorldsManager.ElementType)(int)obstacles[i], obstacles[i + 1], 0f, obstacles[i + 2]);
 		}
-		block.honeys = SceneKit.Obj("Honeys", go).transform;
+		block.honeys = Obj("Honeys", go).transform;
 		foreach (float z in new[] { 4f, 10f, 16f })
 		{
 			Spot(block.honeys, WorldsManager.ElementType.Honey, 0f, 1f, z);
 		}
 		Spot(block.honeys, WorldsManager.ElementType.Honeycomb, 0f, 1f, 13f);
-		block.portals = SceneKit.Obj("Portals", go).transform;
+		block.portals = Obj("Portals", go).transform;
 		Spot(block.portals, WorldsManager.ElementType.HivePortal, 0f, 0f, 7f);
 		Spot(block.portals, WorldsManager.ElementType.WorldPortal, 0f, 0f, 18f);
-		block.collectibles = SceneKit.Obj("Collectibles", go).transform;
+		block.collectibles = Obj("Collectibles", go).transform;
 		Spot(block.collectibles, WorldsManager.ElementType.Collectible, 0f, 1f, 12f);
-		block.ground = SceneKit.Obj("Ground", go).transform;
+		block.ground = Obj("Ground", go).transform;
 		return block;
 	}
 
 	static Transform Border(string name, GameObject block, Block parent, Vector3 position, Vector3 size)
 	{
-		GameObject go = SceneKit.Obj(name, block, position);
+		GameObject go = Obj(name, block, position);
 		Trigger(go, BorderLayer, new Vector3(0f, 1f, 0f), size);
-		SceneKit.Add<BorderTrigger>(go).parentBlock = parent;
+		Add<BorderTrigger>(go).parentBlock = parent;
 		return go.transform;
 	}
 
 	static void Spot(Transform group, WorldsManager.ElementType type, float x, float y, float z)
 	{
-		SceneKit.Add<ElementHotSpot>(SceneKit.Obj(type.ToString(), group.gameObject, new Vector3(x, y, z))).elementType = type;
+		Add<ElementHotSpot>(Obj(type.ToString(), group.gameObject, new Vector3(x, y, z))).elementType = type;
 	}
 
 	#endregion
@@ -590,10 +572,8 @@ public static class GameWorld
 
 	static MissionManager BuildMissions()
 	{
-		GameObject go = SceneKit.Obj("MissionManager", null);
-		MissionManager missions = SceneKit.Add<MissionManager>(go);
-		missions.load = true;
-		missions.maxActiveMissions = 3;
+		GameObject go = Obj("MissionManager", null);
+		MissionManager missions = Add<MissionManager>(go);
 		AddMission<GardenWalk>(go, "walk200", Mission.Rank.Novice, "iconDistance").goal = 200;
 		AddMission<GoShopping>(go, "honey30", Mission.Rank.Novice, "iconHoney").goal = 30;
 		AddMission<Honeycombs>(go, "honeycombs2", Mission.Rank.Regular, "iconHoneycomb").goal = 2;
@@ -610,7 +590,7 @@ public static class GameWorld
 	// The description key is "mission" + the class name; it holds "#value" for the goal.
 	static T AddMission<T>(GameObject parent, string id, Mission.Rank rank, string icon) where T : Mission
 	{
-		T mission = SceneKit.Add<T>(SceneKit.Obj(id, parent));
+		T mission = Add<T>(Obj(id, parent));
 		mission.id = id;
 		mission.level = rank;
 		mission.description = "mission" + typeof(T).Name;
@@ -627,13 +607,12 @@ public static class GameWorld
 
 	static void BuildCollectables()
 	{
-		GameObject go = SceneKit.Obj("CollectableManager", null);
-		CollectableManager manager = SceneKit.Add<CollectableManager>(go);
-		manager.load = true;
-		GameObject facts = SceneKit.Obj("Facts", go);
-		GameObject pictures = SceneKit.Obj("Pictures", go);
-		GameObject soundtracks = SceneKit.Obj("Soundtracks", go);
-		GameObject wallpapers = SceneKit.Obj("Wallpapers", go);
+		GameObject go = Obj("CollectableManager", null);
+		CollectableManager manager = Add<CollectableManager>(go);
+		GameObject facts = Obj("Facts", go);
+		GameObject pictures = Obj("Pictures", go);
+		GameObject soundtracks = Obj("Soundtracks", go);
+		GameObject wallpapers = Obj("Wallpapers", go);
 		for (int i = 1; i <= 3; i++)
 		{
 			AddCollectable<FactCollectable>(facts, "fact" + i, 100 * i).fact = Facts[i - 1];
@@ -646,13 +625,13 @@ public static class GameWorld
 	// Title and description keys: id + "Title", id + "Desc" (with "#value" for the goal score).
 	static T AddCollectable<T>(GameObject parent, string id, int score) where T : Collectable
 	{
-		GameObject go = SceneKit.Obj(id, parent);
-		T collectable = SceneKit.Add<T>(go);
+		GameObject go = Obj(id, parent);
+		T collectable = Add<T>(go);
 		collectable.id = id;
 		collectable.title = id + "Title";
 		collectable.description = id + "Desc";
 		collectable.icon = id;
-		OneGameScoreCollectableHandler handler = SceneKit.Add<OneGameScoreCollectableHandler>(SceneKit.Obj("Handler", go));
+		OneGameScoreCollectableHandler handler = Add<OneGameScoreCollectableHandler>(Obj("Handler", go));
 		handler.score = score;
 		handler.remainingScoreToNotification = score / 10;
 		handler.collectable = collectable;
@@ -685,20 +664,19 @@ public static class GameWorld
 		return c;
 	}
 
-	static BoxCollider Trigger(GameObject go, int layer, Vector3 center, Vector3 size)
+	static void Trigger(GameObject go, int layer, Vector3 center, Vector3 size)
 	{
 		go.layer = layer;
-		BoxCollider box = SceneKit.Add<BoxCollider>(go);
+		BoxCollider box = Add<BoxCollider>(go);
 		box.isTrigger = true;
 		box.center = center;
 		box.size = size;
-		return box;
 	}
 
 	// Blank art: a renderer with a named material.
 	static MeshRenderer Renderer(GameObject go, string material)
 	{
-		MeshRenderer renderer = SceneKit.Add<MeshRenderer>(go);
+		MeshRenderer renderer = Add<MeshRenderer>(go);
 		renderer.sharedMaterial = new Material(material);
 		return renderer;
 	}
@@ -708,7 +686,7 @@ public static class GameWorld
 		SoundPlayOnEvent sound = go.GetComponent<SoundPlayOnEvent>();
 		if (sound == null)
 		{
-			sound = SceneKit.Add<SoundPlayOnEvent>(go);
+			sound = Add<SoundPlayOnEvent>(go);
 			sound.events = new List<SoundPlayOnEvent.EventInformation>();
 		}
 		SoundPlayOnEvent.EventInformation info = new SoundPlayOnEvent.EventInformation();

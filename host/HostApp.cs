@@ -32,9 +32,7 @@ public static class HostApp
 		Engine.LoadScene("Loading");
 	}
 
-	/// <summary>
-	/// Runs one command line; returns what it has to print (the screen for `show`, an error), or "".
-	/// </summary>
+	// Runs one command line; returns what it has to print (the screen for `show`, an error), or "".
 	public static string Execute(string commandLine)
 	{
 		string[] words = commandLine.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -44,7 +42,7 @@ public static class HostApp
 		}
 		string command = words[0].ToLowerInvariant();
 		string rest = string.Join(" ", words.Skip(1));
-		float seconds;
+		float seconds = 0f;
 		switch (command)
 		{
 			case "wait":
@@ -55,41 +53,32 @@ public static class HostApp
 				Engine.Run(seconds, Step);
 				return "";
 			case "click":
-			{
-				GameObject go = Engine.Find(rest);
-				if (go == null)
-				{
-					return "no active object named '" + rest + "'";
-				}
-				if (InputBlocked())
-				{
-					return Blocked;
-				}
-				// A tap: press, one frame, release.
-				UICamera.Press(go);
-				Engine.Step(Step);
-				UICamera.Release(go);
-				Engine.Step(Step);
-				return "";
-			}
 			case "hold":
 			{
-				if (words.Length < 3 || !TryNumber(words[words.Length - 1], out seconds))
+				bool hold = command == "hold";
+				if (hold && (words.Length < 3 || !TryNumber(words[words.Length - 1], out seconds)))
 				{
 					return "usage: hold NAME SECONDS";
 				}
-				string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
-				GameObject go = Engine.Find(name);
-				if (go == null)
+				GameObject go;
+				string error = Target(hold ? Middle(words) : rest, out go);
+				if (error != null)
 				{
-					return "no active object named '" + name + "'";
+					return error;
 				}
-				if (InputBlocked())
+				if (GameManager.BlockedInput)
 				{
 					return Blocked;
 				}
 				UICamera.Press(go);
-				Engine.Run(seconds, Step);
+				if (hold)
+				{
+					Engine.Run(seconds, Step);
+				}
+				else
+				{
+					Engine.Step(Step);
+				}
 				UICamera.Release(go);
 				Engine.Step(Step);
 				return "";
@@ -114,11 +103,11 @@ public static class HostApp
 				{
 					return "usage: swipe NAME left|right";
 				}
-				string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
-				GameObject go = Engine.Find(name);
-				if (go == null)
+				GameObject go;
+				string error = Target(Middle(words), out go);
+				if (error != null)
 				{
-					return "no active object named '" + name + "'";
+					return error;
 				}
 				FingerGestures.Swipe(go, dir == "left" ? FingerGestures.SwipeDirection.Left : FingerGestures.SwipeDirection.Right, new Vector2(Screen.width / 2f, Screen.height / 2f));
 				Engine.Step(Step);
@@ -154,18 +143,16 @@ public static class HostApp
 
 	const string Blocked = "input is blocked now (the UI camera takes no touches)";
 
-	// UICamera drops all input while an enabled one has useTouch off.
-	static bool InputBlocked()
+	static string Target(string name, out GameObject go)
 	{
-		foreach (GameObject go in Engine.SceneObjects())
-		{
-			UICamera cam = go.activeInHierarchy ? go.GetComponent<UICamera>() : null;
-			if (cam != null && cam.enabled && !cam.useTouch)
-			{
-				return true;
-			}
-		}
-		return false;
+		go = Engine.Find(name);
+		return go == null ? "no active object named '" + name + "'" : null;
+	}
+
+	// The words between the command and the last one.
+	static string Middle(string[] words)
+	{
+		return string.Join(" ", words.Skip(1).Take(words.Length - 2));
 	}
 
 	static bool TryNumber(string text, out float value)
@@ -173,27 +160,15 @@ public static class HostApp
 		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) && value >= -1000f && value <= 100000f;
 	}
 
-	/// <summary>
-	/// Presses the touch area at the middle of that half of the screen, holds, releases. The touch area
-	/// raycasts from its UI camera, so the point is checked to land on its collider first.
-	/// </summary>
+	// Holds the middle of that half of the screen; the touch area raycasts from its UI camera, so the point must hit its collider.
 	static string Touch(bool right, float seconds)
 	{
-		UIGameTouchMode touch = null;
-		foreach (GameObject go in Engine.SceneObjects())
-		{
-			UIGameTouchMode t = go.activeInHierarchy ? go.GetComponent<UIGameTouchMode>() : null;
-			if (t != null)
-			{
-				touch = t;
-				break;
-			}
-		}
+		UIGameTouchMode touch = (UIGameTouchMode)UnityEngine.Object.FindObjectOfType(typeof(UIGameTouchMode));
 		if (touch == null)
 		{
 			return "no active touch area (UIGameTouchMode)";
 		}
-		if (InputBlocked())
+		if (GameManager.BlockedInput)
 		{
 			return Blocked;
 		}
@@ -228,10 +203,7 @@ public static class HostApp
 		return Mathf.Abs(d.x) <= h * Screen.width / Screen.height && Mathf.Abs(d.y) <= h;
 	}
 
-	/// <summary>
-	/// What the screen shows: open screens and popups, visible labels, and the world ahead of the
-	/// main camera (nearest first).
-	/// </summary>
+	// What the screen shows: open screens and popups, visible labels, and the world ahead of the main camera (nearest first).
 	public static string Show()
 	{
 		List<GameObject> objects = Engine.SceneObjects().Where(go => go != null && go.activeInHierarchy).ToList();

@@ -34,12 +34,6 @@ public static class SceneKit
 		return Obj(name, parent).AddComponent<T>();
 	}
 
-	// A new prefab (asset) root, or a child object under a prefab.
-	public static GameObject Prefab(string name, GameObject parent = null)
-	{
-		return parent == null ? Engine.NewPrefab(name) : Obj(name, parent);
-	}
-
 	// An Animation with placeholder clips of the given names and lengths (pairs: name, length).
 	public static Animation Anim(GameObject go, params object[] clips)
 	{

@@ -30,12 +30,6 @@ public class AI : MonoBehaviour
 		health = player.Health;
 		worldsManager = GameManager.WorldsManager;
 		consumables = GameManager.ConsumablesManager;
-		idleBehaviour = Find(idleBehaviour);
-		startBehaviour = Find(startBehaviour);
-		flyBehaviour = Find(flyBehaviour);
-		deathBehaviour = Find(deathBehaviour);
-		changeWorldBehaviour = Find(changeWorldBehaviour);
-		portalBehaviour = Find(portalBehaviour);
 		behaviours = new Behaviour[] { idleBehaviour, startBehaviour, flyBehaviour, deathBehaviour, changeWorldBehaviour, portalBehaviour };
 
 		GameCycle.OnMenuCalled += OnMenuCalled;
@@ -62,10 +56,7 @@ public class AI : MonoBehaviour
 		consumables.OnExtraChanceBegin -= OnExtraChanceBegin;
 	}
 
-	/// <summary>
-	/// The world change is over once every block has swapped its objects; checked here so that
-	/// all OnWorldChangeBegin handlers have raised the block count first.
-	/// </summary>
+	// The world change is over once every block has swapped its objects; checked here, after every OnWorldChangeBegin handler has raised the count.
 	void Update()
 	{
 		if (!changingWorld || worldsManager.NumBlocksChanging > 0)
@@ -86,15 +77,7 @@ public class AI : MonoBehaviour
 		Switch(flyBehaviour);
 	}
 
-	private T Find<T>(T assigned) where T : Component
-	{
-		return assigned != null ? assigned : player.GetComponentInChildren<T>();
-	}
-
-	/// <summary>
-	/// Disables every other behaviour, then enables next (null leaves all off). Leaving a hive
-	/// consumable's dash reports its end.
-	/// </summary>
+	// Disables every other behaviour, then enables next (null leaves all off); leaving a hive consumable's dash reports its end.
 	private void Switch(Behaviour next)
 	{
 		foreach (Behaviour behaviour in behaviours)
@@ -112,9 +95,7 @@ public class AI : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// A dash started during another one restarts from the current distance.
-	/// </summary>
+	// A dash started during another one restarts from the current distance.
 	private void Dash(int distance, Action onEnd)
 	{
 		Switch(null);

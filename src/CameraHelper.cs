@@ -23,7 +23,7 @@ public class CameraHelper : MonoBehaviour
 		if (!turning)
 			return;
 		elapsed += Time.deltaTime;
-		float t = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
+		float t = Mathf.Clamp01(elapsed / duration);
 		transform.rotation = Quaternion.Slerp(fromRotation, toRotation, t);
 		turning = t < 1f;
 	}

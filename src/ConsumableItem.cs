@@ -8,26 +8,19 @@ public class ConsumableItem : Item
 
 	public event System.Action OnUsed;
 
-	private int used;
-
 	public int Quantity
 	{
 		get { return State.quantity; }
 		internal set { State.quantity = value; }
 	}
 
-	/// <summary>
-	/// Cap of the quantity shown in the store.
-	/// </summary>
+	// Cap of the quantity shown in the store.
 	public int MaxQuantity
 	{
 		get { return maxQuantity; }
 	}
 
-	public int Used
-	{
-		get { return used; }
-	}
+	public int Used { get; private set; }
 
 	void Awake()
 	{
@@ -39,12 +32,11 @@ public class ConsumableItem : Item
 		GameCycle.OnGameLoaded -= OnGameLoaded;
 	}
 
+	// The equip button buys one first when none is owned.
 	public void Use()
 	{
-		if(Quantity <= 0)
-			return;
 		Quantity--;
-		used++;
+		Used++;
 		Inventory.Persist();
 		Inventory.Updated();
 		if(OnUsed != null)
@@ -53,6 +45,6 @@ public class ConsumableItem : Item
 
 	private void OnGameLoaded()
 	{
-		used = 0;
+		Used = 0;
 	}
 }

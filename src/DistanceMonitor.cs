@@ -10,16 +10,10 @@ public class DistanceMonitor : MonoBehaviour
 	private Player player;
 	private double flown;
 	private float lastZ;
-	private int distance;
 
-	public int Distance
-	{
-		get { return distance; }
-	}
+	public int Distance { get; private set; }
 
-	/// <summary>
-	/// Distance credited by hive-portal dashes in this run; written by DistancePortalMovement.
-	/// </summary>
+	// Distance credited by hive-portal dashes in this run; written by DistancePortalMovement.
 	public int PortalDistanceSum { get; set; }
 
 	void Awake()
@@ -34,10 +28,7 @@ public class DistanceMonitor : MonoBehaviour
 		GameCycle.OnGameLoaded -= OnGameLoaded;
 	}
 
-	/// <summary>
-	/// Runs after physics has moved the player. Only forward motion counts, so the jump back to the
-	/// start on a reload adds nothing.
-	/// </summary>
+	// Runs after physics has moved the player; only forward motion counts, so the jump back to the start on a reload adds nothing.
 	void LateUpdate()
 	{
 		float z = player.Motor.cachedTransform.position.z;
@@ -45,19 +36,19 @@ public class DistanceMonitor : MonoBehaviour
 			flown += z - lastZ;
 		lastZ = z;
 		int current = (int)flown + PortalDistanceSum;
-		if (current == distance)
+		if (current == Distance)
 			return;
-		distance = current;
+		Distance = current;
 		if (player.Ai.portalBehaviour.enabled && OnDistancePortalUpdated != null)
-			OnDistancePortalUpdated(distance);
+			OnDistancePortalUpdated(current);
 		if (OnDistanceUpdated != null)
-			OnDistanceUpdated(distance);
+			OnDistanceUpdated(current);
 	}
 
 	private void OnGameLoaded()
 	{
 		flown = 0;
-		distance = 0;
+		Distance = 0;
 		PortalDistanceSum = 0;
 		lastZ = player.Motor.cachedTransform.position.z;
 	}

@@ -9,21 +9,11 @@ public class Health : MonoBehaviour
 
 	private Player player;
 	private HoneyMonitor honeyMonitor;
-	private int lifes;
-	private bool dead;
 
-	public int Lifes
-	{
-		get { return lifes; }
-	}
+	public int Lifes { get; private set; }
 
-	/// <summary>
-	/// Stays true from the death until the next game load or an extra chance.
-	/// </summary>
-	public bool Dead
-	{
-		get { return dead; }
-	}
+	// Stays true from the death until the next game load or an extra chance.
+	public bool Dead { get; private set; }
 
 	public bool Invincible { get; set; }
 
@@ -41,37 +31,31 @@ public class Health : MonoBehaviour
 		GameCycle.OnGameLoaded -= Revive;
 	}
 
-	/// <summary>
-	/// Hits while dead, invincible or dashing through a hive portal (the dash cannot steer) count
-	/// for nothing.
-	/// </summary>
+	// Hits while dead, invincible or dashing through a hive portal (the dash cannot steer) count for nothing.
 	public void OnHit()
 	{
-		if (dead || Invincible || player.Ai.portalBehaviour.enabled)
+		if (Dead || Invincible || player.Ai.portalBehaviour.enabled)
 			return;
-		lifes--;
+		Lifes--;
 		if (OnHitObstacle != null)
 			OnHitObstacle();
-		if (lifes <= 0)
+		if (Lifes <= 0)
 			Die();
 	}
 
-	/// <summary>
-	/// Alive with full lives: one outside easy mode, one per HUD heart in easy mode.
-	/// </summary>
+	// Alive with full lives: one outside easy mode, one per HUD heart in easy mode.
 	internal void Revive()
 	{
-		UIGameManager ui = UIGameManager.Instance;
-		lifes = Profile.EasyMode && ui != null ? ui.uiHud.hearts.Count : 1;
-		dead = false;
+		Lifes = Profile.EasyMode ? UIGameManager.Instance.uiHud.hearts.Count : 1;
+		Dead = false;
 	}
 
 	private void Die()
 	{
-		if (dead)
+		if (Dead)
 			return;
-		dead = true;
-		lifes = 0;
+		Dead = true;
+		Lifes = 0;
 		if (OnDeath != null)
 			OnDeath();
 	}

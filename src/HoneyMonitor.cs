@@ -12,22 +12,18 @@ public class HoneyMonitor : MonoBehaviour
 	public event Action OnEmptyHoney;
 
 	// Seconds a full meter lasts at honeyMeter level 0, and the seconds each level adds.
-	public float fullMeterTime = 30f;
+	public float fullMeterTime = 20f;
 	public float fullMeterTimePerLevel = 10f;
 	public float lowHoney = 0.25f;
-	public float honeyRefill = 0.1f;
-	public float honeycombRefill = 0.5f;
+	public float honeyRefill = 0.05f;
+	public float honeycombRefill = 0.3f;
 
 	private Player player;
 	private float honey = 1f;
 	private float drainPerSecond;
 	private bool low;
-	private int collectedHoney;
 
-	public int CollectedHoney
-	{
-		get { return collectedHoney; }
-	}
+	public int CollectedHoney { get; private set; }
 
 	void Awake()
 	{
@@ -67,7 +63,7 @@ public class HoneyMonitor : MonoBehaviour
 		UpgradableItem meter = (UpgradableItem)Inventory.GetItem("honeyMeter");
 		int level = meter != null ? meter.Level : 0;
 		drainPerSecond = 1f / (fullMeterTime + level * fullMeterTimePerLevel);
-		collectedHoney = 0;
+		CollectedHoney = 0;
 		Refill();
 	}
 
@@ -75,15 +71,13 @@ public class HoneyMonitor : MonoBehaviour
 	{
 		if (GameManager.PurchaseDoubleHoney())
 			amount *= 2;
-		collectedHoney += amount;
+		CollectedHoney += amount;
 		SetHoney(honey + refill, true);
 		if (OnHoneyCollected != null)
 			OnHoneyCollected(new HoneyEventArg(amount, isHoneyComb));
 	}
 
-	/// <summary>
-	/// A refill is announced as recovered before the update, so the HUD animates the bar.
-	/// </summary>
+	// A refill is announced as recovered before the update, so the HUD animates the bar.
 	private void SetHoney(float value, bool recovered)
 	{
 		honey = Mathf.Clamp01(value);

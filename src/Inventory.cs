@@ -84,10 +84,7 @@ public static class Inventory
 		return entry;
 	}
 
-	/// <summary>
-	/// Looks the items up again while none are known or once the known ones are destroyed (a new scene
-	/// or a restart); the saved state is read again after such a restart.
-	/// </summary>
+	// Looks the items up again while none are known or once the known ones are destroyed (a new scene or a restart); the saved state is read again after such a restart.
 	private static void Refresh()
 	{
 		bool gone = items != null && items.Exists(i => i == null);

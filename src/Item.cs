@@ -41,17 +41,13 @@ public class Item : MonoBehaviour
 		get { return Purchase.Price; }
 	}
 
-	/// <summary>
-	/// How the item is paid for: the ItemPurchase on the same object.
-	/// </summary>
+	// How the item is paid for: the ItemPurchase on the same object.
 	public virtual ItemPurchase Purchase
 	{
 		get { return GetComponent<ItemPurchase>(); }
 	}
 
-	/// <summary>
-	/// The saved state of this item, kept by the Inventory.
-	/// </summary>
+	// The saved state of this item, kept by the Inventory.
 	protected Inventory.Entry State
 	{
 		get { return Inventory.GetState(id); }

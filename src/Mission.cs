@@ -24,26 +24,17 @@ public class Mission : MonoBehaviour
 
 	public string ID
 	{
-		get
-		{
-			return id;
-		}
+		get { return id; }
 	}
 
 	public bool Completed
 	{
-		get
-		{
-			return completed;
-		}
+		get { return completed; }
 	}
 
 	public string Icon
 	{
-		get
-		{
-			return icon;
-		}
+		get { return icon; }
 	}
 
 	public string Description
@@ -61,18 +52,12 @@ public class Mission : MonoBehaviour
 
 	public string MissionCounter
 	{
-		get
-		{
-			return GetMissionCounter();
-		}
+		get { return GetMissionCounter(); }
 	}
 
 	public virtual bool CanBeCompleted
 	{
-		get
-		{
-			return true;
-		}
+		get { return true; }
 	}
 
 	protected virtual void Awake()
@@ -114,9 +99,7 @@ public class Mission : MonoBehaviour
 		completed = data.Completed;
 	}
 
-	/// <summary>
-	/// Overrides call this first, then add their own "#value".
-	/// </summary>
+	// Overrides call this first, then add their own "#value".
 	protected virtual void UpdateDescriptionReplaces()
 	{
 		descriptionReplaces.Clear();
@@ -127,9 +110,7 @@ public class Mission : MonoBehaviour
 		return string.Empty;
 	}
 
-	/// <summary>
-	/// Named apart from Collectable.Data in XML, which uses the same type name.
-	/// </summary>
+	// Named apart from Collectable.Data in XML, which uses the same type name.
 	[XmlType("MissionData")]
 	public class Data : Collectable.Data
 	{

@@ -24,10 +24,7 @@ public class PersistentData
 		}
 	}
 
-	/// <summary>
-	/// Every record class is named "Data", as are the entries it holds, so the runtime type gets
-	/// its full name as XML type name (one serializer per type, kept).
-	/// </summary>
+	// Every record class is named "Data", as are the entries it holds, so the runtime type gets its full name as XML type name (one serializer per type, kept).
 	private XmlSerializer Serializer
 	{
 		get
@@ -47,9 +44,7 @@ public class PersistentData
 		}
 	}
 
-	/// <summary>
-	/// Returns the object read from the file, or null when the file is missing or unreadable.
-	/// </summary>
+	// Returns the object read from the file, or null when the file is missing or unreadable.
 	public PersistentData ReadXML()
 	{
 		if (!File.Exists(FilePath))

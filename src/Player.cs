@@ -1,4 +1,4 @@
-// The player: hands out its AI, motor, health and monitors (serialized, or looked up on first use) and reports the end of the world-change animation.
+// The player: hands out its AI, motor, health and monitors and reports the end of the world-change animation.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,9 +13,7 @@ public class Player : MonoBehaviour
 	public HoneyMonitor honeyMonitor;
 	public DistanceMonitor distanceMonitor;
 
-	/// <summary>
-	/// Materials blinked by FadeManager; SpriteAnimation registers its copies here.
-	/// </summary>
+	// Materials blinked by FadeManager; SpriteAnimation registers its copies here.
 	public List<Material> materials = new List<Material>();
 
 	public List<Material> Materials
@@ -23,55 +21,29 @@ public class Player : MonoBehaviour
 		get { return materials; }
 	}
 
-	// Lookups only replace unset fields (not destroyed ones), so teardown code can still unsubscribe.
 	public AI Ai
 	{
-		get
-		{
-			if ((object)ai == null)
-				ai = GetComponentInChildren<AI>();
-			return ai;
-		}
+		get { return ai; }
 	}
 
 	public MovementMotor Motor
 	{
-		get
-		{
-			if ((object)motor == null)
-				motor = GetComponentInChildren<MovementMotor>();
-			return motor;
-		}
+		get { return motor; }
 	}
 
 	public Health Health
 	{
-		get
-		{
-			if ((object)health == null)
-				health = GetComponentInChildren<Health>();
-			return health;
-		}
+		get { return health; }
 	}
 
 	public HoneyMonitor HoneyMonitor
 	{
-		get
-		{
-			if ((object)honeyMonitor == null)
-				honeyMonitor = GetComponentInChildren<HoneyMonitor>();
-			return honeyMonitor;
-		}
+		get { return honeyMonitor; }
 	}
 
 	public DistanceMonitor DistanceMonitor
 	{
-		get
-		{
-			if ((object)distanceMonitor == null)
-				distanceMonitor = GetComponentInChildren<DistanceMonitor>();
-			return distanceMonitor;
-		}
+		get { return distanceMonitor; }
 	}
 
 	internal void WorldChangeAnimationEnded()

@@ -7,21 +7,18 @@ public static class Spawner
 	private static Dictionary<GameObject, List<GameObject>> free = new Dictionary<GameObject, List<GameObject>>(ReferenceEqualityComparer.Instance);
 	private static Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);
 
-	/// <summary>
-	/// Reuses a pooled instance or makes a new one; a new one is enabled once as a template and
-	/// disabled again before it is handed out active at the position. An empty pool always makes
-	/// one, whatever createOnDemand says, since every caller uses the result unchecked.
-	/// </summary>
+	// Reuses a pooled instance or makes a new one, enabled once and disabled again before it is handed out
+	// active at the position. An empty pool always makes one, whatever createOnDemand says: every caller uses the result.
 	public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation, bool createOnDemand)
 	{
 		List<GameObject> pool = Pool(prefab);
-		GameObject obj = null;
-		while (obj == null && pool.Count > 0)
+		GameObject obj;
+		if (pool.Count > 0)
 		{
 			obj = pool[pool.Count - 1];
 			pool.RemoveAt(pool.Count - 1);
 		}
-		if (obj == null)
+		else
 		{
 			obj = (GameObject)Object.Instantiate(prefab);
 			if (!obj.active)
@@ -35,10 +32,7 @@ public static class Spawner
 		return obj;
 	}
 
-	/// <summary>
-	/// Returns an instance to its pool, detached and deactivated; null is ignored and objects the
-	/// pool did not make are destroyed.
-	/// </summary>
+	// Returns an instance to its pool, detached and deactivated; null is ignored, objects the pool did not make are destroyed.
 	public static void Destroy(GameObject obj)
 	{
 		if (obj == null)
@@ -57,11 +51,8 @@ public static class Spawner
 		pool.Add(obj);
 	}
 
-	/// <summary>
-	/// Destroys the pooled instances and the ones still in use at the scene root (the last run's
-	/// blocks, with everything spawned under them) at once, so the old track cannot fire triggers
-	/// in the new run. In-use instances parented elsewhere, such as list items, stay.
-	/// </summary>
+	// Destroys the pooled instances and the in-use ones at the scene root (the last run's blocks, with everything
+	// spawned under them) at once, so the old track fires no triggers in the new run; in-use ones parented elsewhere stay.
 	public static void Clean()
 	{
 		Dictionary<GameObject, GameObject> kept = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);

@@ -21,19 +21,16 @@ public static class Store
 			return Status.UpgradeAtMaxLevel;
 		// A permanent item is bought once.
 		PermanentItem permanent = item as PermanentItem;
-		ItemPurchase purchase = item.Purchase;
-		if((permanent != null && permanent.Purchased) || purchase == null)
+		if(permanent != null && permanent.Purchased)
 			return Status.Error;
 
-		Status status = purchase.Buy();
+		Status status = item.Purchase.Buy();
 		if(status == Status.Success)
 			Deliver(item);
 		return status;
 	}
 
-	/// <summary>
-	/// Marks an item bought without paying (the contents of a bought pack); the caller persists.
-	/// </summary>
+	// Marks an item bought without paying (the contents of a bought pack); the caller persists.
 	public static void SetPurchasedItem(PermanentItem item)
 	{
 		if(item.Purchased)
@@ -42,9 +39,7 @@ public static class Store
 		Inventory.Updated();
 	}
 
-	/// <summary>
-	/// Applies a paid purchase by kind: one more consumable, the next level, or bought.
-	/// </summary>
+	// Applies a paid purchase by kind: one more consumable, the next level, or bought.
 	internal static void Deliver(Item item)
 	{
 		ConsumableItem consumable = item as ConsumableItem;

@@ -18,9 +18,7 @@ public class UpgradableItem : Item
 		get { return levelPurchases.Count; }
 	}
 
-	/// <summary>
-	/// At the top level the last level's purchase is kept, so the price text stays readable.
-	/// </summary>
+	// At the top level the last level's purchase is kept, so the price text stays readable.
 	public override ItemPurchase Purchase
 	{
 		get { return levelPurchases[Mathf.Min(Level, MaxLevel - 1)]; }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: shortcuts, enabled, coroutines and Invoke.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -48,19 +47,9 @@ namespace UnityEngine
 			get { return owner.animation; }
 		}
 
-		public Renderer renderer
-		{
-			get { return owner.renderer; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>()
@@ -76,16 +65,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return owner.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			owner.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			owner.SendMessage(methodName, value);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -138,16 +117,6 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName)
 		{
 			return Engine.IsInvoking(this, methodName);
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.CancelInvoke(this, methodName);
 		}
 
 		public static void print(object message)

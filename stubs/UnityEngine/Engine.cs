@@ -122,7 +122,7 @@ namespace UnityEngine
 			{
 				deferring--;
 			}
-			RefreshAll();
+			RefreshObjects(objects.ToArray());
 			SendToAll("OnLevelWasLoaded", sceneNames.IndexOf(name));
 		}
 
@@ -205,16 +205,6 @@ namespace UnityEngine
 		}
 
 		// ---- input ----
-
-		public static void KeyDown(KeyCode key)
-		{
-			Input.Press(key);
-		}
-
-		public static void KeyUp(KeyCode key)
-		{
-			Input.Release(key);
-		}
 
 		public static void PressKey(KeyCode key)
 		{
@@ -316,26 +306,16 @@ namespace UnityEngine
 
 		internal static void RefreshTree(GameObject root)
 		{
-			if (deferring > 0)
-			{
-				return;
-			}
-			foreach (GameObject go in Collect(root))
-			{
-				foreach (Component c in go.components.ToArray())
-				{
-					Refresh(c);
-				}
-			}
+			RefreshObjects(Collect(root));
 		}
 
-		private static void RefreshAll()
+		private static void RefreshObjects(IEnumerable<GameObject> list)
 		{
 			if (deferring > 0)
 			{
 				return;
 			}
-			foreach (GameObject go in objects.ToArray())
+			foreach (GameObject go in list)
 			{
 				foreach (Component c in go.components.ToArray())
 				{
@@ -430,7 +410,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour)
 				{
 					StopCoroutines((MonoBehaviour)c);
-					CancelInvoke((MonoBehaviour)c, null);
+					invokes.RemoveAll(p => (object)p.owner == (object)c);
 					if (c.awoken)
 					{
 						Call((MonoBehaviour)c, "OnDestroy");
@@ -716,12 +696,7 @@ namespace UnityEngine
 
 		internal static bool IsInvoking(MonoBehaviour owner, string method)
 		{
-			return invokes.Exists(p => (object)p.owner == owner && (method == null || p.method == method));
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(p => (object)p.owner == owner && (method == null || p.method == method));
+			return invokes.Exists(p => (object)p.owner == owner && p.method == method);
 		}
 
 		private static void RunInvokes()

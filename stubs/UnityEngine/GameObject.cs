@@ -12,10 +12,6 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 		internal bool dying;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -141,27 +137,10 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-			{
-				if (type.IsInstanceOfType(c) && !c.destroyed)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			T[] found = GetComponentsInChildren<T>(false);
 			return found.Length > 0 ? found[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -208,16 +187,6 @@ namespace UnityEngine
 			get { return GetComponent<Renderer>(); }
 		}
 
-		public void SendMessage(string methodName)
-		{
-			Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			Engine.Send(this, methodName, null, false, options);
@@ -226,11 +195,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			Engine.Send(this, methodName, value, true, options);
-		}
-
-		public static GameObject Find(string name)
-		{
-			return Engine.Find(name);
 		}
 	}
 }

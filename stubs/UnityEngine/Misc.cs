@@ -5,17 +5,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// One line per message on Engine.Log; warnings and errors are prefixed.
+	// One line per message on Engine.Log; errors are prefixed.
 	public static class Debug
 	{
 		public static void Log(object message)
 		{
 			Engine.Log.WriteLine(Text(message));
-		}
-
-		public static void LogWarning(object message)
-		{
-			Engine.Log.WriteLine("Warning: " + Text(message));
 		}
 
 		public static void LogError(object message)
@@ -71,10 +66,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class ScriptableObject : Object
-	{
-	}
-
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute
 	{
@@ -90,11 +81,7 @@ namespace UnityEngine
 		DontRequireReceiver
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -104,17 +91,17 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 	}
 
-	public sealed class AsyncOperation : YieldInstruction
+	public sealed class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 	}
 
 	// A running coroutine and what it waits for (see Engine).
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
@@ -133,20 +120,15 @@ namespace UnityEngine
 		}
 	}
 
+	// The keys src reads, with Unity's values.
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		Menu = 319
+		None = 0, Escape = 27, Alpha1 = 49, H = 104, UpArrow = 273, RightArrow = 275, LeftArrow = 276, Menu = 319
 	}
 
+	// The languages src names; Unknown (the default value) stands for any other.
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, Unknown
+		Unknown, English, Portuguese
 	}
 }

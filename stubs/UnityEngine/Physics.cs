@@ -70,46 +70,16 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-
-		public float radius { get; set; } = 0.5f;
-
-		internal override Vector3 LocalCenter
-		{
-			get { return center; }
-		}
-
-		internal override Vector3 LocalExtents
-		{
-			get { return new Vector3(radius, radius, radius); }
-		}
-	}
-
+	// Upright (along y), centred on its object.
 	public class CapsuleCollider : Collider
 	{
-		public Vector3 center { get; set; }
-
 		public float radius { get; set; } = 0.5f;
 
 		public float height { get; set; } = 2f;
 
-		// 0 = x, 1 = y, 2 = z.
-		public int direction { get; set; } = 1;
-
-		internal override Vector3 LocalCenter
-		{
-			get { return center; }
-		}
-
 		internal override Vector3 LocalExtents
 		{
-			get
-			{
-				float h = Mathf.Max(height * 0.5f, radius);
-				return new Vector3(direction == 0 ? h : radius, direction == 1 ? h : radius, direction == 2 ? h : radius);
-			}
+			get { return new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius); }
 		}
 	}
 
@@ -128,16 +98,6 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Collider collider;
-	}
-
-	public class Collision
-	{
-		public Collider collider;
-
-		public GameObject gameObject
-		{
-			get { return collider.gameObject; }
-		}
 	}
 
 	public struct LayerMask
@@ -183,29 +143,21 @@ namespace UnityEngine
 		private static readonly HashSet<int> ignoredLayers = new HashSet<int>();
 		private static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		public static void IgnoreLayerCollision(int layer1, int layer2)
 		{
-			if (ignore)
-			{
-				ignoredLayers.Add(layer1 * 32 + layer2);
-				ignoredLayers.Add(layer2 * 32 + layer1);
-			}
-			else
-			{
-				ignoredLayers.Remove(layer1 * 32 + layer2);
-				ignoredLayers.Remove(layer2 * 32 + layer1);
-			}
+			ignoredLayers.Add(layer1 * 32 + layer2);
+			ignoredLayers.Add(layer2 * 32 + layer1);
 		}
 
-		// Against the world boxes of enabled colliders (triggers included); colliders containing the origin are skipped, as in Unity.
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		// Against the world boxes of enabled colliders (triggers included) not on Ignore Raycast; colliders containing the origin are skipped, as in Unity.
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
 			bool hit = false;
 			foreach (Component c in Engine.components)
 			{
 				Collider col = c as Collider;
-				if ((object)col == null || !col.Usable || (layerMask & (1 << col.owner.layer)) == 0)
+				if ((object)col == null || !col.Usable || (DefaultRaycastLayers & (1 << col.owner.layer)) == 0)
 				{
 					continue;
 				}
@@ -309,6 +261,7 @@ namespace UnityEngine
 			return amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y && amin.z < bmax.z && bmin.z < amax.z;
 		}
 
+		// Triggers get the other collider; src's OnCollisionEnter takes no Collision, so none is made.
 		private static void Contact(Collider a, Collider b, bool enter)
 		{
 			if (a.isTrigger || b.isTrigger)
@@ -319,8 +272,8 @@ namespace UnityEngine
 			}
 			else if (enter)
 			{
-				Notify(a, "OnCollisionEnter", new Collision { collider = b });
-				Notify(b, "OnCollisionEnter", new Collision { collider = a });
+				Notify(a, "OnCollisionEnter", null);
+				Notify(b, "OnCollisionEnter", null);
 			}
 		}
 

@@ -1,5 +1,4 @@
-// Stand-in for Unity rendering: Camera maths, Renderer/Material/Shader/Texture state, ParticleSystem and Gizmos; nothing is drawn.
-using System.Collections.Generic;
+// Stand-in for Unity rendering: Camera maths, Renderer/Material/Texture state, Shader, ParticleSystem and Gizmos; nothing is drawn.
 
 namespace UnityEngine
 {
@@ -31,11 +30,6 @@ namespace UnityEngine
 				}
 				return null;
 			}
-		}
-
-		public float pixelWidth
-		{
-			get { return Screen.width; }
 		}
 
 		public float pixelHeight
@@ -138,8 +132,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
 		public Material(string name)
 		{
 			this.name = name;
@@ -151,7 +143,6 @@ namespace UnityEngine
 			mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset;
 			mainTextureScale = source.mainTextureScale;
-			floats = new Dictionary<string, float>(source.floats);
 		}
 
 		public Texture mainTexture { get; set; }
@@ -162,27 +153,21 @@ namespace UnityEngine
 
 		public void SetFloat(string propertyName, float value)
 		{
-			floats[propertyName] = value;
 		}
 	}
 
-	public class Shader : Object
+	public static class Shader
 	{
-		private static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
-
 		public static void SetGlobalMatrix(string propertyName, Matrix4x4 mat)
 		{
-			globals[propertyName] = mat;
 		}
 
 		public static void SetGlobalFloat(string propertyName, float value)
 		{
-			globals[propertyName] = value;
 		}
 
 		public static void SetGlobalVector(string propertyName, Vector4 vec)
 		{
-			globals[propertyName] = vec;
 		}
 
 		public static void WarmupAllShaders()
@@ -207,21 +192,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		private bool playing;
-
-		public bool isPlaying
-		{
-			get { return playing; }
-		}
-
 		public void Play()
 		{
-			playing = true;
-		}
-
-		public void Stop()
-		{
-			playing = false;
 		}
 	}
 

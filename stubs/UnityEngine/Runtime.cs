@@ -43,7 +43,6 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> releaseNext = new HashSet<KeyCode>();
@@ -51,11 +50,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 
 		public static Vector3 acceleration { get; internal set; }
-
-		public static bool GetKey(KeyCode key)
-		{
-			return held.Contains(key);
-		}
 
 		public static bool GetKeyDown(KeyCode key)
 		{
@@ -69,13 +63,11 @@ namespace UnityEngine
 
 		internal static void Press(KeyCode key)
 		{
-			held.Add(key);
 			down.Add(key);
 		}
 
 		internal static void Release(KeyCode key)
 		{
-			held.Remove(key);
 			up.Add(key);
 		}
 
@@ -99,7 +91,6 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			held.Clear();
 			down.Clear();
 			up.Clear();
 			releaseNext.Clear();
@@ -129,11 +120,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void LoadLevel(string name)
-		{
-			Engine.LoadScene(name);
-		}
-
 		// The scene is built at the end of the current frame.
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
@@ -154,9 +140,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 800;
+		public static int width { get; } = 800;
 
-		public static int height { get; set; } = 480;
+		public static int height { get; } = 480;
 
 		public static int sleepTimeout { get; set; }
 	}
@@ -176,11 +162,9 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		internal static int level;
-
+		// Rendering only: nothing to change here.
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges)
 		{
-			level = index;
 		}
 	}
 }

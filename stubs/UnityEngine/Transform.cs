@@ -82,11 +82,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
 		public int GetChildCount()
 		{
 			return children.Count;
@@ -97,28 +92,10 @@ namespace UnityEngine
 			return children[index];
 		}
 
-		// Direct child by name, or a "a/b" path.
+		// Direct child by name.
 		public Transform Find(string name)
 		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children)
-				{
-					if (c.owner.name == part)
-					{
-						next = c;
-						break;
-					}
-				}
-				if ((object)next == null)
-				{
-					return null;
-				}
-				t = next;
-			}
-			return t;
+			return children.Find(c => c.owner.name == name);
 		}
 
 		public IEnumerator GetEnumerator()
@@ -138,12 +115,6 @@ namespace UnityEngine
 			set { localRotationValue = (object)parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return (object)parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue); }
@@ -152,16 +123,6 @@ namespace UnityEngine
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
 		}
 
 		public Vector3 TransformPoint(Vector3 point)
@@ -183,11 +144,6 @@ namespace UnityEngine
 		private static float Div(float a, float b)
 		{
 			return b == 0f ? 0f : a / b;
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			position += rotation * translation;
 		}
 
 		public void Rotate(float xAngle, float yAngle, float zAngle)

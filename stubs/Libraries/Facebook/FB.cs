@@ -1,18 +1,17 @@
-// Stand-in for the Facebook SDK's FB: holds the platform implementation a compiled loader hands over when it starts.
+// Stand-in for the Facebook SDK's FB: the compiled loader that makes the platform implementation when it starts.
 using Facebook;
 using UnityEngine;
 
-public sealed class FB : ScriptableObject
+public static class FB
 {
-	static IFacebook facebook;
-
 	public abstract class CompiledFacebookLoader : MonoBehaviour
 	{
 		protected abstract IFacebook fb { get; }
 
+		// Like the SDK, the loader makes the platform component (through fb), then removes itself.
 		void Start()
 		{
-			FB.facebook = fb;
+			_ = fb;
 			Destroy(this);
 		}
 	}

@@ -7,9 +7,7 @@ public class FingerGestures
 	{
 		None,
 		Right,
-		Left,
-		Up,
-		Down
+		Left
 	}
 
 	// Like the recognizer's raycast, only a shown object can be swiped.

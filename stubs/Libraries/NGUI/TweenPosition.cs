@@ -8,7 +8,6 @@ public class TweenPosition : UITweener
 
 	public Vector3 position
 	{
-		get { return transform.localPosition; }
 		set { transform.localPosition = value; }
 	}
 

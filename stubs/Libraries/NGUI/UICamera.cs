@@ -51,14 +51,13 @@ public class UICamera : MonoBehaviour
 		{
 			return;
 		}
-		bool click = mPressed == go;
-		if (!click)
+		if (mPressed != go)
 		{
 			return;
 		}
 		mPressed = null;
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		if (click && go.activeInHierarchy)
+		if (go.activeInHierarchy)
 		{
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}

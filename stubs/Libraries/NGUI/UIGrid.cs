@@ -1,6 +1,5 @@
 // Stand-in for NGUI 2.x UIGrid: lays its active children out in rows of cells.
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -8,7 +7,6 @@ public class UIGrid : MonoBehaviour
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool sorted = false;
 	public bool repositionNow = false;
 
 	bool mStarted;
@@ -44,10 +42,6 @@ public class UIGrid : MonoBehaviour
 			{
 				children.Add(t);
 			}
-		}
-		if (sorted)
-		{
-			children = children.OrderBy(t => t.name, System.StringComparer.Ordinal).ToList();
 		}
 		int x = 0;
 		int y = 0;

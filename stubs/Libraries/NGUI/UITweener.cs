@@ -6,13 +6,10 @@ public abstract class UITweener : MonoBehaviour
 	public enum Style
 	{
 		Once,
-		Loop,
 		PingPong
 	}
 
 	public Style style = Style.Once;
-	// Like NGUI 2, tweens run in real time by default, so they still move while the game is paused.
-	public bool ignoreTimeScale = true;
 	public float duration = 1f;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -20,11 +17,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	float mDirection = 1f;
 	float mLastRealTime;
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-	}
 
 	void OnEnable()
 	{
@@ -38,18 +30,12 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
+		// Like NGUI 2 (ignoreTimeScale on by default), tweens run in real time, so they still move while the game is paused.
 		float now = Time.realtimeSinceStartup;
-		float delta = ignoreTimeScale ? Mathf.Min(now - mLastRealTime, 1f) : Time.deltaTime;
+		float delta = Mathf.Min(now - mLastRealTime, 1f);
 		mLastRealTime = now;
 		mFactor += delta * mDirection * (duration > 0f ? 1f / duration : 1000f);
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor -= Mathf.Floor(mFactor);
-			}
-		}
-		else if (style == Style.PingPong)
+		if (style == Style.PingPong)
 		{
 			if (mFactor > 1f)
 			{

@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.Bounds: axis-aligned box (collider bounds, ray and overlap tests).
+// Stand-in for UnityEngine.Bounds: axis-aligned box (collider bounds, point and ray tests).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -13,24 +12,6 @@ namespace UnityEngine
 		{
 			m_Center = center;
 			m_Extents = size * 0.5f;
-		}
-
-		public Vector3 center
-		{
-			get { return m_Center; }
-			set { m_Center = value; }
-		}
-
-		public Vector3 size
-		{
-			get { return m_Extents * 2f; }
-			set { m_Extents = value * 0.5f; }
-		}
-
-		public Vector3 extents
-		{
-			get { return m_Extents; }
-			set { m_Extents = value; }
 		}
 
 		public Vector3 min { get { return m_Center - m_Extents; } }
@@ -46,18 +27,6 @@ namespace UnityEngine
 		{
 			Vector3 lo = min, hi = max;
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds other)
-		{
-			Vector3 lo = min, hi = max, olo = other.min, ohi = other.max;
-			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		// Slab test; distance is where the ray enters the box, 0 when its origin is inside.
@@ -93,17 +62,6 @@ namespace UnityEngine
 			Vector3 lo = min, hi = max;
 			SetMinMax(new Vector3(Math.Min(lo.x, point.x), Math.Min(lo.y, point.y), Math.Min(lo.z, point.z)),
 				new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
-		}
-
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Matrix4x4: 4x4 transform matrix (mRC = row R, column C; column vectors as in Unity).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -106,19 +105,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-		{
-			Matrix4x4 m = new Matrix4x4();
-			for (int r = 0; r < 4; r++)
-			{
-				for (int c = 0; c < 4; c++)
-				{
-					m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
-				}
-			}
-			return m;
-		}
-
 		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
 		{
 			return new Vector4(
@@ -134,22 +120,6 @@ namespace UnityEngine
 			Vector4 v = this * new Vector4(p.x, p.y, p.z, 1f);
 			float w = 1f / v.w;
 			return new Vector3(v.x * w, v.y * w, v.z * w);
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			return new Vector3(
-				m00 * p.x + m01 * p.y + m02 * p.z + m03,
-				m10 * p.x + m11 * p.y + m12 * p.z + m13,
-				m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		// Translation * rotation * scale.
@@ -249,12 +219,6 @@ namespace UnityEngine
 				}
 				return m;
 			}
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
-				m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
 		}
 	}
 }

@@ -12,9 +12,6 @@ namespace UnityEngine
 			m_Distance = -Vector3.Dot(m_Normal, inPoint);
 		}
 
-		public Vector3 normal { get { return m_Normal; } }
-		public float distance { get { return m_Distance; } }
-
 		// enter is the distance along the ray; false when parallel or the plane is behind the origin (enter then negative or 0).
 		public bool Raycast(Ray ray, out float enter)
 		{

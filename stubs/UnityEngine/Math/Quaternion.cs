@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Quaternion: rotations with Unity's conventions (left-handed, Euler order Z, then X, then Y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -20,47 +19,6 @@ namespace UnityEngine
 		}
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		// Degrees in [0, 360); the setter is Euler(value).
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m02 = 2f * (x * z + w * y), m22 = 1f - 2f * (x * x + y * y);
-				float m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-				float m12 = 2f * (y * z - w * x);
-				float ex, ey, ez;
-				if (Math.Abs(m12) < 0.999999f)
-				{
-					ex = (float)Math.Asin(-m12);
-					ey = (float)Math.Atan2(m02, m22);
-					ez = (float)Math.Atan2(m10, m11);
-				}
-				else
-				{
-					// Gimbal lock: x is +-90, roll folded into yaw.
-					float m00 = 1f - 2f * (y * y + z * z), m20 = 2f * (x * z - w * y);
-					ex = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
-					ey = (float)Math.Atan2(-m20, m00);
-					ez = 0f;
-				}
-				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-			}
-			set
-			{
-				this = Euler(value);
-			}
-		}
-
-		private static float Wrap(float angle)
-		{
-			angle %= 360f;
-			if (angle < 0f)
-			{
-				angle += 360f;
-			}
-			return angle >= 360f ? 0f : angle;
-		}
 
 		public static Quaternion Euler(float x, float y, float z)
 		{
@@ -154,13 +112,6 @@ namespace UnityEngine
 			return n < Mathf.Epsilon ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		// Angle in degrees between two rotations.
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
-
 		// Normalized linear interpolation along the shorter way, t clamped to [0, 1].
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{
@@ -203,24 +154,6 @@ namespace UnityEngine
 			Vector3 u = new Vector3(q.x, q.y, q.z);
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
-		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-		public override bool Equals(object other)
-		{
-			return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

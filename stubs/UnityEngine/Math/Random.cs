@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static uint s0, s1, s2, s3;
-		private static int currentSeed;
 
 		static Random()
 		{
@@ -13,10 +12,8 @@ namespace UnityEngine
 
 		public static int seed
 		{
-			get { return currentSeed; }
 			set
 			{
-				currentSeed = value;
 				s0 = (uint)value;
 				s1 = s0 * 1812433253u + 1u;
 				s2 = s1 * 1812433253u + 1u;
