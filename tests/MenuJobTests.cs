@@ -96,6 +96,7 @@ public class MenuJobTests : GameTest
 	{
 		Game g = Boot();
 		g.Own("willy");
+		Assert.Equal(Store.Status.Error, Store.BuyItem(Game.Item<PermanentItem>("willy")));
 		g.Own("easyMode");
 		g.Relaunch();
 		Assert.True(Game.Active("PlayerButton") && Game.Active("EasyModeButton"));
@@ -189,7 +190,7 @@ public class MenuJobTests : GameTest
 		Game g = Start();
 		File.WriteAllText(Path.Combine(g.Folder, "Collectables.xml"), "<CollectableManager.Data><collectables>"
 			+ "<Data id=\"fact2\"><Completed>true</Completed></Data><Data id=\"picture1\"><Completed>true</Completed></Data>"
-			+ "<Data id=\"soundtrack1\"><Completed>true</Completed></Data></collectables></CollectableManager.Data>");
+			+ "<Data id=\"soundtrack1\"><Completed>true</Completed></Data><Data id=\"wallpaper1\"><Completed>true</Completed></Data></collectables></CollectableManager.Data>");
 		g.Boot();
 		g.Do("click AlbumButton");
 		Assert.True(Game.Active("AlbumScreen"));
@@ -203,6 +204,10 @@ public class MenuJobTests : GameTest
 		Assert.Equal("Pictures", Game.Label("AlbumTabTitle"));
 		g.Do("click PictureOpen");
 		Assert.Matches(@"OpenURL: \S*picture1", g.Log);
+		g.Do("click AlbumWallpapersButton");
+		g.Do("click WallpaperOpen");
+		Assert.Matches(@"OpenURL: \S*wallpaper1", g.Log);
+		g.Do("click AlbumPicturesButton");
 		g.Do("click MusicButton");
 		g.Do("click MusicButton");
 		g.Do("click SoundtrackPlay");

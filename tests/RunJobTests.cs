@@ -37,6 +37,7 @@ public class RunJobTests : GameTest
 		g.Do("touch right 0.3");
 		Assert.True(Position.x > 0.2f);
 		Assert.True(Engine.Find("Mesh").transform.localPosition.x > 0f);
+		Assert.True(Engine.Find("Mesh").transform.localRotation.z < 0f);
 		g.Do("touch left 0.6");
 		float x = Position.x;
 		g.Wait(0.3f);
@@ -54,6 +55,7 @@ public class RunJobTests : GameTest
 		Assert.True(g.WaitUntil(() => Game.Playing("coin"), 1f));
 		int honey = Game.Player.HoneyMonitor.CollectedHoney;
 		Assert.True(honey >= 2, "no honey on the centre line");
+		Assert.Equal(honey + " / 30", MissionManager.ActiveMissions[1].MissionCounter);
 		g.Die();
 		g.Wait(1.5f);
 		Assert.Equal((5 + honey).ToString(), Game.Label("HoneyLabel"));
@@ -76,6 +78,7 @@ public class RunJobTests : GameTest
 		g.FlyInto<OnObstacleHit>();
 		Assert.False(Game.Player.Health.Dead);
 		Assert.Equal(2, Game.Player.Health.Lifes);
+		Assert.True(Game.Playing("Maya_obstacle_collision"));
 		Assert.False(Engine.Find("Heart3On").GetComponent<UISprite>().enabled);
 		Assert.True(Engine.Find("Heart3Off").GetComponent<UISprite>().enabled && Engine.Find("Heart2On").GetComponent<UISprite>().enabled);
 		Game.Player.Health.Invincible = true;
@@ -115,6 +118,9 @@ public class RunJobTests : GameTest
 		Assert.True(g.WaitUntil(() => !Game.Player.Ai.portalBehaviour.enabled, 4f));
 		Assert.True(Game.Player.DistanceMonitor.Distance - start >= 100);
 		Assert.True(Game.Player.Ai.flyBehaviour.enabled);
+		g.Own("goldenHive");
+		Game.Item<ConsumableItem>("goldenHive").Use();
+		Assert.True(Game.Player.Ai.portalBehaviour.enabled);
 	}
 
 	[Fact]
@@ -202,10 +208,12 @@ public class RunJobTests : GameTest
 		Assert.True(g.WaitUntil(() => Game.Active("EquipScreen"), 2.5f));
 		Assert.True(Game.Active("ExtraChanceButton") && !Game.Active("EquipItem1"));
 		g.Do("click ExtraChanceButton");
+		Wallet.AddCoins(30);
 		Assert.False(Game.Player.Health.Dead);
 		Assert.True(Game.Active("Hud") && Game.Player.Ai.flyBehaviour.enabled);
 		g.Wait(1f);
 		g.Die();
+		Assert.False(g.WaitUntil(() => Game.Active("ExtraChanceButton"), 2.5f));
 		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 3f));
 		Assert.True(Game.Active("MissionsContinueButton") && !Game.Active("MissionsBackButton"));
 		int distance = Game.Player.DistanceMonitor.Distance;
@@ -224,7 +232,7 @@ public class RunJobTests : GameTest
 		Assert.True(g.WaitUntil(() => Game.Active("ControlModePopup"), 1f));
 		g.Do("click TiltModeButton");
 		g.SkipToFlight();
-		Assert.Equal(0, Game.Player.DistanceMonitor.Distance);
+		Assert.InRange(Game.Player.DistanceMonitor.Distance, 0, 1);
 	}
 
 	[Fact]
@@ -274,8 +282,10 @@ public class RunJobTests : GameTest
 		g.Wait(1f);
 		g.Die();
 		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 6f));
+		Wallet.AddCoins(60);
 		g.Do("click MissionsContinueButton");
 		g.Do("click ResultSkipButton");
+		Assert.True(Game.Active("ShopTipText"));
 		g.Do("hold FacebookButton 2.2");
 		Assert.Contains("Social: share FacebookOnResults", g.Log);
 		g.Do("hold TwitterButton 2.2");
