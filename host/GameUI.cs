@@ -61,13 +61,6 @@ public static class GameUI
 		SetLayer(manager.uiMission.missionAnimation.missionPrefab.transform);
 	}
 
-	class ParentalPopup
-	{
-		public TweenScale tween;
-		public UIFilledSprite bar;
-		public UILocalize label;
-	}
-
 	class Options
 	{
 		public UIOptionsTab tab;
@@ -94,21 +87,10 @@ public static class GameUI
 	// One hold-to-confirm popup shared by the menu and the results; the finish callback goes to UIGameManager.
 	static ParentalPopup BuildParentalPopup()
 	{
-		GameObject go = Obj("ParentalPopup", root, new Vector3(0f, 0f, -10f));
-		ParentalPopup p = new ParentalPopup();
-		p.tween = go.AddComponent<TweenScale>();
-		p.tween.from = new Vector3(0.1f, 0.1f, 1f);
-		p.tween.duration = 0.2f;
+		ParentalPopup p = Parental("Parental", root, 0.1f);
 		p.tween.eventReceiver = root;
 		p.tween.callWhenFinished = "FinishTweenParetalPopUp";
-		p.tween.enabled = false;
-		UILabel label = Label("ParentalText", go, "parentalPopupDescBlocked", 0f, 40f);
-		p.label = label.GetComponent<UILocalize>();
-		p.bar = Sprite<UIFilledSprite>("ParentalWaitBar", go, "waitBar", 0f, -40f);
-		p.bar.fillAmount = 0f;
-		// Shrunk after its children are added, since parenting keeps their world scale.
-		go.transform.localScale = p.tween.from;
-		go.SetActive(false);
+		p.tween.gameObject.SetActive(false);
 		return p;
 	}
 

@@ -47,7 +47,7 @@ public static class GameUIStore
 		Label("StoreCoinsTitle", go, "storeCoins", 220f, 210f);
 		store.coinsLabel = Text("StoreCoins", go, 320f, 210f);
 		Button("StoreBackButton", go, go, "Close", "storeBack", -320f, 210f);
-		Button("StoreRestoreButton", go, null, null, "storeRestore", -300f, -210f).AddComponent<UIStoreRestoreButton>();
+		Button("StoreRestoreButton", go, null, null, "storeRestore", 300f, -210f).AddComponent<UIStoreRestoreButton>();
 
 		GameObject header = Sprite<UISprite>("StoreHeader", go, "tabHeader", 0f, 0f).gameObject;
 		store.headerTween = Slide(header, new Vector3(-100f, 130f, 0f), new Vector3(100f, 130f, 0f));
@@ -57,10 +57,10 @@ public static class GameUIStore
 		UIDraggablePanel upgrades = Tab(store.tabBar, go, "ButtonUpgrades", "storeUpgrades", "Upgrades", "Upgrades", 100f, store.headerTween, new Vector3(1000f, 0f, 0f));
 
 		UIStoreList consumables = StoreList("ConsumablesList", extras, Item.Category.Consumable, ConsumablePrefab(), 90f);
-		UIStoreList permanents = StoreList("PermanentsList", extras, Item.Category.Permanent, PermanentPrefab<UIStorePermanentItem>("PermanentItem"), 0f);
-		UIStoreList packs = StoreList("PacksList", extras, Item.Category.Permanent, PermanentPrefab<UIStorePermanentItemPack>("PackItem"), -90f);
-		UIStoreList equippables = StoreList("EquippablesList", extras, Item.Category.Equippable, EquippablePrefab(), -180f);
-		UIStoreList coins = StoreList("CoinsList", extras, Item.Category.Consumable, ItemPrefab<UIStoreCoinsItem>("CoinsItem").gameObject, -270f);
+		UIStoreList permanents = StoreList("PermanentsList", extras, Item.Category.Permanent, PermanentPrefab<UIStorePermanentItem>("PermanentItem"), 20f);
+		UIStoreList packs = StoreList("PacksList", extras, Item.Category.Permanent, PermanentPrefab<UIStorePermanentItemPack>("PackItem"), -50f);
+		UIStoreList equippables = StoreList("EquippablesList", extras, Item.Category.Equippable, EquippablePrefab(), -120f);
+		UIStoreList coins = StoreList("CoinsList", extras, Item.Category.Consumable, ItemPrefab<UIStoreCoinsItem>("CoinsItem").gameObject, -190f);
 		UIStoreList levels = StoreList("UpgradesList", upgrades, Item.Category.Upgradable, UpgradePrefab(), 60f);
 
 		// One list item per inventory item (the scene's Item objects), by kind; coin packs are the consumables paid with real money.
@@ -92,16 +92,10 @@ public static class GameUIStore
 		store.upgradeItems = new List<UIStoreUpgradeItem>(go.GetComponentsInChildren<UIStoreUpgradeItem>(true));
 
 		// Shown by UIStoreScreen.OnHoldBehaviour's toggles; stays on, scaled down, while closed.
-		GameObject parental = Obj("StoreParentalPopup", go, new Vector3(0f, 0f, -10f));
-		store.parentControlPopup = parental.AddComponent<TweenScale>();
-		store.parentControlPopup.from = new Vector3(0.01f, 0.01f, 1f);
-		store.parentControlPopup.duration = 0.2f;
-		store.parentControlPopup.enabled = false;
-		store.parentControlLabel = Text("StoreParentalText", parental, 0f, 40f).gameObject.AddComponent<UILocalize>();
-		store.waitTimeSlider = Sprite<UIFilledSprite>("StoreParentalBar", parental, "waitBar", 0f, -40f);
-		store.waitTimeSlider.fillAmount = 0f;
-		// Shrunk after its children are added, since parenting keeps their world scale.
-		parental.transform.localScale = store.parentControlPopup.from;
+		ParentalPopup parental = Parental("StoreParental", go, 0.01f);
+		store.parentControlPopup = parental.tween;
+		store.parentControlLabel = parental.label;
+		store.waitTimeSlider = parental.bar;
 		return store;
 	}
 

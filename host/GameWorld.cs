@@ -21,8 +21,6 @@ public static class GameWorld
 	public static Animation MenuWilly;
 	public static CollectiblesManager CollectiblesManager;
 	public static MissionManager MissionManager;
-	public static WorldsManager WorldsManager;
-	public static LevelManager LevelManager;
 
 	// Obstacle kinds (Element0..Element8), one look per world: forest, pond, thekla.
 	static readonly string[,] Obstacles =
@@ -57,9 +55,9 @@ public static class GameWorld
 		BuildSound();
 
 		BuildPlayer();
-		WorldsManager = BuildWorlds();
-		LevelManager = Add<LevelManager>(Obj("LevelManager", null));
-		LevelManager.config = PerLevel<LevelManager.Config, LevelManager.Settings>(FinalDistance(150), FinalDistance(300), FinalDistance(500), FinalDistance(700), FinalDistance(900), FinalDistance(1200));
+		WorldsManager worlds = BuildWorlds();
+		LevelManager levels = Add<LevelManager>(Obj("LevelManager", null));
+		levels.config = PerLevel<LevelManager.Config, LevelManager.Settings>(FinalDistance(150), FinalDistance(300), FinalDistance(500), FinalDistance(700), FinalDistance(900), FinalDistance(1200));
 		GameManager.blockManager = BuildBlocks();
 		CollectiblesManager = Add<CollectiblesManager>(Obj("CollectiblesManager", null));
 		CollectiblesManager.distanceAfterFirstShown = 100;
@@ -68,8 +66,8 @@ public static class GameWorld
 		BuildCollectables();
 
 		GameManager.player = Player;
-		GameManager.worldManager = WorldsManager;
-		GameManager.levelManager = LevelManager;
+		GameManager.worldManager = worlds;
+		GameManager.levelManager = levels;
 		GameManager.fadeManager = Player.GetComponent<FadeManager>();
 		GameManager.collectiblesManager = CollectiblesManager;
 

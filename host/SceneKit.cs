@@ -93,6 +93,30 @@ public static class SceneKit
 		message.functionName = functionName;
 	}
 
+	public class ParentalPopup
+	{
+		public TweenScale tween;
+		public UIFilledSprite bar;
+		public UILocalize label;
+	}
+
+	// A hold-to-confirm popup (prefix + "Popup", "Text", "WaitBar") that its TweenScale grows from a small scale.
+	public static ParentalPopup Parental(string prefix, GameObject parent, float smallScale)
+	{
+		GameObject go = Obj(prefix + "Popup", parent, new Vector3(0f, 0f, -10f));
+		ParentalPopup p = new ParentalPopup();
+		p.tween = go.AddComponent<TweenScale>();
+		p.tween.from = new Vector3(smallScale, smallScale, 1f);
+		p.tween.duration = 0.2f;
+		p.tween.enabled = false;
+		p.label = Label(prefix + "Text", go, "parentalPopupDescBlocked", 0f, 40f).GetComponent<UILocalize>();
+		p.bar = Sprite<UIFilledSprite>(prefix + "WaitBar", go, "waitBar", 0f, -40f);
+		p.bar.fillAmount = 0f;
+		// Shrunk after its children are added, since parenting keeps their world scale.
+		go.transform.localScale = p.tween.from;
+		return p;
+	}
+
 	public static TweenPosition Slide(GameObject go, Vector3 from, Vector3 to)
 	{
 		TweenPosition tween = go.AddComponent<TweenPosition>();

@@ -1,7 +1,10 @@
-// The player's state machine: keeps exactly one movement behaviour enabled, following the game cycle, health, world changes, hive portals and consumables.
 using System;
 using UnityEngine;
 
+/// <summary>
+/// The player's state machine: keeps exactly one movement behaviour enabled, following the game
+/// cycle, health, world changes, hive portals and consumables.
+/// </summary>
 public class AI : MonoBehaviour
 {
 	public IdleMovement idleBehaviour;
@@ -56,7 +59,8 @@ public class AI : MonoBehaviour
 		consumables.OnExtraChanceBegin -= OnExtraChanceBegin;
 	}
 
-	// The world change is over once every block has swapped its objects; checked here, after every OnWorldChangeBegin handler has raised the count.
+	// The world change is over once every block has swapped its objects; checked here, after every
+	// OnWorldChangeBegin handler has raised the count.
 	void Update()
 	{
 		if (!changingWorld || worldsManager.NumBlocksChanging > 0)
@@ -77,7 +81,8 @@ public class AI : MonoBehaviour
 		Switch(flyBehaviour);
 	}
 
-	// Disables every other behaviour, then enables next (null leaves all off); leaving a hive consumable's dash reports its end.
+	// Disables every other behaviour, then enables next (null leaves all off); leaving a hive
+	// consumable's dash reports its end.
 	private void Switch(Behaviour next)
 	{
 		foreach (Behaviour behaviour in behaviours)

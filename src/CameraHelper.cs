@@ -1,6 +1,8 @@
-// Camera utility: turns its camera to look at a point over a given time.
 using UnityEngine;
 
+/// <summary>
+/// Camera utility: turns its camera to look at a point over a given time.
+/// </summary>
 public class CameraHelper : MonoBehaviour
 {
 	private Quaternion fromRotation;

@@ -1,6 +1,9 @@
-// Inventory item used up one unit at a time: owned quantity, uses in this run (reset on each game load) and OnUsed.
 using UnityEngine;
 
+/// <summary>
+/// Inventory item used up one unit at a time: owned quantity, uses in this run (reset on each game
+/// load) and OnUsed.
+/// </summary>
 public class ConsumableItem : Item
 {
 	public int maxQuantity;
@@ -32,7 +35,6 @@ public class ConsumableItem : Item
 		GameCycle.OnGameLoaded -= OnGameLoaded;
 	}
 
-	// The equip button buys one first when none is owned.
 	public void Use()
 	{
 		Quantity--;

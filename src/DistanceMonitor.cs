@@ -1,7 +1,10 @@
-// Whole metres flown forward (along z) in this run plus the distance hive-portal dashes credit; reports each change of the whole-metre value.
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Whole metres flown forward (along z) in this run plus the distance hive-portal dashes credit;
+/// reports each change of the whole-metre value.
+/// </summary>
 public class DistanceMonitor : MonoBehaviour
 {
 	public event Action<int> OnDistanceUpdated;
@@ -28,7 +31,8 @@ public class DistanceMonitor : MonoBehaviour
 		GameCycle.OnGameLoaded -= OnGameLoaded;
 	}
 
-	// Runs after physics has moved the player; only forward motion counts, so the jump back to the start on a reload adds nothing.
+	// Runs after physics has moved the player; only forward motion counts, so the jump back to the
+	// start on a reload adds nothing.
 	void LateUpdate()
 	{
 		float z = player.Motor.cachedTransform.position.z;

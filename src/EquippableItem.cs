@@ -1,6 +1,8 @@
-// Permanent item that can be put in use; only one equippable is in use at a time.
 using UnityEngine;
 
+/// <summary>
+/// Permanent item that can be put in use; only one equippable is in use at a time.
+/// </summary>
 public class EquippableItem : PermanentItem
 {
 	public bool Equipped

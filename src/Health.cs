@@ -1,7 +1,10 @@
-// The player's lives: obstacle hits and an empty honey meter take them, a game load or an extra chance restores them.
 using System;
 using UnityEngine;
 
+/// <summary>
+/// The player's lives: obstacle hits and an empty honey meter take them, the menu, a game load or
+/// an extra chance restores them.
+/// </summary>
 public class Health : MonoBehaviour
 {
 	public event Action OnHitObstacle;
@@ -12,7 +15,7 @@ public class Health : MonoBehaviour
 
 	public int Lifes { get; private set; }
 
-	// Stays true from the death until the next game load or an extra chance.
+	// Stays true from the death until the menu, the next game load or an extra chance.
 	public bool Dead { get; private set; }
 
 	public bool Invincible { get; set; }
@@ -23,15 +26,18 @@ public class Health : MonoBehaviour
 		honeyMonitor = player.HoneyMonitor;
 		honeyMonitor.OnEmptyHoney += Die;
 		GameCycle.OnGameLoaded += Revive;
+		GameCycle.OnMenuCalled += Revive;
 	}
 
 	void OnDestroy()
 	{
 		honeyMonitor.OnEmptyHoney -= Die;
 		GameCycle.OnGameLoaded -= Revive;
+		GameCycle.OnMenuCalled -= Revive;
 	}
 
-	// Hits while dead, invincible or dashing through a hive portal (the dash cannot steer) count for nothing.
+	// Hits while dead, invincible or dashing through a hive portal (the dash cannot steer) count
+	// for nothing.
 	public void OnHit()
 	{
 		if (Dead || Invincible || player.Ai.portalBehaviour.enabled)

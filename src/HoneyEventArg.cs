@@ -1,4 +1,7 @@
-// Payload of HoneyMonitor.OnHoneyCollected: how much honey one pickup gave and whether it was a honeycomb.
+/// <summary>
+/// Payload of HoneyMonitor.OnHoneyCollected: how much honey one pickup gave and whether it was a
+/// honeycomb.
+/// </summary>
 public class HoneyEventArg
 {
 	public int Amount { get; private set; }

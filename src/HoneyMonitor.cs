@@ -1,7 +1,10 @@
-// The honey meter (a 0..1 fraction that drains while the bee flies and refills on pickups) and the honey collected in this run.
 using System;
 using UnityEngine;
 
+/// <summary>
+/// The honey meter (a 0..1 fraction that drains while the bee flies and refills on pickups) and the
+/// honey collected in this run.
+/// </summary>
 public class HoneyMonitor : MonoBehaviour
 {
 	public event Action<float> OnHoneyUpdated;

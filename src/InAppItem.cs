@@ -1,6 +1,9 @@
-// Real-money payment of the Item on the same object; only the billing service's completed purchase delivers it.
 using UnityEngine;
 
+/// <summary>
+/// Real-money payment of the Item on the same object; only the billing service's completed purchase
+/// delivers it.
+/// </summary>
 public class InAppItem : ItemPurchase
 {
 	// The store's product id.

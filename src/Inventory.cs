@@ -1,8 +1,11 @@
-// The inventory: the scene's Item objects, found on first use, and their saved state ("Inventory.xml").
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
+/// <summary>
+/// The inventory: the scene's Item objects, found on first use, and their saved state
+/// ("Inventory.xml").
+/// </summary>
 public static class Inventory
 {
 	public class Entry
@@ -84,7 +87,8 @@ public static class Inventory
 		return entry;
 	}
 
-	// Looks the items up again while none are known or once the known ones are destroyed (a new scene or a restart); the saved state is read again after such a restart.
+	// Looks the items up again while none are known or once the known ones are destroyed (a new
+	// scene or a restart); the saved state is read again after such a restart.
 	private static void Refresh()
 	{
 		bool gone = items != null && items.Exists(i => i == null);

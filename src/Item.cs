@@ -1,6 +1,9 @@
-// Inventory item on an inventory object: its id, store texts (localization keys), sprite and the price of its ItemPurchase.
 using UnityEngine;
 
+/// <summary>
+/// Inventory item on an inventory object: its id, store texts (localization keys), sprite and the
+/// price of its ItemPurchase.
+/// </summary>
 public class Item : MonoBehaviour
 {
 	public enum Category

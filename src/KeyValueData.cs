@@ -1,4 +1,6 @@
-// One dictionary entry as XML can store it (Collectable.Data.KeyValueList).
+/// <summary>
+/// One dictionary entry as XML can store it (Collectable.Data.KeyValueList).
+/// </summary>
 public class KeyValueData
 {
 	public KeyValueData() { }

@@ -1,6 +1,8 @@
-// Relays leaderboard calls to the platform service, which subscribes to these events.
 using System;
 
+/// <summary>
+/// Relays leaderboard calls to the platform service, which subscribes to these events.
+/// </summary>
 public static class Leaderboard
 {
 	public static event Action<string, int> OnReportScore;

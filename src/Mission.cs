@@ -1,8 +1,11 @@
-// Base of the missions: a subclass counts its events while enabled and calls OnCompleted; MissionManager picks the active ones and saves them.
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
+/// <summary>
+/// Base of the missions: a subclass counts its events while enabled and calls OnCompleted;
+/// MissionManager picks the active ones and saves them.
+/// </summary>
 public class Mission : MonoBehaviour
 {
 	public enum Rank

@@ -1,6 +1,8 @@
-// Inventory item bought once and kept.
 using UnityEngine;
 
+/// <summary>
+/// Inventory item bought once and kept.
+/// </summary>
 public class PermanentItem : Item
 {
 	public bool Purchased

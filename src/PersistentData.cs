@@ -1,10 +1,13 @@
-// Base of the saved records: each subclass is written as XML to its own file under Application.persistentDataPath.
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 
+/// <summary>
+/// Base of the saved records: each subclass is written as XML to its own file under
+/// Application.persistentDataPath.
+/// </summary>
 public class PersistentData
 {
 	private static Dictionary<Type, XmlSerializer> serializers = new Dictionary<Type, XmlSerializer>();
@@ -24,7 +27,8 @@ public class PersistentData
 		}
 	}
 
-	// Every record class is named "Data", as are the entries it holds, so the runtime type gets its full name as XML type name (one serializer per type, kept).
+	// Every record class is named "Data", as are the entries it holds, so the runtime type gets its
+	// full name as XML type name (one serializer per type, kept).
 	private XmlSerializer Serializer
 	{
 		get

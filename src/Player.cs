@@ -1,8 +1,11 @@
-// The player: hands out its AI, motor, health and monitors and reports the end of the world-change animation.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The player: hands out its AI, motor, health and monitors and reports the end of the world-change
+/// animation.
+/// </summary>
 public class Player : MonoBehaviour
 {
 	public event Action OnWorldChangeAnimationEnd;

@@ -1,4 +1,6 @@
-// Integer interval set in the inspector (ScoreGoal.interval).
+/// <summary>
+/// Integer interval set in the inspector (ScoreGoal.interval).
+/// </summary>
 [System.Serializable]
 public class Range
 {

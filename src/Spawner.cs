@@ -1,14 +1,17 @@
-// Static object pool: hands out instances of a prefab and takes them back deactivated.
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Static object pool: hands out instances of a prefab and takes them back deactivated.
+/// </summary>
 public static class Spawner
 {
-	private static Dictionary<GameObject, List<GameObject>> free = new Dictionary<GameObject, List<GameObject>>(ReferenceEqualityComparer.Instance);
-	private static Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);
+	private static Dictionary<GameObject, List<GameObject>> free = new Dictionary<GameObject, List<GameObject>>();
+	private static Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();
 
-	// Reuses a pooled instance or makes a new one, enabled once and disabled again before it is handed out
-	// active at the position. An empty pool always makes one, whatever createOnDemand says: every caller uses the result.
+	// Reuses a pooled instance or makes a new one, enabled once and disabled again before it is
+	// handed out active at the position. An empty pool always makes one, whatever createOnDemand
+	// says: every caller uses the result.
 	public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation, bool createOnDemand)
 	{
 		List<GameObject> pool = Pool(prefab);
@@ -32,7 +35,8 @@ public static class Spawner
 		return obj;
 	}
 
-	// Returns an instance to its pool, detached and deactivated; null is ignored, objects the pool did not make are destroyed.
+	// Returns an instance to its pool, detached and deactivated; null is ignored, objects the pool
+	// did not make are destroyed.
 	public static void Destroy(GameObject obj)
 	{
 		if (obj == null)
@@ -51,11 +55,12 @@ public static class Spawner
 		pool.Add(obj);
 	}
 
-	// Destroys the pooled instances and the in-use ones at the scene root (the last run's blocks, with everything
-	// spawned under them) at once, so the old track fires no triggers in the new run; in-use ones parented elsewhere stay.
+	// Destroys the pooled instances and the in-use ones at the scene root (the last run's blocks,
+	// with everything spawned under them) at once, so the old track fires no triggers in the new
+	// run; in-use ones parented elsewhere stay.
 	public static void Clean()
 	{
-		Dictionary<GameObject, GameObject> kept = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);
+		Dictionary<GameObject, GameObject> kept = new Dictionary<GameObject, GameObject>();
 		foreach (KeyValuePair<GameObject, GameObject> entry in new List<KeyValuePair<GameObject, GameObject>>(prefabOf))
 		{
 			if (entry.Key == null)

@@ -1,9 +1,12 @@
-// Purchase service: pays for an item through its ItemPurchase and hands over what was paid for.
 using UnityEngine;
 
+/// <summary>
+/// Purchase service: pays for an item through its ItemPurchase and hands over what was paid for.
+/// </summary>
 public static class Store
 {
-	// BuySuccesfull (what coin payments answer) is another name for Success (what the store screen waits for).
+	// BuySuccesfull (what coin payments answer) is another name for Success (what the store screen
+	// waits for).
 	public enum Status
 	{
 		Success,

@@ -189,12 +189,6 @@ public class UIHud : UIScreen
 
 	void Update()
 	{
-		// The back key pauses like the pause button.
-		if (Input.GetKeyUp(KeyCode.Escape) && GameCycle.playing && !GameCycle.paused)
-		{
-			Pause();
-		}
-
 		if (recovering)
 		{
 			// Lerp's t is clamped to 0..1 and falls toward 0 as endRecoveryTime nears, so the bar

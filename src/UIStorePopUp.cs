@@ -21,8 +21,8 @@ public class UIStorePopUp : UIPopUp {
         {
             // Assigning fills the labels at once, so a null item throws here.
             item = value;
-            titleLabel.text = Localization.instance.Get(item.Title);
-            descriptionLabel.text = Localization.instance.Get(item.Description);
+            titleLabel.text = item.Title;
+            descriptionLabel.text = item.Description;
             price.text = item.Price;
 
 

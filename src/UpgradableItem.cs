@@ -1,7 +1,10 @@
-// Inventory item bought level by level; each level has its own ItemPurchase, so Price is always the next level's.
 using UnityEngine;
 using System.Collections.Generic;
 
+/// <summary>
+/// Inventory item bought level by level; each level has its own ItemPurchase, so Price is always
+/// the next level's.
+/// </summary>
 public class UpgradableItem : Item
 {
 	// One per level: levelPurchases[0] buys level 1.

@@ -1,6 +1,8 @@
-// The coin balance, saved in "Wallet.xml" on every change.
 using UnityEngine;
 
+/// <summary>
+/// The coin balance, saved in "Wallet.xml" on every change.
+/// </summary>
 public static class Wallet
 {
 	public class Data : PersistentData

@@ -1,22 +1,19 @@
-// A collectable that unlocks a wallpaper, opened by its link.
 using UnityEngine;
 
-public class WallpaperCollectable : Collectable
-{
-	public string wallpaper;
-	private string link = "http://collectables.example/ftsk/wallpapers/";
+public class WallpaperCollectable : Collectable {
+    public string wallpaper;
+    private string link = "http://collectables.example/ftsk/wallpapers/";
+    public string Wallpaper
+    {
+        get
+        {
+            return link + wallpaper + ".jpg";
+        }
+    }
 
-	public string Wallpaper
-	{
-		get
-		{
-			return link + wallpaper + ".jpg";
-		}
-	}
-
-	protected void Awake()
-	{
-		type = Category.Wallpaper;
-		descriptionReplaces.Add("#value", handler.Goal.ToString());
-	}
+    protected void Awake()
+    {
+        type = Category.Wallpaper;
+        descriptionReplaces.Add("#value", handler.Goal.ToString());
+    }
 }

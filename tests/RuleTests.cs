@@ -342,7 +342,7 @@ public class RuleTests : GameTest
 		Profile.EasyMode = true;
 		g.StartRun();
 		g.Do("click PauseButton");
-		LevelManager levels = GameWorld.LevelManager;
+		LevelManager levels = GameManager.LevelManager;
 		MovementMotor motor = Game.Player.Motor;
 		SetDistance(150);
 		Assert.Equal(Level.Easy, levels.level);
@@ -370,7 +370,7 @@ public class RuleTests : GameTest
 	{
 		Game g = Boot();
 		g.StartRun();
-		WorldsManager worlds = GameWorld.WorldsManager;
+		WorldsManager worlds = GameManager.WorldsManager;
 		HashSet<WorldsManager.Worlds> seen = new HashSet<WorldsManager.Worlds> { worlds.CurrentWorld };
 		Assert.Equal(WorldsManager.Worlds.Forest, worlds.CurrentWorld);
 		worlds.ChangeWorldTo();

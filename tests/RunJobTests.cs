@@ -91,7 +91,7 @@ public class RunJobTests : GameTest
 	{
 		Game g = Boot();
 		g.StartRun();
-		WorldsManager worlds = GameWorld.WorldsManager;
+		WorldsManager worlds = GameManager.WorldsManager;
 		Assert.Equal(WorldsManager.Worlds.Forest, worlds.CurrentWorld);
 		Assert.True(g.WaitUntil(() => Game.Count("WorldPortal(Clone)") > 0, 40f), "no world portal");
 		Assert.True(Game.Player.DistanceMonitor.Distance >= 300 - 80);
@@ -129,7 +129,7 @@ public class RunJobTests : GameTest
 		Game g = Boot();
 		g.StartRun();
 		Assert.Equal(10f, Game.Player.Motor.Speed);
-		Assert.True(g.WaitUntil(() => GameWorld.LevelManager.level == Level.Easy2, 25f));
+		Assert.True(g.WaitUntil(() => GameManager.LevelManager.level == Level.Easy2, 25f));
 		Assert.True(Game.Player.DistanceMonitor.Distance > 150);
 		Assert.Equal(11f, Game.Player.Motor.Speed);
 		g.Wait(3f);
@@ -163,7 +163,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_PauseByButtonEscapeOrBackgroundAndHelpPausesInTiltMode()
+	public void J13_PauseByButtonOrBackgroundAndHelpPausesInTiltMode()
 	{
 		Game g = Boot();
 		g.StartRun(false);
@@ -181,10 +181,6 @@ public class RunJobTests : GameTest
 		g.Do("click ResumeButton");
 		Assert.True(Game.Active("Hud"));
 		Assert.Equal(1f, Time.timeScale);
-		g.Do("key Escape");
-		Assert.True(Game.Active("PauseScreen"));
-		g.Do("key Escape");
-		Assert.True(Game.Active("Hud") && Time.timeScale == 1f);
 		g.Do("pause");
 		Assert.True(Game.Active("PauseScreen"));
 		g.Do("resume");

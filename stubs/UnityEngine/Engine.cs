@@ -47,8 +47,6 @@ namespace UnityEngine
 
 		public static string PersistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "UnityPersistentData");
 
-		public static SystemLanguage Language { get; set; } = SystemLanguage.English;
-
 		public static bool QuitRequested { get; internal set; }
 
 		public static string LoadedScene { get; private set; }
@@ -79,7 +77,6 @@ namespace UnityEngine
 			Random.seed = 0;
 			LayerMask.Reset();
 			Physics.Reset();
-			Resources.Reset();
 		}
 
 		public static void RegisterScene(string name, Action build)

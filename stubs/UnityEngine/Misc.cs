@@ -1,7 +1,6 @@
 // Stand-in for Unity's small types: Debug, Resources, TextAsset, attributes, enums and coroutine yield instructions.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -24,30 +23,12 @@ namespace UnityEngine
 		}
 	}
 
-	// Assets the host registers under a path, returned by LoadAll.
+	// No assets are shipped: LoadAll finds none.
 	public static class Resources
 	{
-		private static readonly Dictionary<string, List<Object>> assets = new Dictionary<string, List<Object>>();
-
-		public static void Register(string path, params Object[] items)
-		{
-			List<Object> list;
-			if (!assets.TryGetValue(path, out list))
-			{
-				assets[path] = list = new List<Object>();
-			}
-			list.AddRange(items);
-		}
-
 		public static Object[] LoadAll(string path)
 		{
-			List<Object> list;
-			return assets.TryGetValue(path, out list) ? list.ToArray() : new Object[0];
-		}
-
-		internal static void Reset()
-		{
-			assets.Clear();
+			return new Object[0];
 		}
 	}
 

@@ -5,7 +5,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		private const float Near = 0.3f;
-		private const float Far = 1000f;
 
 		public float fieldOfView { get; set; } = 60f;
 
@@ -63,29 +62,15 @@ namespace UnityEngine
 			return transform.position + transform.rotation * LocalPoint(position, position.z);
 		}
 
+		// Only handed to Shader.SetGlobalMatrix, which draws nothing.
 		public Matrix4x4 projectionMatrix
 		{
-			get
-			{
-				if (orthographic)
-				{
-					float w = orthographicSize * Aspect;
-					return Matrix4x4.Ortho(-w, w, -orthographicSize, orthographicSize, Near, Far);
-				}
-				return Matrix4x4.Perspective(fieldOfView, Aspect, Near, Far);
-			}
+			get { return Matrix4x4.identity; }
 		}
 
-		// World to camera space, OpenGL convention (the camera looks down -z).
 		public Matrix4x4 worldToCameraMatrix
 		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
-				Vector4 r = m.GetRow(2);
-				m.SetRow(2, new Vector4(-r.x, -r.y, -r.z, -r.w));
-				return m;
-			}
+			get { return Matrix4x4.identity; }
 		}
 	}
 

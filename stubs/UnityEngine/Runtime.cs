@@ -108,7 +108,7 @@ namespace UnityEngine
 
 		public static SystemLanguage systemLanguage
 		{
-			get { return Engine.Language; }
+			get { return SystemLanguage.English; }
 		}
 
 		public static string persistentDataPath

@@ -1,4 +1,4 @@
-// Stand-in for NGUI 2.x UICamera: turns the host's touches on an object into OnPress / OnClick / OnDrag messages to it.
+// Stand-in for NGUI 2.x UICamera: turns the host's touches on an object into OnPress / OnClick messages to it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -60,20 +60,6 @@ public class UICamera : MonoBehaviour
 		if (go.activeInHierarchy)
 		{
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		}
-	}
-
-	public static void Click(GameObject go)
-	{
-		Press(go);
-		Release(go);
-	}
-
-	public static void Drag(GameObject go, Vector2 delta)
-	{
-		if (Accepts(go))
-		{
-			go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -67,8 +67,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-
 		public static Matrix4x4 identity
 		{
 			get
@@ -82,19 +80,6 @@ namespace UnityEngine
 		public Vector4 GetColumn(int i)
 		{
 			return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]);
-		}
-
-		public Vector4 GetRow(int i)
-		{
-			return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]);
-		}
-
-		public void SetColumn(int i, Vector4 v)
-		{
-			for (int r = 0; r < 4; r++)
-			{
-				this[r, i] = v[r];
-			}
 		}
 
 		public void SetRow(int i, Vector4 v)
@@ -120,105 +105,6 @@ namespace UnityEngine
 			Vector4 v = this * new Vector4(p.x, p.y, p.z, 1f);
 			float w = 1f / v.w;
 			return new Vector3(v.x * w, v.y * w, v.z * w);
-		}
-
-		// Translation * rotation * scale.
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-		{
-			Matrix4x4 m = identity;
-			m.SetColumn(0, q * new Vector3(s.x, 0f, 0f));
-			m.SetColumn(1, q * new Vector3(0f, s.y, 0f));
-			m.SetColumn(2, q * new Vector3(0f, 0f, s.z));
-			m.SetColumn(3, new Vector4(pos.x, pos.y, pos.z, 1f));
-			return m;
-		}
-
-		// OpenGL-style projection matrices, as Unity builds them.
-		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-		{
-			float cot = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = cot / aspect;
-			m.m11 = cot;
-			m.m22 = (zFar + zNear) / (zNear - zFar);
-			m.m23 = 2f * zFar * zNear / (zNear - zFar);
-			m.m32 = -1f;
-			return m;
-		}
-
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left);
-			m.m11 = 2f / (top - bottom);
-			m.m22 = -2f / (zFar - zNear);
-			m.m03 = -(right + left) / (right - left);
-			m.m13 = -(top + bottom) / (top - bottom);
-			m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
-
-		// Gauss-Jordan inverse; a singular matrix gives zero, as in Unity.
-		public Matrix4x4 inverse
-		{
-			get
-			{
-				double[,] a = new double[4, 8];
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						a[r, c] = this[r, c];
-					}
-					a[r, r + 4] = 1;
-				}
-				for (int c = 0; c < 4; c++)
-				{
-					int p = c;
-					for (int r = c + 1; r < 4; r++)
-					{
-						if (Math.Abs(a[r, c]) > Math.Abs(a[p, c]))
-						{
-							p = r;
-						}
-					}
-					if (Math.Abs(a[p, c]) < 1e-12)
-					{
-						return zero;
-					}
-					for (int k = 0; k < 8; k++)
-					{
-						double t = a[c, k];
-						a[c, k] = a[p, k];
-						a[p, k] = t;
-					}
-					double d = a[c, c];
-					for (int k = 0; k < 8; k++)
-					{
-						a[c, k] /= d;
-					}
-					for (int r = 0; r < 4; r++)
-					{
-						if (r != c && a[r, c] != 0)
-						{
-							double f = a[r, c];
-							for (int k = 0; k < 8; k++)
-							{
-								a[r, k] -= f * a[c, k];
-							}
-						}
-					}
-				}
-				Matrix4x4 m = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						m[r, c] = (float)a[r, c + 4];
-					}
-				}
-				return m;
-			}
 		}
 	}
 }
