@@ -108,6 +108,11 @@ public class MenuJobTests : GameTest
 		Assert.True(Profile.EasyMode);
 		g.StartRun();
 		Assert.Equal(7f * 1.15f, Game.Player.Motor.Speed, 3);
+		g.Do("click PauseButton");
+		Game.Player.transform.position += new Vector3(0f, 0f, 151f);
+		Engine.Step(HostApp.Step);
+		Assert.Equal(Level.Easy2, GameManager.LevelManager.level);
+		Assert.Equal(7.5f * 1.15f, Game.Player.Motor.Speed, 3);
 	}
 
 	[Fact]
@@ -182,6 +187,8 @@ public class MenuJobTests : GameTest
 		Assert.Equal(upgradesHidden, Engine.Find("UpgradesTab").transform.localPosition);
 		g.Do("click StoreBackButton");
 		Assert.True(Game.Active("MenuScreen") && !Game.Active("StoreScreen"));
+		g.Do("click StoreButton");
+		Assert.False(Game.Active("beanieEquip"));
 	}
 
 	[Fact]

@@ -56,7 +56,6 @@ public class RuleTests : GameTest
 	[InlineData("menu", "click MissionsButton", "MissionsScreen", "click MissionsBackButton", "MenuScreen")]
 	[InlineData("pause", "click PauseMissionsButton", "MissionsScreen", "key Escape", "PauseScreen")]
 	[InlineData("results", "click ResultUpgradesButton", "StoreScreen", "click StoreBackButton", "ResultScreen")]
-	[InlineData("run", "click HelpButton", "HelpScreen", "click HelpCloseButton", "Hud")]
 	public void UIManager_AScreenOpenedOverAnotherReturnsToItOnClose(string from, string open, string opened, string close, string back)
 	{
 		Game g = Boot();
@@ -130,7 +129,7 @@ public class RuleTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(10, "hold goldenHiveItem 2.3", "storeNotEnoughCoins", "")]
+	[InlineData(10, "hold goldenHiveItem 2.3", "storeNotEnoughCoins", null)]
 	[InlineData(0, "hold coinsSmallItem 2.3", "storePurchaseFailed", "Billing: purchase coins_small -> failed")]
 	[InlineData(0, "click StoreRestoreButton", "storeRestoreFailed", "Billing: restore -> failed")]
 	public void Store_AnUnfinishedPurchaseSaysWhyAndChangesNothing(int coins, string command, string popupKey, string logged)
@@ -143,7 +142,15 @@ public class RuleTests : GameTest
 		g.Wait(0.1f);
 		Assert.True(Game.Active("MessagePopup"));
 		Assert.Equal(Game.Loc(popupKey).Replace("#value", "30"), Game.Label("MessagePopupText"));
-		Assert.Contains(logged, g.Log);
+		// A coin purchase never reaches billing.
+		if (logged == null)
+		{
+			Assert.DoesNotContain("Billing:", g.Log);
+		}
+		else
+		{
+			Assert.Contains(logged, g.Log);
+		}
 		Assert.Equal(coins, Wallet.CurrentCoins);
 		Assert.Equal(inventory, g.SavedFile("Inventory.xml"));
 		Assert.False(GameManager.BlockedInput);

@@ -160,6 +160,8 @@ public class RunJobTests : GameTest
 		Assert.True(GameWorld.MainCamera.GetComponent<Animation>().IsPlaying("zoomCollectables"));
 		g.Do("click ZoomBackButton");
 		Assert.True(Game.Active("MenuScreen") && !Game.Active("ZoomScreen"));
+		g.Do("click MissionsButton");
+		Assert.True(Game.Active("MissionsBackButton") && !Game.Active("MissionsContinueButton"));
 	}
 
 	[Fact]
@@ -238,6 +240,8 @@ public class RunJobTests : GameTest
 		g.StartRun();
 		Mission walk = MissionManager.ActiveMissions[0];
 		Assert.Equal("walk200", walk.ID);
+		g.Wait(2f);
+		Assert.Equal(Game.Player.DistanceMonitor.Distance + " / 200", walk.MissionCounter);
 		Assert.True(g.WaitUntil(() => walk.Completed, 30f));
 		Assert.True(g.WaitUntil(() => Game.Label("MissionPopupDescription") == walk.Description, 5f));
 		g.Wait(0.5f);
@@ -327,27 +331,27 @@ public class RunJobTests : GameTest
 		Assert.Contains("Analytics: event Restart Game", g.Log);
 		g.SkipToFlight();
 		Assert.True(Game.Player.DistanceMonitor.Distance < 2);
-		g.Die();
-		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 3f));
-		Assert.Matches("content request end_run_even_\\d", g.Log);
-		Assert.DoesNotMatch("content request end_run_odd", g.Log);
-		g.Do("click MissionsContinueButton");
-		g.Do("click ResultSkipButton");
-		g.Do("click ResultRestartButton");
-		g.Do("click TiltModeButton");
-		g.SkipToFlight();
-		g.Die();
-		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 3f));
-		Assert.Matches("content request end_run_odd_\\d", g.Log);
-		g.Do("click MissionsContinueButton");
-		g.Do("click ResultSkipButton");
-		g.Do("click ResultRestartButton");
-		g.Do("click TiltModeButton");
-		g.SkipToFlight();
 		g.Do("click PauseButton");
 		g.Do("click QuitButton");
 		Assert.Contains("Analytics: event Quit Game", g.Log);
 		Assert.True(Game.Active("MenuScreen"));
+		// The third race started: odd.
+		g.StartRun();
+		g.Die();
+		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 3f));
+		Assert.Matches("content request end_run_odd_\\d", g.Log);
+		Assert.DoesNotMatch("content request end_run_even", g.Log);
+		g.Do("click MissionsContinueButton");
+		g.Do("click ResultSkipButton");
+		g.Do("click ResultRestartButton");
+		g.Do("click TiltModeButton");
+		g.SkipToFlight();
+		g.Die();
+		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 3f));
+		Assert.Matches("content request end_run_even_\\d", g.Log);
+		g.Do("click MissionsContinueButton");
+		g.Do("click ResultSkipButton");
+		g.Do("click ResultMenuButton");
 		g.Do("key H");
 		Assert.Contains("Playhaven: content request end_game", g.Log);
 	}
