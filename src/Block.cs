@@ -173,6 +173,11 @@ public class Block : MonoBehaviour
 	
 	private BlockManager blockManager;
 	
+	/// <summary>
+	/// True while ChangeWorldObjects runs; a recycle stops it, and OnDisable gives its count back.
+	/// </summary>
+	private bool changingWorld;
+	
 	private void Awake()
 	{
 		firstEnable = true;
@@ -255,6 +260,11 @@ public class Block : MonoBehaviour
 		if(GameManager.WorldsManager != null)
 		{
 			GameManager.WorldsManager.OnWorldChangeBegin -= OnWorldChangeBegin;
+			if(changingWorld)
+			{
+				changingWorld = false;
+				GameManager.WorldsManager.NumBlocksChanging--;
+			}
 		}
 	}
 	
@@ -588,8 +598,9 @@ public class Block : MonoBehaviour
 		
 		ChangeGround();
 		
-		// The counter is raised in OnWorldChangeBegin. Every started change must reach this point,
-		// or the count never returns to zero.
+		// The counter is raised in OnWorldChangeBegin. A change stopped by a recycle is counted
+		// down in OnDisable instead.
+		changingWorld = false;
 		GameManager.WorldsManager.NumBlocksChanging--;
 	}
 	
@@ -656,6 +667,7 @@ public class Block : MonoBehaviour
 	private void OnWorldChangeBegin(WorldsManager.Worlds _newWorld)
 	{
 		GameManager.WorldsManager.NumBlocksChanging++;
+		changingWorld = true;
 		
 		StartCoroutine(ChangeWorldObjects(_newWorld));
 	}

@@ -113,6 +113,9 @@ public class BlockManager : MonoBehaviour {
 
         distancePortalMovement.OnDistancePortalMovementBegin -= OnDistancePortalMovementBegin;
         distancePortalMovement.OnDistancePortalMovementEnd -= OnDistancePortalMovementEnd;
+        if (isListeningDistance) {
+            distanceMonitor.OnDistanceUpdated -= OnDistanceUpdated;
+        }
     }
 
     private void OnLevelUpdated(Level level) {

@@ -127,11 +127,15 @@ public class CollectableManager : MonoBehaviour {
 		{
 			return;
 		}
-		// A saved id with no matching child throws KeyNotFoundException.
+		// A saved id with no matching child is skipped.
 		List<Collectable.Data> collectables = Data.Load().collectables;
 		foreach (Collectable.Data collectable in collectables)
 		{
-			collectableDictionary[collectable.ID].Restore(collectable);
+			Collectable child;
+			if (collectableDictionary.TryGetValue(collectable.ID, out child))
+			{
+				child.Restore(collectable);
+			}
 		}
 	}
 	

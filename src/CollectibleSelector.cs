@@ -20,10 +20,11 @@ public class CollectibleSelector : BlockElement
 		}
 		
 		int num = GameManager.CollectiblesManager.CurrentCollectible;
-		// An out-of-range number is only logged. The indexing below still throws.
+		// An out-of-range number is logged, and nothing is shown.
 		if (num < 0 || num >= collectibles.Count)
 		{
 			Debug.LogError("Invalid collectible number: " + num);
+			return;
 		}
 		
 		enabled = true;

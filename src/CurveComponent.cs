@@ -220,6 +220,9 @@ public class CurveComponent : MonoBehaviour
         }
         Gizmos.DrawSphere(debugPtn, 0.2f);
 
+        if (transformReference == null || rayCamera == null)
+            return;
+
         #region DEBUG Curve Visualization
         Vector3 center = transformReference.position;
         // The outer loop runs once. The inner loop draws 32 segments of 2 units covering z from

@@ -74,12 +74,16 @@ public class GameCycle : MonoBehaviour {
     }
 
     public static void CallMenu() {
+        if (Instance == null) {
+            return;
+        }
         if (OnMenuCalled != null) {
             OnMenuCalled();
         }
         // Play takes place after the menu handlers have run, and resets the time scale and the
-        // paused flag.
+        // paused flag. The menu is no run, so Duration keeps the last run's length.
         Instance.Play();
+        playing = false;
     }
 
     public static void InitTransition() {
@@ -89,6 +93,9 @@ public class GameCycle : MonoBehaviour {
     }
     
     public static void LoadGame() {
+        if (Instance == null) {
+            return;
+        }
         Instance.Play();
         if (OnGameLoaded != null) {
             OnGameLoaded();
@@ -168,6 +175,10 @@ public class GameCycle : MonoBehaviour {
 
     public static void SpeedUp() {
         if (Instance == null) {
+            return;
+        }
+        // As in SpeedDown, a pause keeps its time scale of 0.
+        if (paused) {
             return;
         }
         // Based on the stored timeScale and not the current Time.timeScale, so repeated calls do

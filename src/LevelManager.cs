@@ -72,6 +72,6 @@ public class LevelManager : MonoBehaviour
 	void OnGameLoaded ()
 	{
 		level = Level.Easy;
-		lastLevel = Level.Hard;
+		lastLevel = Level.Hard2;
 	}
 }

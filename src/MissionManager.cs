@@ -248,9 +248,9 @@ public class MissionManager : MonoBehaviour {
         List<Mission.Data> d = data.missions;
 
         foreach(Mission.Data m in d) {
-            // A saved ID with no matching child Mission throws here, so removing a mission from
-            // the scene breaks loading old saves.
-            missionDictionary[m.ID].Restore(m);
+            // A saved ID with no matching child Mission is skipped, so old saves still load.
+            Mission mission;
+            if(missionDictionary.TryGetValue(m.ID, out mission)) mission.Restore(m);
         }
     }
 

@@ -47,8 +47,7 @@ public class SoundPlayOnEvent : MonoBehaviour
 				case EventTypeSound.StopAllFX: SoundFXManager.StopAll(); break;
 				case EventTypeSound.StopMusic: SoundMusicManager.Stop(); break;
 				case EventTypeSound.PlayRandomStart: PlayRandomStart(alias); break;
-				// Uses the 0–2 range too, as PlayRandomStartInGame is not called.
-				case EventTypeSound.PlayRandomStartInGame: PlayRandomStart(alias); break;
+				case EventTypeSound.PlayRandomStartInGame: PlayRandomStartInGame(alias); break;
 			}
 		}
 		

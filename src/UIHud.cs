@@ -253,6 +253,11 @@ public class UIHud : UIScreen
 			{
 				currentMission = null;
 				retracted = false;
+				if (gotCollectible)
+				{
+					startingTime = Time.time;
+					collectiblePopup.Toggle();
+				}
 			}
 		}
 	}
@@ -301,7 +306,11 @@ public class UIHud : UIScreen
 		{
 			queuedMissions.Enqueue(mission);
 		}
-		retracted = false;
+		// A pop-up on screen keeps its state; the queued mission shows after it.
+		if (currentMission == null && !gotCollectible)
+		{
+			retracted = false;
+		}
 	}
 
 	private void OnGotCollectible(int index)
@@ -310,9 +319,13 @@ public class UIHud : UIScreen
 		SetIcon(index);
 		// collectibleKeys must have an entry for every index this event can send, or this throws.
 		collectibleLabel.text = Localization.instance.Get(collectibleKeys[index]);
-		startingTime = Time.time;
-        retracted = false;
-		collectiblePopup.Toggle();
+		// While a mission pop-up is on screen, the collectible pop-up shows once it has gone.
+		if (currentMission == null)
+		{
+			startingTime = Time.time;
+			retracted = false;
+			collectiblePopup.Toggle();
+		}
 	}
 
 	private void OnGameLoaded()
@@ -404,7 +417,7 @@ public class UIHud : UIScreen
 		});
 		
 		// An index past the list, as well as -1, leaves every icon hidden.
-		if (index >= collectibleIcons.Count)
+		if (index < 0 || index >= collectibleIcons.Count)
 		{
 			return;
 		}

@@ -339,7 +339,7 @@ public class UIMainMenuScreen : UIScreen
 				waitingToClose = false;
 				openedParentControlPopup = true;
 				parentControlPopup.gameObject.SetActive(true);
-				parentControlLabel.key = Localization.Localize("parentalPopupDescBlocked");
+				parentControlLabel.key = "parentalPopupDescBlocked";
 				waitTimeSlider.fillAmount = 0;
 				// The tween is only started when not already running, so a hold during a tween
 				// does not restart it.

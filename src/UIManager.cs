@@ -47,13 +47,14 @@ public abstract class UIManager : MonoBehaviour {
             lastScreen = breadcrumb.Peek();
         }
 
-        // Reopening a screen already in the history pops everything above it and the screen
-        // itself. The screen is not pushed back, so it is no longer on the stack.
+        // Reopening a screen already in the history pops everything above it, so the screen is
+        // on top again.
         if (breadcrumb.Contains(screen))
         {
             while (breadcrumb.Pop() != screen)
             {
             }
+            breadcrumb.Push(screen);
         }
         else
         {

@@ -20,8 +20,8 @@ public class UIMissionScreen : UIScreen
 	{
 		if(Input.GetKeyUp(KeyCode.Escape) && !backPressed)
 		{
-			backPressed = true;
-			Close();
+			// A close that only skips the animation leaves back open for the next press.
+			backPressed = Close();
 		}
 	}
 	

@@ -52,9 +52,10 @@ public class UIPopup : MonoBehaviour {
         gameObject.SetActiveRecursively(false);
         if(pauseTime) Time.timeScale = 1.0f;
 
-        // The callback runs after time is restored, so it can start timed actions.
-        if(closeCallback != null) closeCallback();
-
+        // The callback runs after time is restored, so it can start timed actions. It is cleared
+        // first, so a popup it opens keeps its own callback.
+        System.Action callback = closeCallback;
         closeCallback = null;
+        if(callback != null) callback();
     }
 }

@@ -79,7 +79,7 @@ public class UIProgressBarAnimation : IUIAnimation
 
 
             currentValue = 0f;
-            icon.spriteName = newCollectables[i].Icon;
+            icon.spriteName = newCollectables[i + 1].Icon;
         }
 
         done = true;
@@ -88,7 +88,10 @@ public class UIProgressBarAnimation : IUIAnimation
     public override void Skip()
     {
         if (newIndex < 0)
+        {
+            done = true;
             return;
+        }
 
         progressBar.fillAmount = newIndex < newCollectables.Count ? newCollectables[newIndex].Progress : 0f;
         icon.spriteName = newCollectables[newIndex].Icon;

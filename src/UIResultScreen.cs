@@ -336,7 +336,7 @@ public class UIResultScreen : UIScreen
 				openedParentControlPopup = true;
 				
 				parentControlPopup.gameObject.SetActive(true);
-				parentControlLabel.key = Localization.Localize("parentalPopupDescBlocked");
+				parentControlLabel.key = "parentalPopupDescBlocked";
 				
 				waitTimeSlider.fillAmount = 0.0f;
 				

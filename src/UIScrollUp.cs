@@ -45,8 +45,9 @@ public class UIScrollUp : MonoBehaviour
     /// <summary>
     /// Each press toggles between pausing and resuming the scroll.
     /// </summary>
-    void OnPress()
+    void OnPress(bool pressed)
     {
-        isClicked = !isClicked;
+        if (pressed)
+            isClicked = !isClicked;
     }
 }

@@ -20,6 +20,8 @@ public class UIStoreEquippableItem : UIStoreItem {
 			base.Item = value;
 			
 			equippableItem = (EquippableItem)value;
+			if(!equippableItem)
+				return;
 			
 			// Items not yet bought hide the equip button. Bought ones show it through
 			// MakeUnbuyable.

@@ -40,7 +40,7 @@ public class UIStoreScreen : UIScreen {
 	// Overrides
 	//************************
 	void Awake() {
-		items = new List<GameObject>();
+		items = storeItems.ConvertAll(i => i.gameObject);
 		// Items must know the screen before any purchase, because Buy calls through it.
 		storeItems.ForEach(i => i.StoreScreen = this);
 		

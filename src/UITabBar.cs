@@ -53,13 +53,11 @@ public class UITabBar : MonoBehaviour
         tabs.ForEach(t => t.button.ToggleButton(false));
     }
 
-    /// <summary>
-    /// Opening by button click does not update openedTab, so OpenedTab only reflects opens by
-    /// title.
-    /// </summary>
     private void OpenTab(UITabButton button)
     {
         Close();
+
+        openedTab = tabDictionary[button].view.Title;
 
         tabDictionary[button].view.Open();
         button.ToggleButton(true);

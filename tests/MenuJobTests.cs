@@ -195,7 +195,7 @@ public class MenuJobTests : GameTest
 	public void J19_AlbumShowsFoundItemsWithTheirActionsAndCreditsRollTheText()
 	{
 		Game g = Start();
-		File.WriteAllText(Path.Combine(g.Folder, "Collectables.xml"), "<CollectableManager.Data><collectables>"
+		File.WriteAllText(Path.Combine(g.Folder, "Collectables.xml"), "<CollectableManager.Data><collectables><Data id=\"gone1\"><Completed>true</Completed></Data>"
 			+ "<Data id=\"fact2\"><Completed>true</Completed></Data><Data id=\"picture1\"><Completed>true</Completed></Data>"
 			+ "<Data id=\"soundtrack1\"><Completed>true</Completed></Data><Data id=\"wallpaper1\"><Completed>true</Completed></Data></collectables></CollectableManager.Data>");
 		g.Boot();

@@ -83,7 +83,7 @@ public class RuleTests : GameTest
 	public void Missions_SurvivorsKeepTheirSlotsGapsFillInListOrderAndProgressIsSaved()
 	{
 		Game g = Start();
-		File.WriteAllText(Path.Combine(g.Folder, "Missions.xml"), "<MissionManager.Data><missions>"
+		File.WriteAllText(Path.Combine(g.Folder, "Missions.xml"), "<MissionManager.Data><missions><MissionData id=\"gone1\"><Completed>true</Completed></MissionData>"
 			+ "<MissionData id=\"walk200\"><Completed>true</Completed></MissionData><MissionData id=\"marathon1000\"><Completed>false</Completed>"
 			+ "<KeyValueList><KeyValueData><Key>Value</Key><Value>600</Value></KeyValueData></KeyValueList></MissionData></missions></MissionManager.Data>");
 		g.Boot();
@@ -360,16 +360,16 @@ public class RuleTests : GameTest
 		SetDistance(1500);
 		Assert.Equal(Level.Medium, levels.level);
 		Assert.Equal(8f, motor.Speed);
-		float[] speeds = { 8.5f, 9f };
+		float[] speeds = { 8.5f, 9f, 9.5f };
 		for (int i = 0; i < speeds.Length; i++)
 		{
 			SetDistance(1501 + i);
 			Assert.Equal(Level.Medium2 + i, levels.level);
 			Assert.Equal(speeds[i], motor.Speed);
 		}
-		// Hard is the last level a run reaches.
+		// Hard2 is the last level a run reaches.
 		SetDistance(1510);
-		Assert.Equal(Level.Hard, levels.level);
+		Assert.Equal(Level.Hard2, levels.level);
 	}
 
 	[Fact]

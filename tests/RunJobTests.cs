@@ -143,13 +143,24 @@ public class RunJobTests : GameTest
 		g.StartRun();
 		g.Do("key Alpha1");
 		Assert.True(g.WaitUntil(() => Game.Active("Collectible1"), 5f));
+		// Found while a mission pop-up is out, the collectible pop-up waits for it.
+		Transform found = Engine.Find("Collectible1").transform;
+		Game.Player.transform.position = new Vector3(found.position.x, Position.y, Position.z);
+		g.WaitUntil(() => found.position.z - Position.z < 8f);
+		MissionManager.ActiveMissions[0].OnCompleted();
 		g.FlyInto<CollectibleComponent>();
+		g.Wait(0.2f);
 		Assert.Equal(0, Profile.CurrentCollectible);
 		Assert.Equal(Game.Loc("collectible1"), Game.Label("CollectiblePopupLabel"));
+		Assert.Equal(400f, Engine.Find("CollectiblePopup").transform.localPosition.y);
+		Assert.True(g.WaitUntil(() => Engine.Find("MissionPopup").transform.localPosition.y == -400f, 4f));
+		Assert.True(g.WaitUntil(() => Engine.Find("CollectiblePopup").transform.localPosition.y == 150f, 1f));
+		Assert.True(g.WaitUntil(() => Engine.Find("CollectiblePopup").transform.localPosition.y == 400f, 3f));
 		Assert.True(Game.Active("HudCollectibleIcon1"));
 		g.Die();
 		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 6f));
 		Assert.Contains("<CurrentCollectible>0</CurrentCollectible>", g.SavedFile("Profile.xml"));
+		g.Do("click MissionsContinueButton");
 		g.Do("click MissionsContinueButton");
 		g.Do("click ResultSkipButton");
 		Assert.True(Game.Active("ResultCollectibleIcon1"));
@@ -242,10 +253,20 @@ public class RunJobTests : GameTest
 		Assert.Equal("walk200", walk.ID);
 		g.Wait(2f);
 		Assert.Equal(Game.Player.DistanceMonitor.Distance + " / 200", walk.MissionCounter);
+		// A mission completed while the last pop-up slides away shows next.
+		MissionManager.ActiveMissions[1].OnCompleted();
+		g.Wait(2.1f);
+		Mission combs = MissionManager.ActiveMissions[2];
+		combs.OnCompleted();
+		Assert.True(g.WaitUntil(() => Game.Label("MissionPopupDescription") == combs.Description, 5f));
+		g.Wait(0.5f);
+		Assert.True(Engine.Find("MissionPopup").transform.localPosition.y > -300f);
 		Assert.True(g.WaitUntil(() => walk.Completed, 30f));
 		Assert.True(g.WaitUntil(() => Game.Label("MissionPopupDescription") == walk.Description, 5f));
 		g.Wait(0.5f);
 		Assert.True(Engine.Find("MissionPopup").transform.localPosition.y > -300f);
+		// Hits count again once the bee is past the portals' invincibility and dash.
+		Assert.True(g.WaitUntil(() => !Game.Player.Health.Invincible && !Game.Player.Ai.portalBehaviour.enabled, 6f));
 		g.Die();
 		Assert.True(g.WaitUntil(() => Game.Active("MissionsScreen"), 3f));
 		Assert.Equal(walk.Description, Game.Label("MissionDescription"));
@@ -253,8 +274,12 @@ public class RunJobTests : GameTest
 		Assert.Matches("id=\"walk200\">\\s*<Completed>true", g.SavedFile("Missions.xml"));
 		Assert.Equal("marathon1000", MissionManager.ActiveMissions[0].ID);
 		Assert.Equal(3, MissionManager.ActiveMissions.FindAll(m => !m.Completed).Count);
+		// Back during the animation skips it; the next back leaves.
+		g.Do("key Escape");
 		g.Wait(3f);
 		Assert.Equal(Game.Loc("missionGardenMarathon").Replace("#value", "1000"), Game.Label("MissionDescription"));
+		g.Do("key Escape");
+		Assert.True(Game.Active("ResultScreen"));
 	}
 
 	[Fact]
