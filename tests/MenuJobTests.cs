@@ -6,7 +6,7 @@ using Xunit;
 public class MenuJobTests : GameTest
 {
 	[Fact]
-	public void J1_SplashesFadeInOneAfterAnotherThenLoadingThenGame()
+	public void SplashesFadeInOneAfterAnotherThenLoadingThenGame()
 	{
 		Game g = Start();
 		g.Wait(0.6f);
@@ -22,7 +22,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J2_FirstLaunchPlaysTheStoryOnceAndKeyHPlaysTheEnd()
+	public void FirstLaunchPlaysTheStoryOnceAndKeyHPlaysTheEnd()
 	{
 		Game g = Start();
 		Assert.True(g.WaitUntil(() => Game.Active("StoryInitScreen"), 5f));
@@ -45,7 +45,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J2_TheLastCollectiblePlaysTheEndStoryOnTheWayToTheMenu()
+	public void TheLastCollectiblePlaysTheEndStoryOnTheWayToTheMenu()
 	{
 		Game g = Boot();
 		Store.SetPurchasedItem(Game.Item<PermanentItem>("thekla"));
@@ -66,7 +66,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J3_MenuOptionsToggleSoundMusicControlsAndKeys()
+	public void MenuOptionsToggleSoundMusicControlsAndKeys()
 	{
 		Game g = Boot();
 		g.Do("click BeeButton");
@@ -92,7 +92,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J3_BoughtWillyAndEasyModeShowTheirToggles()
+	public void BoughtWillyAndEasyModeShowTheirToggles()
 	{
 		Game g = Boot();
 		g.Own("willy");
@@ -116,7 +116,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J4_HoldingTheLinksOpensThemAndAnEarlyReleaseClosesThePopup()
+	public void HoldingTheLinksOpensThemAndAnEarlyReleaseClosesThePopup()
 	{
 		Game g = Boot();
 		g.Do("hold LinkButton 1.5");
@@ -132,7 +132,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J5_PlayAsksTheControlModeOnceThenEquipThenHud()
+	public void PlayAsksTheControlModeOnceThenEquipThenHud()
 	{
 		Game g = Boot();
 		Wallet.AddCoins(100);
@@ -160,7 +160,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J16_StoreBuysByHoldingShowsTheGateOnATapAndSaves()
+	public void StoreBuysByHoldingShowsTheGateOnATapAndSaves()
 	{
 		Game g = Boot();
 		Wallet.AddCoins(100);
@@ -192,7 +192,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J19_AlbumShowsFoundItemsWithTheirActionsAndCreditsRollTheText()
+	public void AlbumShowsFoundItemsWithTheirActionsAndCreditsRollTheText()
 	{
 		Game g = Start();
 		File.WriteAllText(Path.Combine(g.Folder, "Collectables.xml"), "<CollectableManager.Data><collectables><Data id=\"gone1\"><Completed>true</Completed></Data>"
@@ -233,7 +233,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void J22_QuitAndStartAgainKeepsProfileMissionsCollectablesCoinsAndInventory()
+	public void QuitAndStartAgainKeepsProfileMissionsCollectablesCoinsAndInventory()
 	{
 		Game g = Boot();
 		g.Own("beanie");

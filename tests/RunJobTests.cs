@@ -21,7 +21,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J6_TheBeeFliesAtTheLevelSpeedSteersLeansAndTheTrackIsRecycled()
+	public void TheBeeFliesAtTheLevelSpeedSteersLeansAndTheTrackIsRecycled()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -45,7 +45,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J7_HoneyPickedUpCountsOnTheHudOverTheCoins()
+	public void HoneyPickedUpCountsOnTheHudOverTheCoins()
 	{
 		Game g = Boot();
 		Wallet.AddCoins(5);
@@ -62,7 +62,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J8_AnObstacleEndsTheRunOrInEasyModeTakesAHeart()
+	public void AnObstacleEndsTheRunOrInEasyModeTakesAHeart()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -87,7 +87,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J9_AWorldPortalLeadsToTheNextWorld()
+	public void AWorldPortalLeadsToTheNextWorld()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -107,7 +107,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_AHivePortalDashesAheadAndAddsItsDistance()
+	public void AHivePortalDashesAheadAndAddsItsDistance()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -124,7 +124,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_PastTheFinalDistanceTheLevelSpeedAndBlocksRise()
+	public void PastTheFinalDistanceTheLevelSpeedAndBlocksRise()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -137,7 +137,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_ACollectibleFoundShowsOnTheHudIsSavedAndShowsInTheMenu()
+	public void ACollectibleFoundShowsOnTheHudIsSavedAndShowsInTheMenu()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -176,7 +176,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_PauseByButtonOrBackgroundAndHelpPausesInTiltMode()
+	public void PauseByButtonOrBackgroundAndHelpPausesInTiltMode()
 	{
 		Game g = Boot();
 		g.StartRun(false);
@@ -207,7 +207,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_DeathOffersAnExtraChanceThenMissionsThenResultsWithTheBestRunSaved()
+	public void DeathOffersAnExtraChanceThenMissionsThenResultsWithTheBestRunSaved()
 	{
 		Game g = Boot();
 		Wallet.AddCoins(30);
@@ -245,7 +245,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_AMissionCompletedShowsOnTheHudIsReplacedAndSaved()
+	public void AMissionCompletedShowsOnTheHudIsReplacedAndSaved()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -283,7 +283,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J17_AnEquipButtonBuysAndUsesItsConsumableAndHidesWhenUnaffordable()
+	public void AnEquipButtonBuysAndUsesItsConsumableAndHidesWhenUnaffordable()
 	{
 		Game g = Boot();
 		Wallet.AddCoins(20);
@@ -300,7 +300,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J18_HoldingShareAndRankOnTheResultsReachesTheServices()
+	public void HoldingShareAndRankOnTheResultsReachesTheServices()
 	{
 		Game g = Boot();
 		g.StartRun();
@@ -320,7 +320,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J20_MusicAndEffectsFollowTheGameAndTheirSwitches()
+	public void MusicAndEffectsFollowTheGameAndTheirSwitches()
 	{
 		Game g = Boot();
 		Assert.True(Game.Playing("music_intro"));
@@ -338,7 +338,7 @@ public class RunJobTests : GameTest
 	}
 
 	[Fact]
-	public void J21_AdPlacementsAndAnalyticsEventsReachTheirServices()
+	public void AdPlacementsAndAnalyticsEventsReachTheirServices()
 	{
 		Game g = Boot();
 		foreach (string placement in new[] { "game_launch", "level_load", "menu" })
