@@ -531,7 +531,7 @@ public class Block : MonoBehaviour
 
 		// The honeycomb prefab is fixed at slot 10 of Elements, not taken from a hotspot's
 		// elementType.
-		GameObject templatePrefab = GameManager.WorldsManager.Elements[10];
+		GameObject templatePrefab = GameManager.WorldsManager.Elements[(int)WorldsManager.ElementType.Honeycomb];
 		
 		GameObject newElement = Spawner.Spawn (templatePrefab, Vector3.zero, Quaternion.identity, true);
 		Transform cachedTransform = newElement.transform;

@@ -177,7 +177,7 @@ public class CollectableManager : MonoBehaviour {
 
                 GameObject hgo = new GameObject("Handler");
                 hgo.transform.parent = childgo.transform;
-                CollectableHandler ch = (CollectableHandler)hgo.AddComponent<CollectableHandler>();
+                CollectableHandler ch = hgo.AddComponent<CollectableHandler>();
                 c.handler = ch;
                 ch.collectable = c;
             }

@@ -118,7 +118,6 @@ public class FlyMovement : MonoBehaviour {
 		{
 			case GameControlMode.AccelerometerMode:
 				float h = Input.acceleration.x;
-				float hMod = Mathf.Abs(h);
 				
 				// Tilt is scaled by the character factor, for example 0.2 with factor 3 gives 0.6
 				// before clamping.

@@ -44,8 +44,8 @@ public class SpriteAnimation : MonoBehaviour
     {
 		Vector2 frameTotal 		= new Vector2(1.0f/columnSize, 1.0f/rowSize);
 
-		float col 				= (float)(index % columnSize);
-		float row 				= (float)(index / columnSize);
+		float col 				= index % columnSize;
+		float row 				= index / columnSize;
 
 		// V is flipped because UV origin is bottom-left: with rowSize 4, row 0 sits at 1 - 0.25 =
 		// 0.75.

@@ -10,14 +10,14 @@ public class StretchToScreenSize : MonoBehaviour {
         // With the default 780 by 1365 design, a screen wider in proportion stretches X and a
         // narrower one shrinks Y; for example a 0.75 screen ratio against about 0.571 gives X
         // scale about 1.31.
-        float constant = originalWidth / originalHeight;
-        float screenSize = ((float)Screen.width)/((float)Screen.height);
+        float originalRatio = originalWidth / originalHeight;
+        float screenRatio = ((float)Screen.width)/((float)Screen.height);
 
-        float ratio = (screenSize / constant);
+        float ratio = (screenRatio / originalRatio);
         float scaleX = 1;
         float scaleY = 1;
 
-        if (constant < screenSize)
+        if (originalRatio < screenRatio)
         {
             scaleX = ratio;
         }
