@@ -19,18 +19,18 @@ public class CollectibleSelector : BlockElement
 			return;
 		}
 		
-		int num = GameManager.CollectiblesManager.CurrentCollectible;
+		int collectibleIndex = GameManager.CollectiblesManager.CurrentCollectible;
 		// An out-of-range number is logged, and nothing is shown.
-		if (num < 0 || num >= collectibles.Count)
+		if (collectibleIndex < 0 || collectibleIndex >= collectibles.Count)
 		{
-			Debug.LogError("Invalid collectible number: " + num);
+			Debug.LogError("Invalid collectible number: " + collectibleIndex);
 			return;
 		}
 		
 		enabled = true;
-		collectibles[num].SetActiveRecursively(true);
+		collectibles[collectibleIndex].SetActiveRecursively(true);
 		effect.SetActiveRecursively(true);
-		collectibles[num].GetComponent<CollectibleComponent>().parent = this;
+		collectibles[collectibleIndex].GetComponent<CollectibleComponent>().parent = this;
 		GameManager.CollectiblesManager.CollectibleCreated();
 	}
 

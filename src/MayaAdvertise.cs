@@ -103,8 +103,8 @@ public class MayaAdvertise : PlayHavenManagerDraladex
 		// An empty tag list shows nothing. Otherwise one tag is chosen uniformly at random.
 		if(p_tagList.Count > 0)
 		{
-			int m_tagIndex = UnityEngine.Random.Range(0, p_tagList.Count);
-			Advertisement.Show(p_tagList[m_tagIndex]);
+			int tagIndex = UnityEngine.Random.Range(0, p_tagList.Count);
+			Advertisement.Show(p_tagList[tagIndex]);
 		}
 	}
 }

@@ -226,7 +226,7 @@ public class SoundEventConnector : MonoBehaviour
 		SoundFXManager.Play(soundPrefix+"commemoration"+languagePrefix);
 	}
 	
-	void OnGotCollectible(int _num)
+	void OnGotCollectible(int _collectible)
 	{
 		SoundFXManager.Play(soundPrefix+"commemoration"+languagePrefix);
 	}

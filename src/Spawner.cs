@@ -15,44 +15,44 @@ public static class Spawner
 	public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation, bool createOnDemand)
 	{
 		List<GameObject> pool = Pool(prefab);
-		GameObject obj;
+		GameObject instance;
 		if (pool.Count > 0)
 		{
-			obj = pool[pool.Count - 1];
+			instance = pool[pool.Count - 1];
 			pool.RemoveAt(pool.Count - 1);
 		}
 		else
 		{
-			obj = (GameObject)Object.Instantiate(prefab);
-			if (!obj.active)
-				obj.SetActive(true);
-			obj.SetActive(false);
-			prefabOf[obj] = prefab;
+			instance = (GameObject)Object.Instantiate(prefab);
+			if (!instance.active)
+				instance.SetActive(true);
+			instance.SetActive(false);
+			prefabOf[instance] = prefab;
 		}
-		obj.transform.position = position;
-		obj.transform.rotation = rotation;
-		obj.SetActive(true);
-		return obj;
+		instance.transform.position = position;
+		instance.transform.rotation = rotation;
+		instance.SetActive(true);
+		return instance;
 	}
 
 	// Returns an instance to its pool, detached and deactivated; null is ignored, objects the pool
 	// did not make are destroyed.
-	public static void Destroy(GameObject obj)
+	public static void Destroy(GameObject instance)
 	{
-		if (obj == null)
+		if (instance == null)
 			return;
 		GameObject prefab;
-		if (!prefabOf.TryGetValue(obj, out prefab))
+		if (!prefabOf.TryGetValue(instance, out prefab))
 		{
-			Object.Destroy(obj);
+			Object.Destroy(instance);
 			return;
 		}
 		List<GameObject> pool = Pool(prefab);
-		if (pool.Contains(obj))
+		if (pool.Contains(instance))
 			return;
-		obj.transform.parent = null;
-		obj.SetActive(false);
-		pool.Add(obj);
+		instance.transform.parent = null;
+		instance.SetActive(false);
+		pool.Add(instance);
 	}
 
 	// Destroys the pooled instances and the in-use ones at the scene root (the last run's blocks,
